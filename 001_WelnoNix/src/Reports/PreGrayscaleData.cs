@@ -1,0 +1,10 @@
+namespace WelnoNix.Reports
+{
+    /// <summary>
+    /// Adds no members. It is a concrete type, so the abstract base can be created.
+    /// </summary>
+    public class PreGrayscaleData : GrayscaleData
+    {
+        public PreGrayscaleData() : base() { }
+    }
+}

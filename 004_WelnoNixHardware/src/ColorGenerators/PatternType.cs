@@ -1,0 +1,10 @@
+namespace WelnoNix.Hardware.ColorGenerators
+{
+    /// <summary>
+    /// Selects how a color is presented by the generator methods.
+    /// </summary>
+    public enum PatternType
+    {
+        Fields, Windows, Other
+    }
+}

@@ -1,0 +1,18 @@
+using WelnoNix.ColorScience;
+using WelnoNix.ColorScience.ColorSpace;
+using WelnoNix.Licensing;
+
+namespace WelnoNix.Hardware.Meters
+{
+    /// <summary>
+    /// Values are explicit, and Unkown uses 99 so it sits apart from the ordered states.
+    /// </summary>
+    public enum MeterState
+    {
+        Disconnected = 0,
+        Initialized = 1,
+        Calibrated = 2,
+        NeedsCalibration = 3,
+        Unkown = 99
+    }
+}
