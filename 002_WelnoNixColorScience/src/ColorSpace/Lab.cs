@@ -109,7 +109,7 @@ namespace WelnoNix.ColorScience.ColorSpace
             double c = (l + l2) / 2;////L'
             double cab1 = Math.Sqrt(Math.Pow(a1, 2) + Math.Pow(b1, 2));
             double cab2 = Math.Sqrt(Math.Pow(a2, 2) + Math.Pow(b2, 2));
-            double cabt = (cab1+cab2)/2;   //C'   
+            double cabt = (cab1+cab2)/2;   //mean of C1 and C2, for G only   
             // Chroma factor G: near 0.5 for neutral colors, falling to 0 as mean chroma grows,
             // e.g. mean chroma 25 gives about 0.146.
             double g = (1 - Math.Sqrt(Math.Pow(cabt, 7) / (Math.Pow(cabt, 7) + Math.Pow(25, 7)))) / 2;
@@ -119,6 +119,7 @@ namespace WelnoNix.ColorScience.ColorSpace
             ////////////求c1' c2'
             double c1T = Math.Sqrt((Math.Pow(a1T, 2) + Math.Pow(b1, 2)));
             double c2T = Math.Sqrt((Math.Pow(a2T, 2) + Math.Pow(b2, 2))); 
+            double cT = (c1T + c2T) / 2;   //mean of C'1 and C'2
             ////////////求h1' h2'
             double h1T = (b1 >= 0) ? Luv.ConvertRadiansToDegrees(Math.Atan2(b1, a1T)) : Luv.ConvertRadiansToDegrees(Math.Atan2(b1, a1T)) + 360;
             
@@ -140,13 +141,13 @@ namespace WelnoNix.ColorScience.ColorSpace
             double dh1 = 2 * Math.Sqrt(c1T * c2T) * Math.Sin(Luv.ConvertDegreesToRadians(dh / 2));
 
             double sl = 1 + 0.015 * Math.Pow((c - 50),2) / Math.Sqrt(20+ Math.Pow((c - 50),2));
-            double sc = 1 + 0.045 * cabt;
-            double sh = 1 + 0.015 * cabt * t;
+            double sc = 1 + 0.045 * cT;
+            double sh = 1 + 0.015 * cT * t;
 
             // Rotation term peaks at 30 degrees for a mean hue of 275 and only matters in the blue
             // region.
             double dth = 30 * Math.Exp(-1 * Math.Pow(((hT - 275) / 25), 2));
-            double rc = Math.Sqrt(Math.Pow(cabt, 7) / (Math.Pow(cabt, 7) + Math.Pow(25, 7)));
+            double rc = Math.Sqrt(Math.Pow(cT, 7) / (Math.Pow(cT, 7) + Math.Pow(25, 7)));
             double rt = -2 * rc * Math.Sin(Luv.ConvertDegreesToRadians(2 * dth));
 
             double kl = 1;
