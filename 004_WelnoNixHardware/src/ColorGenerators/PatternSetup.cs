@@ -77,7 +77,10 @@ namespace WelnoNix.Hardware.ColorGenerators
         _1080i30_DVI,
 
         [Description("DVI 1080p60")]
-        _1080p60_DVI
+        _1080p60_DVI,
+
+        [Description("YCbCr 4:2:2")]
+        YCC_422
     }
 
     /// <summary>
@@ -91,6 +94,7 @@ namespace WelnoNix.Hardware.ColorGenerators
 
         [Description("480p")]
         pat_480p,
+        Resolution_480p60Hz = pat_480p,
 
         [Description("720p")]
         pat_720p60,

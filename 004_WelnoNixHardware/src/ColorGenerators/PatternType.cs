@@ -5,6 +5,8 @@ namespace WelnoNix.Hardware.ColorGenerators
     /// </summary>
     public enum PatternType
     {
-        Fields, Windows, Other
+        Fields, Windows, Other, None,
+        Field = Fields,
+        FullField = Fields
     }
 }

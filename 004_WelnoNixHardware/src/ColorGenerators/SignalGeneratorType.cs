@@ -1,5 +1,3 @@
-using WelnoNix.Custom.Data;
-
 namespace WelnoNix.Hardware.ColorGenerators
 {
     /// <summary>
@@ -11,7 +9,8 @@ namespace WelnoNix.Hardware.ColorGenerators
         Accupel_Hdg4000,
         Accupel_Hdg3000,
         QuantumData_780,
-        Sencore_VP403
+        Sencore_VP403,
+        VideoMix
     }
 
 }

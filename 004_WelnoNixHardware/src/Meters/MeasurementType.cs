@@ -6,6 +6,7 @@ namespace WelnoNix.Hardware.Meters
     public enum MeasurementType
     {
         Single,
+        Normal = Single,
         Continuous
     }
 }

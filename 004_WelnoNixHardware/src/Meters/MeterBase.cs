@@ -56,6 +56,11 @@ namespace WelnoNix.Hardware.Meters
 		/// Method to initialize meter (nothing in base class)
 		/// </summary>
 		public virtual void Initialize() { }
+		/// <summary>
+		/// Method to calibrate the meter (nothing in base class)
+		/// </summary>
+		/// <returns>The meter's answer; empty in the base class</returns>
+		public virtual string Calibrate() { return ""; }
 		#region Commands
 		/// <summary>
 		/// Method to take a reading from the meter

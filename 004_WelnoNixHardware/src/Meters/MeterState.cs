@@ -10,9 +10,12 @@ namespace WelnoNix.Hardware.Meters
     public enum MeterState
     {
         Disconnected = 0,
+        Uninitialized = Disconnected,
         Initialized = 1,
         Calibrated = 2,
         NeedsCalibration = 3,
+        MeterNotFound = 4,
+        Error = 5,
         Unkown = 99
     }
 }

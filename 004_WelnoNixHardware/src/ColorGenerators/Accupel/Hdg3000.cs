@@ -243,6 +243,24 @@ namespace WelnoNix.Hardware.ColorGenerators.Accupel
 
 		}
 		/// <summary>
+		/// Scales 0-255 channel values to whole percentages by truncation, e.g. 128 gives 50.19,
+		/// which becomes 50, and 255 gives 100.
+		/// </summary>
+		public bool ColorByRgd(PatternType patternType, int r, int g, int b)
+		{
+			double red, green, blue;
+			red = (double)r;
+			green = (double)g;
+			blue = (double)b;
+			red /= 255d;
+			green /= 255d;
+			blue /= 255d;
+			red *= 100;
+			green *= 100;
+			blue *= 100;
+			return CustomColor(patternType, (int)red, (int)green, (int)blue);
+		}
+		/// <summary>
 		/// Method ot set the HDG 3000 to a full field of the specified color
 		/// </summary>
 		/// <param name="percentRed"></param>

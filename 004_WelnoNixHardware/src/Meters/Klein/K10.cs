@@ -246,6 +246,16 @@ namespace WelnoNix.Hardware.Meters.Klein
 			return text.TrimEnd(' ');
 		}
 
+		public override string GetVersion()
+		{
+			throw new NotImplementedException();
+		}
+
+		public override bool Reset()
+		{
+			throw new NotImplementedException();
+		}
+
 		public override Licensing.MeterType GetMeterType()
 		{
 			return Licensing.MeterType.KleinK10;

@@ -86,6 +86,36 @@ namespace WelnoNix.Hardware.Meters.Orb
 		{
 		}
 
+		/// <summary>
+		/// The SP100 takes no measurements: the reading is all zero.
+		/// </summary>
+		public override xyY TriggerMeasurement(MeasurementType mType, ColorLib color)
+		{
+			return new xyY(0, 0, 0);
+		}
+
+		/// <summary>
+		/// No serial number is read from the SP100, so it never matches a licence.
+		/// </summary>
+		public override string GetSerialNumber()
+		{
+			return "";
+		}
+
+		public override string GetVersion()
+		{
+			throw new NotImplementedException();
+		}
+
+		/// <summary>
+		/// Sends *RST and reads the reply; with no reply ResetDevice throws.
+		/// </summary>
+		public override bool Reset()
+		{
+			ResetDevice();
+			return true;
+		}
+
 		public override Licensing.MeterType GetMeterType()
 		{
 			return Licensing.MeterType.OrbSp100;

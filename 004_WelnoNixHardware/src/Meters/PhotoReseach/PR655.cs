@@ -1,6 +1,7 @@
 using WelnoNix.ColorScience;
 using WelnoNix.ColorScience.ColorSpace;
 using WelnoNix.Licensing;
+using ColorCorrection = WelnoNix.Licensing.ColorCorrection;
 using System.IO.Ports;
 using System;
 using System.Text;
@@ -136,7 +137,7 @@ namespace WelnoNix.Hardware.Meters.PhotoReseach
                 // measurement's reply alone.
                 sPort.DiscardInBuffer();
 
-                xyY data = new xyY();
+                xyY data = new xyY(0, 0, 0);
 
                 // measur
                 sPort.Write("M");
@@ -237,9 +238,19 @@ namespace WelnoNix.Hardware.Meters.PhotoReseach
             return serialNumber;
         }
 
+        public override string GetVersion()
+        {
+            throw new NotImplementedException();
+        }
+
         public override MeterType GetMeterType()
         {
             return MeterType.PR655;
+        }
+
+        public override bool Reset()
+        {
+            throw new NotImplementedException();
         }
 
         /// <summary>

@@ -7,6 +7,7 @@ using System.Threading;
 using CPCommon= WelnoNix.CommonLibrary;
 using WelnoNix.ColorScience;
 using WelnoNix.Licensing;
+using ColorCorrection = WelnoNix.Licensing.ColorCorrection;
 
 namespace WelnoNix.Hardware.Meters.PhotoReseach
 {
@@ -126,7 +127,7 @@ namespace WelnoNix.Hardware.Meters.PhotoReseach
                 // Stale bytes are dropped first because the reply is parsed by fixed character
                 // positions.
                 this.sPort.DiscardInBuffer();
-                ColorScience.ColorSpace.xyY returnValue = new ColorScience.ColorSpace.xyY();
+                ColorScience.ColorSpace.xyY returnValue = new ColorScience.ColorSpace.xyY(0, 0, 0);
                 this.sPort.Write("M");
                 Thread.Sleep(300);
                 this.sPort.WriteLine("");

@@ -89,6 +89,8 @@ namespace WelnoNix.Hardware.Meters.xRite.Chroma5Code
         /// Errors.
         /// </summary>
         SUCCESS = 0,
+        S_OK = SUCCESS,
+        CR_SUCCESS = SUCCESS,
         FAILURE = -1
     }
 

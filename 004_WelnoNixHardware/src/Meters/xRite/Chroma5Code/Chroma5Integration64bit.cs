@@ -110,9 +110,18 @@ namespace WelnoNix.Hardware.Meters.xRite.Chroma5Code
 
 		public ChromaEnum Disconnect()
 		{
-			int value = chroma_sipCloseCalibrator();
-			this.isConnected = false;
-			return this._toMessage(value);
+			// A failure from the native call, such as a missing library, is turned into FAILURE so
+			// that Disconnect, and through it the finalizer, does not throw.
+			try
+			{
+				int value = chroma_sipCloseCalibrator();
+				this.isConnected = false;
+				return this._toMessage(value);
+			}
+			catch
+			{
+				return ChromaEnum.FAILURE;
+			}
 		}
 
 		public int GetSerialNumber()

@@ -3,8 +3,6 @@ using System.Windows.Forms;
 using System.Runtime.InteropServices;
 using System.Security.Permissions;
 
-using WelnoNix.IntegrationCommon;
-
 using WelnoNix.ColorScience.ColorSpace;
 
 using WelnoNix.Licensing;
