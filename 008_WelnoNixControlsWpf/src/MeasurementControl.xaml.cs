@@ -4,7 +4,6 @@ using System.Windows.Controls;
 using WelnoNix.ColorScience;
 using WelnoNix.ColorScience.ColorSpace;
 using System.Windows.Media;
-using WelnoNix.ColorScience.Converters;
 using System.Windows;
 
 namespace WelnoNix.Controls.Wpf
