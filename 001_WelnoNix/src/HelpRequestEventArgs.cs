@@ -20,4 +20,6 @@ namespace WelnoNix
             this.helpContext = context;
         }
     }
+
+    public delegate void HelpRequestEventHandler(object sender, HelpRequestEventArgs e);
 }

@@ -3,7 +3,6 @@ using System.Drawing;
 using System.ComponentModel;
 using System.Windows.Forms;
 using WelnoNix.Controls.MeterConfigControls;
-using WelnoNix.Hardware.MeterDriver;
 using WelnoNix.Settings;
 using WelnoNix.Hardware;
 using WelnoNix.Licensing;

@@ -660,7 +660,7 @@ namespace WelnoNix.Controls.Calibration
 					}
 					// The target gamma is read from the panel just before it is used, so a changed
 					// selection applies to this reading and to the target line.
-					tGamma = ((FxGammaMeasurementPanel)(this.elementHost2.Child)).GetSelectedGamma();
+					this.tGamma = ((FxGammaMeasurementPanel)(this.elementHost2.Child)).GetSelectedGamma();
 
 					// Only the 100% reading sets whiteY; lower steps are measured against the last
 					// stored white. Any step measured before 100% after a reset uses whiteY = 0.

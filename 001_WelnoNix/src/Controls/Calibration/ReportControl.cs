@@ -3,6 +3,7 @@ using WelnoNix.ColorScience.ColorDefinition;
 using WelnoNix.ColorScience.ColorSpace;
 using WelnoNix.IO;
 using WelnoNix.Reports;
+using WelnoNix.Settings;
 using Microsoft.Reporting.WinForms;
 using System;
 using System.Collections.Generic;

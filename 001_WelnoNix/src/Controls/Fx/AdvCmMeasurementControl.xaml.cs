@@ -17,7 +17,7 @@ namespace WelnoNix.Controls.Fx {
         /// This is raised each time a patch reports its selection through cSelected, and it passes
         /// that patch's ColorChangedEventArgs on unchanged.
         /// </summary>
-        public event SelectedControlChangedEventHandler selecetedControlChanged;
+        public event ControlSelectedEventHandler selecetedControlChanged;
 
         private ColorLib selectedColor;
 

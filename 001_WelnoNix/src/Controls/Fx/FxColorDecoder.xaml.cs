@@ -19,12 +19,12 @@ namespace WelnoNix.Controls.Fx
         {
             InitializeComponent();
             initialError = 0.0;
-            SetColorReading(initialError, ColorLib.RED);
-            SetColorReading(initialError, ColorLib.GREEN);
-            SetColorReading(initialError, ColorLib.BLUE);
-            SetColorReading(initialError, ColorLib.YELLOW);
-            SetColorReading(initialError, ColorLib.CYAN);
-            SetColorReading(initialError, ColorLib.MAGENTA);
+            SetColorReading(initialError, ColorLib.Red);
+            SetColorReading(initialError, ColorLib.Green);
+            SetColorReading(initialError, ColorLib.Blue);
+            SetColorReading(initialError, ColorLib.Yellow);
+            SetColorReading(initialError, ColorLib.Cyan);
+            SetColorReading(initialError, ColorLib.Magenta);
         }
 
         /// <summary>
@@ -37,12 +37,12 @@ namespace WelnoNix.Controls.Fx
             Rectangle rect = new Rectangle();
             Label lblRate = new Label();
 
-            if (color == ColorLib.RED) { rect = rRed; lblRate = lblRed; }
-            else if (color == ColorLib.GREEN) { rect = rGreen; lblRate = lblGreen; }
-            else if (color == ColorLib.BLUE) { rect = rBlue; lblRate = lblBlue; }
-            else if (color == ColorLib.YELLOW) { rect = rYellow; lblRate = lblYellow; }
-            else if (color == ColorLib.CYAN) { rect = rCyan; lblRate = lblCyan; }
-            else if (color == ColorLib.MAGENTA) { rect = rMagenta; lblRate = lblMagenta; }
+            if (color == ColorLib.Red) { rect = rRed; lblRate = lblRed; }
+            else if (color == ColorLib.Green) { rect = rGreen; lblRate = lblGreen; }
+            else if (color == ColorLib.Blue) { rect = rBlue; lblRate = lblBlue; }
+            else if (color == ColorLib.Yellow) { rect = rYellow; lblRate = lblYellow; }
+            else if (color == ColorLib.Cyan) { rect = rCyan; lblRate = lblCyan; }
+            else if (color == ColorLib.Magenta) { rect = rMagenta; lblRate = lblMagenta; }
 
             // The label keeps one decimal, e.g. -3.14 shows "-3.1%".
             lblRate.Content = Math.Round(error, 1) + "%";
@@ -70,12 +70,12 @@ namespace WelnoNix.Controls.Fx
 
         public void SetColorReading(ColorValuePair rgb)
         {
-            SetColorReading(rgb.red, ColorLib.RED);
-            SetColorReading(rgb.green, ColorLib.GREEN);
-            SetColorReading(rgb.blue, ColorLib.BLUE);
-            SetColorReading(rgb.yellow, ColorLib.YELLOW);
-            SetColorReading(rgb.cyan, ColorLib.CYAN);
-            SetColorReading(rgb.magenta, ColorLib.MAGENTA);
+            SetColorReading(rgb.red, ColorLib.Red);
+            SetColorReading(rgb.green, ColorLib.Green);
+            SetColorReading(rgb.blue, ColorLib.Blue);
+            SetColorReading(rgb.yellow, ColorLib.Yellow);
+            SetColorReading(rgb.cyan, ColorLib.Cyan);
+            SetColorReading(rgb.magenta, ColorLib.Magenta);
         }
     }
 }

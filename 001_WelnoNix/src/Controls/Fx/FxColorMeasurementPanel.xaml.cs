@@ -3,6 +3,7 @@ using System.Windows;
 using System.Windows.Controls;
 using System.Windows.Media.Animation;
 using WelnoNix.ColorScience;
+using ColorSpace = WelnoNix.ColorScience.ColorSpace;
 
 
 namespace WelnoNix.Controls.Fx {
