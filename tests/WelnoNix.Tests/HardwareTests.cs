@@ -9,7 +9,9 @@ namespace WelnoNix.Tests
 {
     public class HardwareTests
     {
+        // Runs in the test pass without the stand-in libraries on the library path.
         [Fact]
+        [Trait("Category", "NoStandIns")]
         public void Chroma5WithoutItsLibraryReportsItAndDisconnectsQuietly()
         {
             Chroma5 meter = new Chroma5(new LicensedMeter { Meter = MeterType.Chroma5, SerialNumber = "1" });

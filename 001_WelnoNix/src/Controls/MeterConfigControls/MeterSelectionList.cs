@@ -157,6 +157,9 @@ public class MeterSelectionList : System.Windows.Forms.UserControl
 						case WelnoNix.Licensing.MeterType.PR655:
 							mtr = new WelnoNix.Hardware.Meters.PhotoReseach.PR655(l);
 							break;
+						case WelnoNix.Licensing.MeterType.PR670:
+							mtr = new WelnoNix.Hardware.Meters.PhotoReseach.PR670(l);
+							break;
 					}
 					((System.Collections.ObjectModel.Collection<WelnoNix.Hardware.Meters.MeterBase>)this.settings.Meters).Add(mtr);
 				}
@@ -527,6 +530,9 @@ public class MeterSelectionList : System.Windows.Forms.UserControl
 									break;
 								case WelnoNix.Licensing.MeterType.PR655:
 									m = new WelnoNix.Hardware.Meters.PhotoReseach.PR655(oldLicense);
+									break;
+								case WelnoNix.Licensing.MeterType.PR670:
+									m = new WelnoNix.Hardware.Meters.PhotoReseach.PR670(oldLicense);
 									break;
 							}
 							((System.Collections.ObjectModel.Collection<WelnoNix.Hardware.Meters.MeterBase>)this.settings.Meters).Add(m);

@@ -68,6 +68,14 @@ namespace WelnoNix.Hardware.Meters.PhotoReseach
         }
 
         /// <summary>
+        /// The port is handed in later through SPort.
+        /// </summary>
+        public PR670(WelnoNix.Licensing.LicensedMeter lic)
+            : base(lic)
+        {
+        }
+
+        /// <summary>
         /// Forces ASCII encoding and a 5000 ms read timeout on the supplied port. The caller keeps
         /// ownership of the port object.
         /// </summary>
