@@ -16,7 +16,7 @@ namespace WelnoNix.Tests
     {
         private static IEnumerable<Control> All(Control parent)
         {
-            return parent.Controls.Cast<Control>().SelectMany(c => new[] { c }.Concat(All(c)));
+            return Dialogs.All(parent);
         }
 
         /// <summary>

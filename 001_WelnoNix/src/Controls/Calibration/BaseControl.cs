@@ -137,7 +137,7 @@ namespace WelnoNix.Controls.Calibration
       
         protected double CalculateDeltaE(xyY measured, ColorLib color)
         {
-            // Stays 0 if the delta E setting matches none of the cases below.
+            // Each of the four formulas has a case below; 0 stays only for a value outside them.
             double dE = 0;
             // Any colour without a case below, White included, is compared against this zero
             // reference.
@@ -192,6 +192,9 @@ namespace WelnoNix.Controls.Calibration
                     break;
                 case DeltaE.dEUV:
                     dE = measured.GetLuv().DeltaECIELuv(reference.GetLuv());
+                    break;
+                case DeltaE.CIE2000:
+                    dE = measured.GetLab().DeltaE2000(reference.GetLab());
                     break;
             }
             // A NaN or infinite result is reported as 0. Otherwise the value is rounded to one

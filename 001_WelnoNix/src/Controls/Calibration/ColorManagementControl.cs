@@ -829,37 +829,37 @@ namespace WelnoNix.Controls.Calibration
                     redLightnessError = ((red.GetLuv().Lightness / RgbRef.Red.GetLuv().Lightness) - 1) * 100;
                     redSaturationError = ((red.GetLuv().Saturation / RgbRef.Red.GetLuv().Saturation) - 1) * 100;
                     redHueError = ((red.GetLuv().Hue - RgbRef.Red.GetLuv().Hue) / 60) * 100;
-                    redDeltaE = CalculateDeltaE(color, ColorLib.Red);
+                    redDeltaE = CalculateDeltaE(red, ColorLib.Red);
 
                     //Green
                     greenLightnessError = ((green.GetLuv().Lightness / RgbRef.Green.GetLuv().Lightness) - 1) * 100;
                     greenSaturationError = ((green.GetLuv().Saturation / RgbRef.Green.GetLuv().Saturation) - 1) * 100;
                     greenHueError = ((green.GetLuv().Hue - RgbRef.Green.GetLuv().Hue) / 60) * 100;
-                    greenDeltaE = CalculateDeltaE(color, ColorLib.Green);
+                    greenDeltaE = CalculateDeltaE(green, ColorLib.Green);
 
                     //Blue
                     blueLightnessError = ((blue.GetLuv().Lightness / RgbRef.Blue.GetLuv().Lightness) - 1) * 100;
                     blueSaturationError = ((blue.GetLuv().Saturation / RgbRef.Blue.GetLuv().Saturation) - 1) * 100;
                     blueHueError = ((blue.GetLuv().Hue - RgbRef.Blue.GetLuv().Hue) / 60) * 100;
-                    blueDeltaE = CalculateDeltaE(color, ColorLib.Blue);
+                    blueDeltaE = CalculateDeltaE(blue, ColorLib.Blue);
 
                     //Yellow
                     yellowLightnessError = ((yellow.GetLuv().Lightness / RgbRef.Yellow.GetLuv().Lightness) - 1) * 100;
                     yellowSaturationError = ((yellow.GetLuv().Saturation / RgbRef.Yellow.GetLuv().Saturation) - 1) * 100;
                     yellowHueError = ((yellow.GetLuv().Hue - RgbRef.Yellow.GetLuv().Hue) / 60) * 100;
-                    yellowDeltaE = CalculateDeltaE(color, ColorLib.Yellow);
+                    yellowDeltaE = CalculateDeltaE(yellow, ColorLib.Yellow);
 
                     //Cyan
                     cyanLightnessError = ((cyan.GetLuv().Lightness / RgbRef.Cyan.GetLuv().Lightness) - 1) * 100;
                     cyanSaturationError = ((cyan.GetLuv().Saturation / RgbRef.Cyan.GetLuv().Saturation) - 1) * 100;
                     cyanHueError = ((cyan.GetLuv().Hue - RgbRef.Cyan.GetLuv().Hue) / 60) * 100;
-                    cyanDeltaE = CalculateDeltaE(color, ColorLib.Cyan);
+                    cyanDeltaE = CalculateDeltaE(cyan, ColorLib.Cyan);
 
                     //Magenta
                     magentaLightnessError = ((magenta.GetLuv().Lightness / RgbRef.Magenta.GetLuv().Lightness) - 1) * 100;
                     magentaSaturationError = ((magenta.GetLuv().Saturation / RgbRef.Magenta.GetLuv().Saturation) - 1) * 100;
                     magentaHueError = ((magenta.GetLuv().Hue - RgbRef.Magenta.GetLuv().Hue) / 60) * 100;
-                    magentaDeltaE = CalculateDeltaE(color, ColorLib.Magenta);
+                    magentaDeltaE = CalculateDeltaE(magenta, ColorLib.Magenta);
 
                     break;
             }

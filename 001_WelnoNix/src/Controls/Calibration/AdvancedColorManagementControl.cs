@@ -1,0 +1,39 @@
+using System;
+using System.Windows.Forms;
+using System.Windows.Forms.Integration;
+using WelnoNix.Controls.Fx;
+using WelnoNix.Session;
+using WelnoNix.Settings;
+
+namespace WelnoNix.Controls.Calibration
+{
+    /// <summary>
+    /// Hosts the WPF AdvCmMeasurementControl: Measure reads the selected patch's colour, stores
+    /// the reading in the patch and moves on to the next patch. Selecting a patch raises
+    /// colorChanged with the patch's colour.
+    /// </summary>
+    public class AdvancedColorManagementControl : BaseControl
+    {
+        private ElementHost elementHost1;
+        private Button btnMeasure;
+
+        public AdvancedColorManagementControl(ref ApplicationSettings appSettings, ref CalibrationSession appSession)
+            : base(ref appSettings, ref appSession)
+        {
+            AdvCmMeasurementControl measurements = new AdvCmMeasurementControl();
+            measurements.selecetedControlChanged += (sender, e) => OnColorChanged(e);
+            elementHost1 = new ElementHost { Dock = DockStyle.Fill, Child = measurements };
+            btnMeasure = new Button { Dock = DockStyle.Bottom, Text = "Measure" };
+            btnMeasure.Click += btnMeasure_Click;
+            Controls.Add(elementHost1);
+            Controls.Add(btnMeasure);
+        }
+
+        private void btnMeasure_Click(object sender, EventArgs e)
+        {
+            AdvCmMeasurementControl measurements = (AdvCmMeasurementControl)elementHost1.Child;
+            measurements.SetMeasurement(Measure(measurements.SelectedColor));
+            measurements.Advance();
+        }
+    }
+}
