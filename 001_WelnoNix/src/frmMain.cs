@@ -483,9 +483,20 @@ namespace WelnoNix
         private ToolStripMenuItem miHelp;
         private Panel pnlScreen;
         private Timer tAutoSave;
+        private IContainer components;
+
+        protected override void Dispose(bool disposing)
+        {
+            if (disposing && components != null)
+            {
+                components.Dispose();
+            }
+            base.Dispose(disposing);
+        }
 
         private void InitializeComponent()
         {
+            components = new Container();
             menuStrip1 = new MenuStrip();
             miFile = new ToolStripMenuItem("&File");
             miScreens = new ToolStripMenuItem("&Screens");
@@ -499,8 +510,8 @@ namespace WelnoNix
             miTools = new ToolStripMenuItem("&Tools");
             miHelp = new ToolStripMenuItem("&Help");
             pnlScreen = new Panel();
-            darkReadingTimer = new Timer();
-            tAutoSave = new Timer();
+            darkReadingTimer = new Timer(components);
+            tAutoSave = new Timer(components);
             SuspendLayout();
             miFile.DropDownItems.AddRange(new ToolStripItem[] {
                 new ToolStripMenuItem("&New Session", null, miNewSession_Click),

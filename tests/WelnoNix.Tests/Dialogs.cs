@@ -3,6 +3,10 @@ using System.Collections.Generic;
 using System.Linq;
 using System.Windows.Forms;
 
+// Windows Forms under Mono draws through fontconfig, which is not thread-safe: the tests run one
+// at a time.
+[assembly: Xunit.CollectionBehavior(DisableTestParallelization = true)]
+
 namespace WelnoNix.Tests
 {
     /// <summary>
