@@ -1,6 +1,8 @@
 using System;
 using System.Windows.Forms;
 using System.Windows.Forms.Integration;
+using WelnoNix.ColorScience;
+using WelnoNix.ColorScience.ColorSpace;
 using WelnoNix.Controls.Fx;
 using WelnoNix.Session;
 using WelnoNix.Settings;
@@ -9,13 +11,14 @@ namespace WelnoNix.Controls.Calibration
 {
     /// <summary>
     /// Hosts the WPF AdvCmMeasurementControl: Measure reads the selected patch's colour, stores
-    /// the reading in the patch and moves on to the next patch. Selecting a patch raises
-    /// colorChanged with the patch's colour.
+    /// the reading, relative to the white patch's reading, in the patch and moves on to the next
+    /// patch. Selecting a patch raises colorChanged with the patch's colour.
     /// </summary>
     public class AdvancedColorManagementControl : BaseControl
     {
         private ElementHost elementHost1;
         private Button btnMeasure;
+        private xyY white;
 
         public AdvancedColorManagementControl(ref ApplicationSettings appSettings, ref CalibrationSession appSession)
             : base(ref appSettings, ref appSession)
@@ -32,7 +35,11 @@ namespace WelnoNix.Controls.Calibration
         private void btnMeasure_Click(object sender, EventArgs e)
         {
             AdvCmMeasurementControl measurements = (AdvCmMeasurementControl)elementHost1.Child;
-            measurements.SetMeasurement(Measure(measurements.SelectedColor));
+            xyY reading = Measure(measurements.SelectedColor);
+            if (measurements.SelectedColor == ColorLib.White)
+                white = reading;
+            reading.White = white;
+            measurements.SetMeasurement(reading);
             measurements.Advance();
         }
     }

@@ -64,7 +64,7 @@ namespace WelnoNix.Controls.Fx {
                 _lumens = (_lux * _screenArea) / 10.76;
             }
             else {
-                _lumens = ((_lux * _screenArea) / 10.76) / 645;
+                _lumens = ((_lux * _screenArea) / 10.76) / 6.45;
             }
 
             // Results reach the labels only after every step above succeeds.
