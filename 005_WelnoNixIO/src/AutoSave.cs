@@ -67,6 +67,10 @@ namespace WelnoNix.IO
 				}
 				catch
 				{
+					if (writer != null) 
+					{
+						writer.Close();
+					}
 					if(File.Exists(filePath))
 					{
 						File.Delete(filePath);

@@ -10,6 +10,9 @@ using WelnoNix.Session;
 using System.Xml;
 using System.Security.Permissions;
 using System.Security;
+using System.Reflection;
+using System.Runtime.Serialization;
+using WelnoNix.ColorScience.ColorSpace;
 
 namespace WelnoNix.IO
 {
@@ -116,29 +119,35 @@ namespace WelnoNix.IO
 
 					System.IO.FileStream sStream = (System.IO.FileStream)openFileDialog1.OpenFile();
 
-					switch(openFileDialog1.FilterIndex)
+					try
 					{
-						case 1:
-							XmlSerializer formatter = new XmlSerializer(typeof(CalibrationSession));
-							XmlTextReader reader = new XmlTextReader(sStream);
-							reader.XmlResolver = null;
+						switch(openFileDialog1.FilterIndex)
+						{
+							case 1:
+								XmlSerializer formatter = new XmlSerializer(typeof(CalibrationSession));
+								XmlTextReader reader = new XmlTextReader(sStream);
+								reader.XmlResolver = null;
 
-							if(formatter.CanDeserialize(reader))
-							{
-								session = (CalibrationSession)formatter.Deserialize(reader);
-							}
-							else
-							{
-								throw new Exception();
-							}
-							break;
-						case 2:
-							System.Runtime.Serialization.Formatters.Binary.BinaryFormatter bin = new BinaryFormatter();
-							session = (CalibrationSession)bin.Deserialize(sStream);
-							break;
+								if(formatter.CanDeserialize(reader))
+								{
+									session = (CalibrationSession)formatter.Deserialize(reader);
+								}
+								else
+								{
+									throw new Exception();
+								}
+								break;
+							case 2:
+								System.Runtime.Serialization.Formatters.Binary.BinaryFormatter bin = new BinaryFormatter();
+								bin.Binder = new SessionBinder();
+								session = (CalibrationSession)bin.Deserialize(sStream);
+								break;
+						}
 					}
-
-					sStream.Close();
+					finally
+					{
+						sStream.Close();
+					}
 				}
 
 				return session;
@@ -146,6 +155,26 @@ namespace WelnoNix.IO
 			catch
 			{
 				return null;
+			}
+		}
+
+		/// <summary>
+		/// Lets a session file name only the types of the session and its colour science, so the
+		/// formatter builds nothing else from a file.
+		/// </summary>
+		private sealed class SessionBinder : SerializationBinder
+		{
+			public override Type BindToType(string assemblyName, string typeName)
+			{
+				string name = new AssemblyName(assemblyName).Name;
+				foreach(Assembly assembly in new Assembly[] { typeof(CalibrationSession).Assembly, typeof(xyY).Assembly })
+				{
+					if(assembly.GetName().Name == name && assembly.GetType(typeName) != null)
+					{
+						return assembly.GetType(typeName);
+					}
+				}
+				throw new SerializationException("Not a session type: " + typeName);
 			}
 		}
 

@@ -2,6 +2,7 @@ using System;
 using System.Collections.Generic;
 using System.IO;
 using System.Linq;
+using System.Runtime.Serialization.Formatters.Binary;
 using System.Threading;
 using System.Windows.Forms;
 using Microsoft.Reporting.WinForms;
@@ -191,6 +192,27 @@ namespace WelnoNix.Tests
                 main.Close();
             }
             File.Delete(path);
+        }
+
+        [Fact]
+        public void BinarySessionFileOpens()
+        {
+            ApplicationSettings settings = new ApplicationSettings();
+            CalibrationSession saved = new CalibrationSession(ref settings);
+            saved.Settings.Customer.LastName = "Lovelace";
+            string path = Path.Combine(Path.GetTempPath(), "welnonix-" + Guid.NewGuid().ToString("N") + ".cal");
+            using (FileStream file = File.Create(path))
+            {
+                new BinaryFormatter().Serialize(file, saved);
+            }
+            CalibrationSession opened = null;
+            Dialogs.Run(() => opened = ClassSerialiizer.LoadSessionFile(), dialog =>
+            {
+                All(dialog).OfType<ComboBox>().Single(c => c.Items.Count == 2 && c.Items[1].ToString() == "Session File").SelectedIndex = 1;
+                ChooseFile(dialog, path, "Open");
+            });
+            File.Delete(path);
+            Assert.Equal("Lovelace", opened.Settings.Customer.LastName);
         }
 
         [Fact]
