@@ -163,7 +163,8 @@ namespace WelnoNix.Tests
                     ListBox log = (ListBox)form.Controls.Find("lbTestLog", true).Single();
                     Assert.Contains("HDG stand-in HDG-9", log.Items.Cast<string>());
                     Assert.Equal("Test Successful", log.Items.Cast<string>().Last());
-                    Assert.Equal(device.Port, port.PortName);
+                    ((Button)form.Controls.Find("btnCancel", true).Single()).PerformClick();
+                    Assert.NotEqual(device.Port, port.PortName);
                 }
                 Assert.Equal(new[] { "Ver?" }, device.Received(1));
             }

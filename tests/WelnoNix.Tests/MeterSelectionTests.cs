@@ -67,5 +67,27 @@ namespace WelnoNix.Tests
             Assert.Equal(MeterState.Uninitialized, settings.Meters[k10.Id].State);
             Assert.NotEqual(k10.Id, settings.SelectedMeter);
         }
+
+        [Fact]
+        public void EyeOneThatFailsToCalibrateStaysInitialized()
+        {
+            ApplicationSettings settings = new ApplicationSettings();
+            LicenseObject licence = new LicenseObject();
+            LicensedMeter eyeOne = new LicensedMeter { Meter = MeterType.EyeOne, SerialNumber = "i1-556", Level = SoftwareLevel.full };
+            licence.Meters.Add(eyeOne);
+            Environment.SetEnvironmentVariable("WELNONIX_EYEONE_SERIAL", "i1-556");
+            using (Form form = new Form())
+            {
+                MeterSelectionList list = new MeterSelectionList(ref settings, ref licence);
+                form.Controls.Add(list);
+                form.Show();
+                Button step = All(list).OfType<MeterSelectionControl>().Single().Controls.OfType<Button>().Single(b => b.Text == "Initialize");
+                Dialogs.Run(() => step.PerformClick());
+                Assert.Equal(MeterState.Initialized, settings.Meters[eyeOne.Id].State);
+                Environment.SetEnvironmentVariable("WELNONIX_EYEONE_SERIAL", null);
+                Dialogs.Run(() => step.PerformClick());
+                Assert.Equal(MeterState.Initialized, settings.Meters[eyeOne.Id].State);
+            }
+        }
     }
 }

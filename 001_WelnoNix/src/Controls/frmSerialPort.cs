@@ -11,8 +11,8 @@ using WelnoNix.Hardware.ColorGenerators.Sencore;
 namespace WelnoNix.Controls
 {
     /// <summary>
-    /// Dialog that edits the caller's SerialPort in place. Test and Apply both copy the control's
-    /// settings onto that same object.
+    /// Dialog that edits the caller's SerialPort in place. Apply copies the control's settings onto
+    /// that same object; Test tries them on a port of its own, so Cancel leaves the caller's as it was.
     /// </summary>
     public class frmSerialPort : Form
     {
@@ -61,6 +61,8 @@ namespace WelnoNix.Controls
 
         private void btnTest_Click(object sender, EventArgs e)
         {
+            // The test's own port, not the caller's.
+            SerialPort serialPort = new SerialPort();
             serialPort.BaudRate = serialPortControl1.GetSerialPort().BaudRate;
             serialPort.Parity = serialPortControl1.GetSerialPort().Parity;
             serialPort.PortName = serialPortControl1.GetSerialPort().PortName;
@@ -90,10 +92,11 @@ namespace WelnoNix.Controls
                 }
                 else if (signalGenerator.GetType() == typeof(Qd780))
                 {
-                    // ReadExisting returns only what is already buffered and does not wait. The
-                    // reply can be empty, and the inner catch keeps a read error from failing the
-                    // test.
+                    // ReadExisting returns only what is already buffered and does not wait, so the
+                    // reply gets the same pause as the VP403's. It can still be empty, and the
+                    // inner catch keeps a read error from failing the test.
                     serialPort.WriteLine("*IDN?" + Environment.NewLine);
+                    Thread.Sleep(100);
                     try
                     {
                         lbTestLog.Items.Add(serialPort.ReadExisting());

@@ -464,7 +464,7 @@ namespace WelnoNix.Controls.Calibration
 
             SaveFileDialog saveFileDialog1 = new SaveFileDialog();
             saveFileDialog1.Filter =
-                "Bitmap (*.bmp)|*.bmp|JPEG (*.jpg)|*.jpg|EMF (*.emf)|*.emf|PNG (*.png)|*.png|SVG (*.svg)|*.svg|GIF (*.gif)|*.gif|TIFF (*.tif)|*.tif";
+                "Bitmap (*.bmp)|*.bmp|JPEG (*.jpg)|*.jpg|EMF (*.emf)|*.emf|PNG (*.png)|*.png|GIF (*.gif)|*.gif|TIFF (*.tif)|*.tif";
             // FilterIndex is 1-based, so 2 preselects JPEG.
             saveFileDialog1.FilterIndex = 2;
             // Puts the process's current directory back after the dialog closes.
@@ -474,29 +474,28 @@ namespace WelnoNix.Controls.Calibration
             {
                 // Set image format depending on file extension
                 System.Windows.Forms.DataVisualization.Charting.ChartImageFormat format = System.Windows.Forms.DataVisualization.Charting.ChartImageFormat.Bmp;
-                // Matching is by suffix and case-sensitive. Upper-case extensions or names
-                // matching no branch, such as svg, are saved as Bmp.
-                if (saveFileDialog1.FileName.EndsWith("bmp"))
+                // Matching is by suffix in any case. Names matching no branch are saved as Bmp.
+                if (saveFileDialog1.FileName.EndsWith("bmp", StringComparison.OrdinalIgnoreCase))
                 {
                     format = System.Windows.Forms.DataVisualization.Charting.ChartImageFormat.Bmp;
                 }
-                else if (saveFileDialog1.FileName.EndsWith("jpg"))
+                else if (saveFileDialog1.FileName.EndsWith("jpg", StringComparison.OrdinalIgnoreCase))
                 {
                     format = System.Windows.Forms.DataVisualization.Charting.ChartImageFormat.Jpeg;
                 }
-                else if (saveFileDialog1.FileName.EndsWith("emf"))
+                else if (saveFileDialog1.FileName.EndsWith("emf", StringComparison.OrdinalIgnoreCase))
                 {
                     format = System.Windows.Forms.DataVisualization.Charting.ChartImageFormat.Emf;
                 }
-                else if (saveFileDialog1.FileName.EndsWith("gif"))
+                else if (saveFileDialog1.FileName.EndsWith("gif", StringComparison.OrdinalIgnoreCase))
                 {
                     format = System.Windows.Forms.DataVisualization.Charting.ChartImageFormat.Gif;
                 }
-                else if (saveFileDialog1.FileName.EndsWith("png"))
+                else if (saveFileDialog1.FileName.EndsWith("png", StringComparison.OrdinalIgnoreCase))
                 {
                     format = System.Windows.Forms.DataVisualization.Charting.ChartImageFormat.Png;
                 }
-                else if (saveFileDialog1.FileName.EndsWith("tif"))
+                else if (saveFileDialog1.FileName.EndsWith("tif", StringComparison.OrdinalIgnoreCase))
                 {
                     format = System.Windows.Forms.DataVisualization.Charting.ChartImageFormat.Tiff;
                 }
@@ -505,6 +504,7 @@ namespace WelnoNix.Controls.Calibration
                 chart1.SaveImage(saveFileDialog1.FileName, format);
                 
             }
+            saveFileDialog1.Dispose();
         }
 
         protected void StartHelp(string context)

@@ -408,7 +408,7 @@ namespace WelnoNix.Controls.Calibration
                             // Hue error is the hue difference scaled so that 60 degrees equals
                             // 100, e.g. a hue 6 degrees above the reference gives (6/60) * 100 =
                             // 10. There is no wrap at 0/360.
-                            redHueError = ((red.GetLuv().Hue - RgbRef.Red.GetLuv().Hue) / 60) * 100;
+                            redHueError = (((red.GetLuv().Hue - RgbRef.Red.GetLuv().Hue + 540) % 360 - 180) / 60) * 100;
                             redDeltaE = CalculateDeltaE(color, ColorLib.Red);
                         }
 
@@ -595,14 +595,14 @@ namespace WelnoNix.Controls.Calibration
                     {
                         white = color;
 
-                        // Each stored colour is re-pointed at the new white so that its later Luv
-                        // values use it.
-                        red.White = color;
-                        green.White = color;
-                        blue.White = color;
-                        yellow.White = color;
-                        cyan.White = color;
-                        magenta.White = color;
+                        // Each colour stored so far is re-pointed at the new white so that its
+                        // later Luv values use it; before the first sequence none is stored.
+                        if (red != null) { red.White = color; }
+                        if (green != null) { green.White = color; }
+                        if (blue != null) { blue.White = color; }
+                        if (yellow != null) { yellow.White = color; }
+                        if (cyan != null) { cyan.White = color; }
+                        if (magenta != null) { magenta.White = color; }
 
                         ((FxColorMeasurementPanel)elementHost1.Child).SetMeasurement(white, ColorLib.White, settings.Lum);
 
@@ -734,7 +734,7 @@ namespace WelnoNix.Controls.Calibration
                         // Same formulas as in the single-shot path: percentage ratio for
                         // saturation, and 60 degrees of hue mapping to 100.
                         redSaturationError = ((red.GetLuv().Saturation / RgbRef.Red.GetLuv().Saturation) - 1) * 100;
-                        redHueError = ((red.GetLuv().Hue - RgbRef.Red.GetLuv().Hue) / 60) * 100;
+                        redHueError = (((red.GetLuv().Hue - RgbRef.Red.GetLuv().Hue + 540) % 360 - 180) / 60) * 100;
                         redDeltaE = CalculateDeltaE(color, ColorLib.Red);
                     }
                     break;
@@ -828,7 +828,7 @@ namespace WelnoNix.Controls.Calibration
                     //Red
                     redLightnessError = ((red.GetLuv().Lightness / RgbRef.Red.GetLuv().Lightness) - 1) * 100;
                     redSaturationError = ((red.GetLuv().Saturation / RgbRef.Red.GetLuv().Saturation) - 1) * 100;
-                    redHueError = ((red.GetLuv().Hue - RgbRef.Red.GetLuv().Hue) / 60) * 100;
+                    redHueError = (((red.GetLuv().Hue - RgbRef.Red.GetLuv().Hue + 540) % 360 - 180) / 60) * 100;
                     redDeltaE = CalculateDeltaE(red, ColorLib.Red);
 
                     //Green

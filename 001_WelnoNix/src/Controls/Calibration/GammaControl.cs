@@ -492,9 +492,9 @@ namespace WelnoNix.Controls.Calibration
 						// The 95% step is optional and only offered through a signal generator;
 						// without one, or with cb95 unchecked, the walk goes straight from 100% to
 						// 90%.
-						if(cb95.Checked)
+						if(cb95.Checked && settings.SignalGeneratorEnabled && settings.SignalGenerator !=null)
 						{
-							if(rb95.Enabled == false && settings.SignalGeneratorEnabled && settings.SignalGenerator !=null)
+							if(rb95.Enabled == false)
 							{
 								// This generator type is sent to 90% with a warning instead of
 								// 95%, so the 95% entry keeps its placeholder reading.
@@ -594,9 +594,9 @@ namespace WelnoNix.Controls.Calibration
 						brightness = .2;
 						// Same optional branch as at 95%: 15% needs cb15 and a generator, and this
 						// generator type skips to 10%.
-						if(cb15.Checked)
+						if(cb15.Checked && settings.SignalGeneratorEnabled && settings.SignalGenerator !=null)
 						{
-							if(rb15.Enabled == false && settings.SignalGeneratorEnabled && settings.SignalGenerator !=null)
+							if(rb15.Enabled == false)
 							{
 								if(settings.SignalGenerator.GetType() ==typeof(WelnoNix.Hardware.ColorGenerators.Accupel.Hdg3000))
 								{

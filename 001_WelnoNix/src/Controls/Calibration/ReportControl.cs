@@ -385,10 +385,9 @@ namespace WelnoNix.Controls.Calibration
             // above, the reference stays a default xyY.
             myColorGamut.LightnessError = (xyy.GetLuv().Lightness / myReferenceCoor.GetLuv().Lightness) - 1;
             myColorGamut.SaturationError = (xyy.GetLuv().Saturation / myReferenceCoor.GetLuv().Saturation) - 1;
-            // Hue error is the raw hue difference divided by 60, so a 30-unit shift reads as 0.5.
-            // The difference is not wrapped, so two hues that sit either side of the wrap point
-            // show a large error even when they are close.
-            myColorGamut.HueError = (xyy.GetLuv().Hue - myReferenceCoor.GetLuv().Hue) / 60;
+            // Hue error is the hue difference divided by 60, so a 30-unit shift reads as 0.5. The
+            // difference is wrapped into -180 to 180, so two hues either side of 0/360 read close.
+            myColorGamut.HueError = ((xyy.GetLuv().Hue - myReferenceCoor.GetLuv().Hue + 540) % 360 - 180) / 60;
 
             return myColorGamut;
         }
@@ -784,10 +783,11 @@ namespace WelnoNix.Controls.Calibration
                 string extension;
                 byte[] bytes = reportViewer1.LocalReport.Render("Image", deviceInfo, out mimeType, out encoding, out extension, out streamids, out warnings);
 
-                // The MemoryStream and Image are not disposed here.
+                // Each page's Image is disposed once saved; its MemoryStream holds no native resource.
                 System.Drawing.Image image = System.Drawing.Image.FromStream(new MemoryStream(bytes));
 
                 image.Save("c:\\report" + currentPageIndex + "." + format.ToString(), format);
+                image.Dispose();
 
                 currentPageIndex++;
             }

@@ -391,12 +391,12 @@ namespace WelnoNix.Controls.Fx {
         }
 
         /// <summary>
-        /// The event is raised before SelectedColor is updated, so a listener that reads
-        /// SelectedColor during the event still sees the previous patch's colour.
+        /// SelectedColor is updated before the event is raised, so a listener that reads
+        /// SelectedColor during the event sees the new patch's colour.
         /// </summary>
         private void measurementControlSelected(object sender, ColorChangedEventArgs e) {
-            this.OnSelecetedControlChanged(e);
             SelectedColor = ((MeasurementControl)sender).Color;
+            this.OnSelecetedControlChanged(e);
         }
 
         #endregion Events

@@ -128,7 +128,7 @@ namespace WelnoNix.Controls.Fx
         {
             // Parses the text of the selected ComboBoxItem, so every item's content must be a
             // number.
-            return System.Convert.ToDouble(((ComboBoxItem)(cbGamma.SelectedItem)).Content);
+            return System.Convert.ToDouble(((ComboBoxItem)(cbGamma.SelectedItem)).Content, System.Globalization.CultureInfo.InvariantCulture);
         }
 
         /// <summary>

@@ -54,7 +54,7 @@ namespace WelnoNix.Controls.Fx {
             _screenArea = ((_height * _width) / 144);
 
             // Calculate fL
-            _fL = (_lux / 10.76) * Convert.ToDouble(((ComboBoxItem)cbGain.SelectedItem).Content);
+            _fL = (_lux / 10.76) * Convert.ToDouble(((ComboBoxItem)cbGain.SelectedItem).Content, System.Globalization.CultureInfo.InvariantCulture);
 
             // Calculate cd/m2
             _cdm2 = _fL / .2919;

@@ -449,6 +449,11 @@ public class MeterSelectionList : System.Windows.Forms.UserControl
 										System.Windows.Forms.MessageBoxIcon.Error);
 									
 								}
+								// A meter that did not calibrate stays initialized.
+								if(result != "eNoError")
+								{
+									return;
+								}
 									
 								break;
 							case WelnoNix.Licensing.MeterType.Dtp94:
@@ -471,6 +476,10 @@ public class MeterSelectionList : System.Windows.Forms.UserControl
 										"Meter could not be calibrated.",
 										System.Windows.Forms.MessageBoxButtons.OK,
 										System.Windows.Forms.MessageBoxIcon.Error);
+								}
+								if(eye1Res != "eNoError")
+								{
+									return;
 								}
 								break;
 							case WelnoNix.Licensing.MeterType.K10:
