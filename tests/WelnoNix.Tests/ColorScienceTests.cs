@@ -1,6 +1,7 @@
 using WelnoNix.ColorScience;
 using WelnoNix.ColorScience.Calculations;
 using WelnoNix.ColorScience.Collections;
+using WelnoNix.ColorScience.ColorDefinition;
 using WelnoNix.ColorScience.ColorSpace;
 using Xunit;
 
@@ -94,6 +95,30 @@ namespace WelnoNix.Tests
             Assert.Equal(0.9278, reference.Yellow.YyValue, 3);
             Assert.Equal(0.7873, reference.Cyan.YyValue, 3);
             Assert.Equal(0.2848, reference.Magenta.YyValue, 3);
+        }
+
+        [Fact]
+        public void ReducedTargetsLieThatShareOfTheWayFromWhiteToTheirColour()
+        {
+            foreach (ColorDefinitionBase definition in new ColorDefinitionBase[] { new Rec709(), new SMPTEC(), new PAL(), new DCI() })
+            {
+                xyY white = definition.White;
+                foreach (xyY[] targets in new[] {
+                    new[] { definition.Red, definition.Red75, definition.Red50, definition.Red25 },
+                    new[] { definition.Green, definition.Green75, definition.Green50, definition.Green25 },
+                    new[] { definition.Blue, definition.Blue75, definition.Blue50, definition.Blue25 },
+                    new[] { definition.Yellow, definition.Yellow75, definition.Yellow50, definition.Yellow25 },
+                    new[] { definition.Cyan, definition.Cyan75, definition.Cyan50, definition.Cyan25 },
+                    new[] { definition.Magenta, definition.Magenta75, definition.Magenta50, definition.Magenta25 } })
+                {
+                    for (int i = 1; i < 4; i++)
+                    {
+                        double share = 1 - 0.25 * i;
+                        Assert.InRange(targets[i].XValue - (white.XValue + share * (targets[0].XValue - white.XValue)), -0.0005, 0.0005);
+                        Assert.InRange(targets[i].YValue - (white.YValue + share * (targets[0].YValue - white.YValue)), -0.0005, 0.0005);
+                    }
+                }
+            }
         }
 
         [Fact]
