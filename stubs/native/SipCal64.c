@@ -2,6 +2,7 @@
  * Chroma5Integration64bit calls. The meter is connected when WELNONIX_CHROMA5_SERIAL is set; its
  * reading comes from WELNONIX_CHROMA5_XYY (see standin.h). Codes follow the SDK: 0 is success. */
 #include "standin.h"
+#include <string.h>
 
 #define ERR_NO_COMM (-112)
 #define ERR_CALIBRATOR_NOT_OPEN (-509)
@@ -63,4 +64,4 @@ int sipG5Measure(unsigned short units, unsigned short measType, chroma_Yxy *data
 }
 
 /* The caller passes an empty string, so nothing is written into it. */
-int sipGetToolkitRev(const char *revision) { return 0; }
+int sipGetToolkitRev(char *revision) { strcpy(revision, "SipCal64 stand-in"); return 0; }

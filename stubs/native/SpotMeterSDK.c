@@ -21,7 +21,8 @@ int gmbSpotDestroy(void) { return 0; }
 unsigned int gmbSpotGetNumberOfDevices(void) { return standin_serial("HUBBLE") ? 1 : 0; }
 
 /* The caller frees the returned string. */
-char *gmbSpotGetToolkitVersion(const char *version) { return strdup("SpotMeterSDK stand-in"); }
+/* The returned text belongs to the library. */
+const char *gmbSpotGetToolkitVersion(const char *version) { return "SpotMeterSDK stand-in"; }
 
 int gmbSpotGetDeviceHandle(unsigned int which, void **handle)
 {

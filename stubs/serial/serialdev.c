@@ -5,7 +5,8 @@
  *
  *   serialdev LINK k10|pr655|pr670|hdg|qd|vp SERIAL [x y Y]
  *
- * A meter reports the reading x y Y (Y in cd/m2) given on the command line. */
+ * A meter reports the reading x y Y (Y in cd/m2) given on the command line; a PhotoResearch
+ * meter's replies arrive in two pieces, as they can over a serial line. */
 #define _XOPEN_SOURCE 600
 #define _DEFAULT_SOURCE
 #include <fcntl.h>
@@ -71,15 +72,24 @@ static void k10(const char *command)
     }
 }
 
+/* A reply at serial speed arrives in pieces: here its first half, a pause, then the rest. */
+static void reply_in_pieces(const char *text)
+{
+    size_t half = strlen(text) / 2;
+    reply(text, half);
+    usleep(100000);
+    reply(text + half, strlen(text) - half);
+}
+
 static void photo_research(const char *command)
 {
     char text[64];
     if (strcmp(command, "M") == 0) {
         snprintf(text, sizeof text, "00000,0,%9.3e,%6.4f,%6.4f\r\n", Yy, x, y);
-        reply(text, strlen(text));
+        reply_in_pieces(text);
     } else if (strcmp(command, "D110") == 0) {
         snprintf(text, sizeof text, "00000,%s\r\n", serial);
-        reply(text, strlen(text));
+        reply_in_pieces(text);
     }
 }
 

@@ -1,5 +1,7 @@
 using System;
+using System.Globalization;
 using System.Linq;
+using System.Threading;
 using System.Windows.Forms;
 using WelnoNix.ColorScience;
 using WelnoNix.ColorScience.ColorSpace;
@@ -57,20 +59,46 @@ namespace WelnoNix.Tests
         }
 
         [Fact]
-        public void PR655AndPR670ReadTheirDevice()
+        public void K10OnABlackPatchReadsZeroAndADimPatchAfterIt()
         {
-            foreach (string model in new[] { "pr655", "pr670" })
+            using (SerialDevice black = new SerialDevice("k10", "K10-77", "0.3127 0.329 0"))
+            using (SerialDevice dim = new SerialDevice("k10", "K10-77", "0.3127 0.329 1"))
             {
-                using (SerialDevice device = new SerialDevice(model, "PR000042", "0.3127 0.329 21.8"))
+                K10 meter = new K10(black.NewPort(), Licence(MeterType.K10, "K10-77", SoftwareLevel.full));
+                meter.Initialize();
+                xyY reading = meter.TriggerMeasurement(MeasurementType.Continuous, ColorLib.White);
+                Assert.Equal(0, reading.YyValue);
+                meter.Disconnect();
+                meter.SPort = dim.NewPort();
+                AssertReading(0.3127, 0.329, 1, meter.TriggerMeasurement(MeasurementType.Continuous, ColorLib.White));
+                meter.Disconnect();
+            }
+        }
+
+        [Fact]
+        public void PR655AndPR670ReadTheirDeviceUnderACommaCulture()
+        {
+            CultureInfo culture = Thread.CurrentThread.CurrentCulture;
+            Thread.CurrentThread.CurrentCulture = new CultureInfo("de-DE");
+            try
+            {
+                foreach (string model in new[] { "pr655", "pr670" })
                 {
-                    LicensedMeter licence = Licence(model == "pr655" ? MeterType.PR655 : MeterType.PR670, "PR000042", SoftwareLevel.full);
-                    MeterBase meter = model == "pr655" ? (MeterBase)new PR655(device.NewPort(), licence) : new PR670(device.NewPort(), licence);
-                    meter.Initialize();
-                    Assert.Equal("PR000042", meter.GetSerialNumber());
-                    AssertReading(0.3127, 0.329, 21.8, meter.TriggerMeasurement(MeasurementType.Single, ColorLib.White));
-                    meter.Disconnect();
-                    Assert.Equal(new[] { "PHOTO", "D110", "M", "Q" }, device.Received(4));
+                    using (SerialDevice device = new SerialDevice(model, "PR000042", "0.3127 0.329 21.8"))
+                    {
+                        LicensedMeter licence = Licence(model == "pr655" ? MeterType.PR655 : MeterType.PR670, "PR000042", SoftwareLevel.full);
+                        MeterBase meter = model == "pr655" ? (MeterBase)new PR655(licence) { SPort = device.NewPort() } : new PR670(licence) { SPort = device.NewPort() };
+                        meter.Initialize();
+                        Assert.Equal("PR000042", meter.GetSerialNumber());
+                        AssertReading(0.3127, 0.329, 21.8, meter.TriggerMeasurement(MeasurementType.Single, ColorLib.White));
+                        meter.Disconnect();
+                        Assert.Equal(new[] { "PHOTO", "D110", "M", "Q" }, device.Received(4));
+                    }
                 }
+            }
+            finally
+            {
+                Thread.CurrentThread.CurrentCulture = culture;
             }
         }
 
@@ -85,6 +113,7 @@ namespace WelnoNix.Tests
             Assert.True(meter.IsConnected());
             Assert.Equal("50123", meter.GetSerialNumber());
             Assert.Equal(100 / 60.0, meter.GetIntegrationTime(), 6);
+            Assert.Equal("SipCal64 stand-in", meter.GetVersion());
             AssertReading(0.64, 0.33, 21.26, meter.TriggerMeasurement(MeasurementType.Single, ColorLib.Red));
             meter.CorrectionMode = Mode.EbuSkin;
             AssertReading(0.65, 0.32, 22.26, meter.TriggerMeasurement(MeasurementType.Single, ColorLib.Red));
@@ -131,6 +160,7 @@ namespace WelnoNix.Tests
             meter.Initialize();
             Assert.True(meter.IsConnected());
             Assert.Equal("7007", meter.GetSerialNumber());
+            Assert.Equal("SpotMeterSDK stand-in", meter.GetVersion());
             Assert.Equal("gmbSpotSuccess", meter.Calibrate());
             AssertReading(0.15, 0.06, 7.2, meter.TriggerMeasurement(MeasurementType.Single, ColorLib.Blue));
             meter.Disconnect();

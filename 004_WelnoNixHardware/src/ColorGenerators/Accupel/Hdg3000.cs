@@ -23,22 +23,22 @@ namespace WelnoNix.Hardware.ColorGenerators.Accupel
 
 
 		/// <summary>
-		/// Opens the port when needed and always closes it after one command, so every command pays
-		/// the cost of opening the port. On timeout it shows a dialog and returns "Failure", which
-		/// is never equal to "OK".
+		/// Opens the port when needed and always closes it after one command, even a failed one, so
+		/// every command pays the cost of opening the port. On timeout it shows a dialog and
+		/// returns "Failure", which is never equal to "OK".
 		/// </summary>
 		private string SetColor(string command)
 		{
 			if (!comm.IsOpen)
 				comm.Open();
 
-			// WriteLine already adds SerialPort.NewLine, so the device receives two line
-			// terminators.
-			comm.WriteLine(command + Environment.NewLine);
 			string response;
 
 			try
 			{
+				// Write, not WriteLine, so the device receives one line terminator and answers
+				// one line.
+				comm.Write(command + Environment.NewLine);
 				response = comm.ReadLine();
 			}
 			catch (TimeoutException)
@@ -46,8 +46,10 @@ namespace WelnoNix.Hardware.ColorGenerators.Accupel
 				MessageBox.Show("The connection to the HDG-3000 has timed out.  Please check the serial port settings and try again.", "Device Timeout", MessageBoxButton.OK, MessageBoxImage.Exclamation);
 				response = "Failure";
 			}
-
-			comm.Close();
+			finally
+			{
+				comm.Close();
+			}
 
 			return response;
 		}
@@ -199,47 +201,47 @@ namespace WelnoNix.Hardware.ColorGenerators.Accupel
 		public bool GrayScale(PatternType patternType, int percentGray)
 		{
 			// Only multiples of 10 from 0 to 100 send a command; any other value sends nothing.
-			// The method returns true whether or not anything was sent and whatever the device
-			// answered. patternType is not used.
+			// The method returns true only when the device answered OK. patternType is not used.
+			string response = "Failure";
 			switch (percentGray)
 			{
 				case 0:
 					// The 0% level uses the GF command prefix while every other level uses GS.
-					SetColor("GF0");
+					response = SetColor("GF0");
 					break;
 				case 10:
-					SetColor("GS10");
+					response = SetColor("GS10");
 					break;
 				case 20:
-					SetColor("GS20");
+					response = SetColor("GS20");
 					break;
 				case 30:
-					SetColor("GS30");
+					response = SetColor("GS30");
 					break;
 				case 40:
-					SetColor("GS40");
+					response = SetColor("GS40");
 					break;
 				case 50:
-					SetColor("GS50");
+					response = SetColor("GS50");
 					break;
 				case 60:
-					SetColor("GS60");
+					response = SetColor("GS60");
 					break;
 				case 70:
-					SetColor("GS70");
+					response = SetColor("GS70");
 					break;
 				case 80:
-					SetColor("GS80");
+					response = SetColor("GS80");
 					break;
 				case 90:
-					SetColor("GS90");
+					response = SetColor("GS90");
 					break;
 				case 100:
-					SetColor("GS100");
+					response = SetColor("GS100");
 					break;
 			}
 
-			return true;
+			return response == "OK";
 
 		}
 		/// <summary>
@@ -271,34 +273,34 @@ namespace WelnoNix.Hardware.ColorGenerators.Accupel
 		{
 
 			// Each channel is sent as a selector command followed by its value in a separate round
-			// trip. Responses are not checked, and a PatternType other than these two sends
-			// nothing but still returns true.
+			// trip. The first reply other than OK stops it with false, and a PatternType other
+			// than these two sends nothing and returns false.
 			if (patternType == PatternType.FullField)
 			{
-				SetColor("UColorField");
-				SetColor("UvalColorR");
-				SetColor(ConvertPercent(percentRed));
+				if (SetColor("UColorField") != "OK") return false;
+				if (SetColor("UvalColorR") != "OK") return false;
+				if (SetColor(ConvertPercent(percentRed)) != "OK") return false;
 
-				SetColor("UvalColorG");
-				SetColor(ConvertPercent(percentGreen));
+				if (SetColor("UvalColorG") != "OK") return false;
+				if (SetColor(ConvertPercent(percentGreen)) != "OK") return false;
 
-				SetColor("UvalColorB");
-				SetColor(ConvertPercent(percentBlue));
+				if (SetColor("UvalColorB") != "OK") return false;
+				if (SetColor(ConvertPercent(percentBlue)) != "OK") return false;
 			}
 			else if (patternType == PatternType.Windows)
 			{
-				SetColor("UColorWin");
-				SetColor("UvalColorR");
-				SetColor(ConvertPercent(percentRed));
+				if (SetColor("UColorWin") != "OK") return false;
+				if (SetColor("UvalColorR") != "OK") return false;
+				if (SetColor(ConvertPercent(percentRed)) != "OK") return false;
 
-				SetColor("UvalColorG");
-				SetColor(ConvertPercent(percentGreen));
+				if (SetColor("UvalColorG") != "OK") return false;
+				if (SetColor(ConvertPercent(percentGreen)) != "OK") return false;
 
-				SetColor("UvalColorB");
-				SetColor(ConvertPercent(percentBlue));
+				if (SetColor("UvalColorB") != "OK") return false;
+				if (SetColor(ConvertPercent(percentBlue)) != "OK") return false;
 			}
 
-			return true;
+			return patternType == PatternType.FullField || patternType == PatternType.Windows;
 		}
 		/// <summary>
 		/// Method to convert a normal percent into a percent that the HDG-3000 can use

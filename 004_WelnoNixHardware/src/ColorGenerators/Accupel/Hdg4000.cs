@@ -20,16 +20,19 @@ namespace WelnoNix.Hardware.ColorGenerators.Accupel {
 		string SetColor(string command) {
 			if (!comm.IsOpen)
 				comm.Open();
-			comm.WriteLine(command + "\r\n");
 			string result;
 			try {
+				// Write, not WriteLine, so the device receives one line terminator.
+				comm.Write(command + "\r\n");
 				result = comm.ReadLine();
 			}
 			catch (TimeoutException) {
 				MessageBox.Show("The connection to the HDG-4000 has timed out.  Please check the serial port settings and try again.", "Device Timeout", MessageBoxButton.OK, MessageBoxImage.Warning);
 				result = "Failure";
 			}
-			comm.Close();
+			finally {
+				comm.Close();
+			}
 			return result;
 		}
 		/// <summary>
@@ -143,21 +146,21 @@ namespace WelnoNix.Hardware.ColorGenerators.Accupel {
 		}
 		/// <summary>
 		/// The order matters: first pick the user value target, then send the level, then show the
-		/// grey pattern. Replies are not checked, so this always returns true. Any other pattern
-		/// type sends nothing.
+		/// grey pattern. The first reply other than OK stops it with false. Any other pattern
+		/// type sends nothing and returns false.
 		/// </summary>
 		public bool GrayScale(PatternType patternType, int percentGray) {
 			if (patternType == PatternType.Field) {
-				SetColor("UvalField");
-				SetColor(ConvertPercent(percentGray));
-				SetColor("GFUser");
+				if (SetColor("UvalField") != "OK") return false;
+				if (SetColor(ConvertPercent(percentGray)) != "OK") return false;
+				if (SetColor("GFUser") != "OK") return false;
 			}
 			else if (patternType == PatternType.Windows) {
-				SetColor("UvalWindow");
-				SetColor(ConvertPercent(percentGray));
-				SetColor("GSUser");
+				if (SetColor("UvalWindow") != "OK") return false;
+				if (SetColor(ConvertPercent(percentGray)) != "OK") return false;
+				if (SetColor("GSUser") != "OK") return false;
 			}
-			return true;
+			return patternType == PatternType.Field || patternType == PatternType.Windows;
 		}
 		/// <summary>
 		/// Scales 0-255 channel values to whole percentages by truncation, e.g. 128 gives 50.19,
@@ -178,28 +181,29 @@ namespace WelnoNix.Hardware.ColorGenerators.Accupel {
 		}
 		/// <summary>
 		/// Selects the user colour mode, then sets R, G and B in turn, each as a selector followed
-		/// by its three-digit value. Replies are not checked, and it always returns true.
+		/// by its three-digit value. The first reply other than OK stops it with false, and any
+		/// other pattern type sends nothing and returns false.
 		/// </summary>
 		public bool CustomColor(PatternType patternType, int percentRed, int percentGreen, int percentBlue) {
 			if (patternType == PatternType.Field) {
-				SetColor("UColorField");
-				SetColor("UvalColorR");
-				SetColor(ConvertPercent(percentRed));
-				SetColor("UvalColorG");
-				SetColor(ConvertPercent(percentGreen));
-				SetColor("UvalColorB");
-				SetColor(ConvertPercent(percentBlue));
+				if (SetColor("UColorField") != "OK") return false;
+				if (SetColor("UvalColorR") != "OK") return false;
+				if (SetColor(ConvertPercent(percentRed)) != "OK") return false;
+				if (SetColor("UvalColorG") != "OK") return false;
+				if (SetColor(ConvertPercent(percentGreen)) != "OK") return false;
+				if (SetColor("UvalColorB") != "OK") return false;
+				if (SetColor(ConvertPercent(percentBlue)) != "OK") return false;
 			}
 			else if (patternType == PatternType.Windows) {
-				SetColor("UColorWin");
-				SetColor("UvalColorR");
-				SetColor(ConvertPercent(percentRed));
-				SetColor("UvalColorG");
-				SetColor(ConvertPercent(percentGreen));
-				SetColor("UvalColorB");
-				SetColor(ConvertPercent(percentBlue));
+				if (SetColor("UColorWin") != "OK") return false;
+				if (SetColor("UvalColorR") != "OK") return false;
+				if (SetColor(ConvertPercent(percentRed)) != "OK") return false;
+				if (SetColor("UvalColorG") != "OK") return false;
+				if (SetColor(ConvertPercent(percentGreen)) != "OK") return false;
+				if (SetColor("UvalColorB") != "OK") return false;
+				if (SetColor(ConvertPercent(percentBlue)) != "OK") return false;
 			}
-			return true;
+			return patternType == PatternType.Field || patternType == PatternType.Windows;
 		}
 		/// <summary>
 		/// Zero-pads to three digits for 0 to 999, e.g. 5 gives "005" and 42 gives "042".

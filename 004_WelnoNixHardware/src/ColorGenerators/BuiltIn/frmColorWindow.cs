@@ -89,8 +89,8 @@ namespace WelnoNix.Hardware.ColorGenerators.BuiltIn
         public bool GrayScale(PatternType patternType, int percentGray)
         {
             FxColorWindowControl cc = (FxColorWindowControl)elementHost1.Child;
-            // Only these percentages are mapped. Any other value, such as 25 or 42, matches no
-            // case, so the current colour stays on screen and true is still returned.
+            // Every multiple of 5 is mapped. Any other value, such as 42, matches no case, so the
+            // current colour stays on screen and false is returned.
             switch (percentGray)
             {
                 case 0:
@@ -108,23 +108,44 @@ namespace WelnoNix.Hardware.ColorGenerators.BuiltIn
                 case 20:
                     cc.SetColor(PatternColor.White_20, patternType);
                     break;
+                case 25:
+                    cc.SetColor(PatternColor.White_25, patternType);
+                    break;
                 case 30:
                     cc.SetColor(PatternColor.White_30, patternType);
+                    break;
+                case 35:
+                    cc.SetColor(PatternColor.White_35, patternType);
                     break;
                 case 40:
                     cc.SetColor(PatternColor.White_40, patternType);
                     break;
+                case 45:
+                    cc.SetColor(PatternColor.White_45, patternType);
+                    break;
                 case 50:
                     cc.SetColor(PatternColor.White_50, patternType);
+                    break;
+                case 55:
+                    cc.SetColor(PatternColor.White_55, patternType);
                     break;
                 case 60:
                     cc.SetColor(PatternColor.White_60, patternType);
                     break;
+                case 65:
+                    cc.SetColor(PatternColor.White_65, patternType);
+                    break;
                 case 70:
                     cc.SetColor(PatternColor.White_70, patternType);
                     break;
+                case 75:
+                    cc.SetColor(PatternColor.White_75, patternType);
+                    break;
                 case 80:
                     cc.SetColor(PatternColor.White_80, patternType);
+                    break;
+                case 85:
+                    cc.SetColor(PatternColor.White_85, patternType);
                     break;
                 case 90:
                     cc.SetColor(PatternColor.White_90, patternType);
@@ -135,6 +156,8 @@ namespace WelnoNix.Hardware.ColorGenerators.BuiltIn
                 case 100:
                     cc.SetColor(PatternColor.White_100, patternType);
                     break;
+                default:
+                    return false;
             }
 
             return (true);

@@ -143,10 +143,10 @@ namespace WelnoNix.Hardware.Meters.Klein
 
 					Zvalue = decodeBytes(data[8], data[9], data[10]);
 
-					// A zero sum of X, Y and Z gives NaN chromaticity, which then enters the
-					// averages.
-					double x = Xvalue / (Xvalue + Yvalue + Zvalue);
-					double y = Yvalue / (Xvalue + Yvalue + Zvalue);
+					// A zero sum of X, Y and Z, as on a black patch, gives a zero chromaticity, the
+					// program's failed reading, rather than a NaN that would stay in the averages.
+					double x = (Xvalue + Yvalue + Zvalue) == 0 ? 0 : Xvalue / (Xvalue + Yvalue + Zvalue);
+					double y = (Xvalue + Yvalue + Zvalue) == 0 ? 0 : Yvalue / (Xvalue + Yvalue + Zvalue);
 
 					if (mType == MeasurementType.Continuous)
 					{

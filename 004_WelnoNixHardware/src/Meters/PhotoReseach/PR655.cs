@@ -146,17 +146,9 @@ namespace WelnoNix.Hardware.Meters.PhotoReseach
                 // WriteLine sends the port's NewLine sequence, which terminates the command.
                 sPort.WriteLine("");
 
-                // Busy-waits with no timeout. ReadTimeout does not apply here, so a silent meter
-                // keeps this loop spinning forever.
-                do { } while (sPort.BytesToRead == 0);
-
-                string rX = "";
-                // Reading stops as soon as the buffer is momentarily empty, so a reply that
-                // arrives in pieces can be cut short.
-                while (sPort.BytesToRead > 0)
-                {
-                    rX += Char.ConvertFromUtf32(sPort.ReadByte());
-                }
+                // The reply is read to its line end, however many pieces it arrives in; a silent
+                // meter throws after ReadTimeout.
+                string rX = sPort.ReadLine();
 
                 // Fixed offsets into the reply: Y is 9 characters from index 8, x is 6 from index
                 // 18, and y is 6 from index 25. The reply must be at least 31 characters long, or
@@ -166,9 +158,9 @@ namespace WelnoNix.Hardware.Meters.PhotoReseach
 
                 string Y = rX.Substring(8, 9);
 
-                data.XValueRaw = Convert.ToDouble(x);
-                data.yValueRaw = Convert.ToDouble(y);
-                data.YyValueRaw = Double.Parse(Y, System.Globalization.NumberStyles.Float);
+                data.XValueRaw = Convert.ToDouble(x, System.Globalization.CultureInfo.InvariantCulture);
+                data.yValueRaw = Convert.ToDouble(y, System.Globalization.CultureInfo.InvariantCulture);
+                data.YyValueRaw = Double.Parse(Y, System.Globalization.NumberStyles.Float, System.Globalization.CultureInfo.InvariantCulture);
                 data.Color = color;
 
                 // Corrections are added only for the Pro license level and only when the current
@@ -207,8 +199,8 @@ namespace WelnoNix.Hardware.Meters.PhotoReseach
                 sPort.Open();
             }
 
-            // Sends a four-character command followed by a newline. Like the measurement, it waits
-            // without a timeout for the first reply byte.
+            // Sends a four-character command followed by a newline. Like the measurement, it reads
+            // the reply to its line end, or throws after ReadTimeout.
             sPort.Write("D");
             System.Threading.Thread.Sleep(300);
 
@@ -223,13 +215,7 @@ namespace WelnoNix.Hardware.Meters.PhotoReseach
 
             sPort.WriteLine("");
 
-            do { } while (sPort.BytesToRead == 0);
-
-            string rX = "";
-            while (sPort.BytesToRead > 0)
-            {
-                rX += Char.ConvertFromUtf32(sPort.ReadByte());
-            }
+            string rX = sPort.ReadLine();
 
             // The serial number is taken as 8 characters from index 6, so the reply must be at
             // least 14 characters long.

@@ -20,12 +20,21 @@ namespace WelnoNix.Hardware.Meters.PhotoReseach
     {
         private SerialPort sPort;
         /// <summary>
-        /// The serial port to interface with the Pr-670
+        /// The serial port to interface with the Pr-670. Setting it forces ASCII encoding and a
+        /// 5000 ms read timeout, as the constructor that takes a port does.
         /// </summary>
         public SerialPort SPort 
         { 
             get { return sPort; }
-            set { sPort = value; }
+            set
+            {
+                sPort = value;
+                if (sPort != null)
+                {
+                    sPort.Encoding = System.Text.Encoding.ASCII;
+                    sPort.ReadTimeout = 5000;
+                }
+            }
         }
 
         /// <summary>
@@ -139,26 +148,19 @@ namespace WelnoNix.Hardware.Meters.PhotoReseach
                 this.sPort.Write("M");
                 Thread.Sleep(300);
                 this.sPort.WriteLine("");
-                // Busy-waits without a timeout until the first byte arrives. The read loop below
-                // stops as soon as the buffer is momentarily empty, so a reply that arrives in
-                // pieces can be cut short.
-                do { } while (this.sPort.BytesToRead == 0);
-                string currentMeasure = "";
-                while (sPort.BytesToRead > 0)
-                {
-                    int b = sPort.ReadByte();
-                    currentMeasure += char.ConvertFromUtf32(b);
-                }
+                // The reply is read to its line end, however many pieces it arrives in; a silent
+                // meter throws after ReadTimeout.
+                string currentMeasure = sPort.ReadLine();
                 // Columns in the reply: Y is 9 characters starting at index 8, x is 6 starting at
                 // 18, and y is 6 starting at 25. A reply shorter than 31 characters throws and
                 // ends in the zero result.
                 string xValue = currentMeasure.Substring(18, 6);
                 string yValue = currentMeasure.Substring(25, 6);
                 string YyValue = currentMeasure.Substring(8, 9);
-                returnValue.XValueRaw = Convert.ToDouble(xValue);
-                returnValue.yValueRaw = Convert.ToDouble(yValue);
+                returnValue.XValueRaw = Convert.ToDouble(xValue, System.Globalization.CultureInfo.InvariantCulture);
+                returnValue.yValueRaw = Convert.ToDouble(yValue, System.Globalization.CultureInfo.InvariantCulture);
                 // Y is parsed with NumberStyles.Float so that exponent notation is accepted.
-                returnValue.YyValueRaw = double.Parse(YyValue, System.Globalization.NumberStyles.Float);
+                returnValue.YyValueRaw = double.Parse(YyValue, System.Globalization.NumberStyles.Float, System.Globalization.CultureInfo.InvariantCulture);
                 returnValue.Color = color;
                 // Offsets are added only for Advanced licences that contain a table for the
                 // current mode. A colour missing from that table throws and gives the zero result.
@@ -196,13 +198,7 @@ namespace WelnoNix.Hardware.Meters.PhotoReseach
             sPort.Write("0");
             Thread.Sleep(300);
             sPort.WriteLine("");
-            do { } while (sPort.BytesToRead == 0);
-            string response = "";
-            while (sPort.BytesToRead > 0)
-            {
-                int b = sPort.ReadByte();
-                response += char.ConvertFromUtf32(b);
-            }
+            string response = sPort.ReadLine();
             serialnumber = response.Substring(6, 8);
             return serialnumber;
         }

@@ -51,14 +51,14 @@ namespace WelnoNix.Hardware.Meters.xRite
 				{
                     case Mode.CRT:
 						{
-							mTypeEnum = MeasureTypesEnum.MEASTYPE_LCD_SIM;
+							// CRT is the only mode that picks a different measure type; every
+							// other mode, including unknown ones, uses the LCD_SIM type.
+							mTypeEnum = MeasureTypesEnum.MEASTYPE_CRT_AUTODARK;
 							break;
 						}
                     case Mode.cLCD:
 						{
-							// cLCD is the only mode that picks a different measure type; every
-							// other mode, including unknown ones, uses the LCD_SIM type.
-							mTypeEnum = MeasureTypesEnum.MEASTYPE_CRT_AUTODARK;
+							mTypeEnum = MeasureTypesEnum.MEASTYPE_LCD_SIM;
 							break;
 						}
                     case Mode.ffLCD:

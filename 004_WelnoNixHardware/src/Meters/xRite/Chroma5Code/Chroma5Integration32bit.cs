@@ -61,7 +61,7 @@ namespace WelnoNix.Hardware.Meters.xRite.Chroma5Code
 			static extern int chroma_sipG5Measure(UInt16  Units, UInt16 meastype, ref chroma_Yxy YxyData);
 
             [DllImport("SipCal.dll", EntryPoint = "sipGetToolkitRev", SetLastError = true)]
-            static extern int chroma_sipGetToolkitRev([MarshalAs(UnmanagedType.LPStr)]string szToolkitRev);
+            static extern int chroma_sipGetToolkitRev([MarshalAs(UnmanagedType.LPStr)] System.Text.StringBuilder szToolkitRev);
 
 			/// <summary>
 			/// The field order must match the native struct layout, because the default sequential
@@ -201,11 +201,10 @@ namespace WelnoNix.Hardware.Meters.xRite.Chroma5Code
 
             public string GetToolkitRev()
             {
-                string s = "";
-                // The string is passed as LPStr by value, so the native text is not copied back
-                // into s.
+                // A StringBuilder with room for the native text, which is copied back into it.
+                System.Text.StringBuilder s = new System.Text.StringBuilder(256);
                 chroma_sipGetToolkitRev(s);
-                return s;
+                return s.ToString();
             }
 	}
 }

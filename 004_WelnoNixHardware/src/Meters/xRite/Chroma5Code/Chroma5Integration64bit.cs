@@ -60,7 +60,7 @@ namespace WelnoNix.Hardware.Meters.xRite.Chroma5Code
 		private static extern int chroma_sipG5Measure(ushort Units, ushort meastype, ref chroma_Yxy YxyData);
 
 		[DllImport("SipCal64.dll", EntryPoint = "sipGetToolkitRev", SetLastError = true)]
-		private static extern int chroma_sipGetToolkitRev([MarshalAs(UnmanagedType.LPStr)] string szToolkitRev);
+		private static extern int chroma_sipGetToolkitRev([MarshalAs(UnmanagedType.LPStr)] System.Text.StringBuilder szToolkitRev);
 
 		public Chroma5Integration64bit()
 		{
@@ -222,9 +222,10 @@ namespace WelnoNix.Hardware.Meters.xRite.Chroma5Code
 
 		public string GetToolkitRev()
 		{
-			string psz = "";
+			// A StringBuilder with room for the native text, which is copied back into it.
+			System.Text.StringBuilder psz = new System.Text.StringBuilder(256);
 			chroma_sipGetToolkitRev(psz);
-			return psz;
+			return psz.ToString();
 		}
 	}
 }

@@ -1,4 +1,5 @@
 using System;
+using System.Globalization;
 using System.Windows;
 using System.Runtime.InteropServices;
 using System.Text;
@@ -97,6 +98,8 @@ namespace WelnoNix.Hardware.Meters.xRite.Dpt94Code {
 				}
 			}
 			if (!returnValue) {
+				if (this.handle != 0)
+					colorEye_DestroyConnection(this.handle);
 				this.handle = 0;
 				CheckErrorInfo();
 			}
@@ -182,7 +185,7 @@ namespace WelnoNix.Hardware.Meters.xRite.Dpt94Code {
 		}
 		/// <summary>
 		/// Expects a reply with "Y", then "x", then "y", each followed by its value. y is cut to 6
-		/// characters, and the numbers are parsed with the current culture.
+		/// characters, and the numbers are parsed with the invariant culture, as the meter sends them.
 		/// </summary>
 		xyY ParseData(StringBuilder responseBuffer){
 			int valY = responseBuffer.ToString().IndexOf("Y");
@@ -192,15 +195,15 @@ namespace WelnoNix.Hardware.Meters.xRite.Dpt94Code {
 			string strx = responseBuffer.ToString().Substring(valX + 1, valy - valX - 1).Trim();
 			string stry = responseBuffer.ToString().Substring(valy + 1, responseBuffer.ToString().Length - valy - 2).Trim();
 			stry = stry.Substring(0, 6);
-			xyY xyy = new xyY(Convert.ToDouble(strx), Convert.ToDouble(stry), Convert.ToDouble(strY));
+			xyY xyy = new xyY(Convert.ToDouble(strx, CultureInfo.InvariantCulture), Convert.ToDouble(stry, CultureInfo.InvariantCulture), Convert.ToDouble(strY, CultureInfo.InvariantCulture));
 			return xyy;
 		}
 		public string GetSerialNumber() {
 			StringBuilder outBuffer = new StringBuilder(kSmallReadBufferSize);
 			uint bytesReceived = 0;
 			SendAndReceive("SN", outBuffer, kSmallReadBufferSize-1, ref bytesReceived);
-			// Drops the final character of the buffer, then trims at the first line break.
-			string serialNumber = outBuffer.ToString(0, outBuffer.Length-1);
+			// Drops the final character of the buffer, if any, then trims at the first line break.
+			string serialNumber = outBuffer.ToString(0, Math.Max(outBuffer.Length-1, 0));
 			if(serialNumber.Contains("\r\n")){
 				serialNumber = serialNumber.Substring(0, serialNumber.IndexOf("\r\n"));
 			}

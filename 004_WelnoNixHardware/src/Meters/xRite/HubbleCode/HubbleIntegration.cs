@@ -29,7 +29,7 @@ namespace WelnoNix.Hardware.Meters.xRite.HubbleCode
 		private static extern uint hubble_gmbSpotGetNumberOfDevices();
 
 		[DllImport("SpotMeterSDK.dll", EntryPoint = "gmbSpotGetToolkitVersion", SetLastError = true)]
-		private static extern string hubble_gmbSpotGetToolkitVersion([MarshalAs(UnmanagedType.LPStr)] string version); 
+		private static extern IntPtr hubble_gmbSpotGetToolkitVersion([MarshalAs(UnmanagedType.LPStr)] string version); 
 
 		[DllImport("SpotMeterSDK.dll", EntryPoint = "gmbSpotGetDeviceHandle", SetLastError = true)]
 		private static extern int hubble_gmbSpotGetDeviceHandle([MarshalAs(UnmanagedType.U4)]uint whichDevice, ref IntPtr devHndl); 
@@ -81,10 +81,11 @@ namespace WelnoNix.Hardware.Meters.xRite.HubbleCode
 
 		public HubbleIntegration()
 		{
-			// Sets the handle to zero through unmanaged memory that is never released.
+			// Sets the handle to zero through unmanaged memory, which is released at once.
 			IntPtr ptr = Marshal.AllocHGlobal(IntPtr.Size);
 			Marshal.WriteIntPtr(ptr, IntPtr.Zero);
 			handle = Marshal.ReadIntPtr(ptr);
+			Marshal.FreeHGlobal(ptr);
 
 		}
 
@@ -126,9 +127,9 @@ namespace WelnoNix.Hardware.Meters.xRite.HubbleCode
 		public string SpotGetToolkitVersion()
 		{
 			// The 100-character buffer is sent as input; the version comes back as the native
-			// return value.
+			// return value, which the library keeps, so it is copied and not freed here.
 			string version = new string('a', 100);
-			string ret = hubble_gmbSpotGetToolkitVersion(version);
+			string ret = Marshal.PtrToStringAnsi(hubble_gmbSpotGetToolkitVersion(version));
 			return ret;
 
 		}
@@ -144,9 +145,14 @@ namespace WelnoNix.Hardware.Meters.xRite.HubbleCode
 			return _toMessage(hubble_gmbSpotDeviceOpen(handle));
 		}
 
+		/// <summary>
+		/// Forgets the handle once closed, so the finalizer does not close the device again.
+		/// </summary>
 		public HubbleErros SpotDeviceClose()
 		{
-			return _toMessage(hubble_gmbSpotDeviceClose(handle));
+			HubbleErros result = _toMessage(hubble_gmbSpotDeviceClose(handle));
+			handle = IntPtr.Zero;
+			return result;
 		}
 
 
