@@ -98,137 +98,146 @@ namespace WelnoNix.Session {
 		/// hold 7 in the order R, G, B, Y, C, M, W. Readers depend on that order.
 		/// </summary>
 		public string ExportCsv() {
-			var str = "";
-			// Every value is followed by a comma, trailing one included, so each row ends with an
-			// empty field before the CRLF.
-			str = preCalibrationGrayScale.Gray0.XValue + ",";
-			str += preCalibrationGrayScale.Gray10.XValue + ",";
-			str += preCalibrationGrayScale.Gray20.XValue + ",";
-			str += preCalibrationGrayScale.Gray30.XValue + ",";
-			str += preCalibrationGrayScale.Gray40.XValue + ",";
-			str += preCalibrationGrayScale.Gray50.XValue + ",";
-			str += preCalibrationGrayScale.Gray60.XValue + ",";
-			str += preCalibrationGrayScale.Gray70.XValue + ",";
-			str += preCalibrationGrayScale.Gray80.XValue + ",";
-			str += preCalibrationGrayScale.Gray90.XValue + ",";
-			str += preCalibrationGrayScale.Gray100.XValue + ",";
-			str += "\r\n";
-			// XValue, YValue and YyValue are written as x, y and Y in that order for every block
-			// below.
-			str += preCalibrationGrayScale.Gray0.YValue + ",";
-			str += preCalibrationGrayScale.Gray10.YValue + ",";
-			str += preCalibrationGrayScale.Gray20.YValue + ",";
-			str += preCalibrationGrayScale.Gray30.YValue + ",";
-			str += preCalibrationGrayScale.Gray40.YValue + ",";
-			str += preCalibrationGrayScale.Gray50.YValue + ",";
-			str += preCalibrationGrayScale.Gray60.YValue + ",";
-			str += preCalibrationGrayScale.Gray70.YValue + ",";
-			str += preCalibrationGrayScale.Gray80.YValue + ",";
-			str += preCalibrationGrayScale.Gray90.YValue + ",";
-			str += preCalibrationGrayScale.Gray100.YValue + ",";
-			str += "\r\n";
-			str += preCalibrationGrayScale.Gray0.YyValue + ",";
-			str += preCalibrationGrayScale.Gray10.YyValue + ",";
-			str += preCalibrationGrayScale.Gray20.YyValue + ",";
-			str += preCalibrationGrayScale.Gray30.YyValue + ",";
-			str += preCalibrationGrayScale.Gray40.YyValue + ",";
-			str += preCalibrationGrayScale.Gray50.YyValue + ",";
-			str += preCalibrationGrayScale.Gray60.YyValue + ",";
-			str += preCalibrationGrayScale.Gray70.YyValue + ",";
-			str += preCalibrationGrayScale.Gray80.YyValue + ",";
-			str += preCalibrationGrayScale.Gray90.YyValue + ",";
-			str += preCalibrationGrayScale.Gray100.YyValue + ",";
-			str += "\r\n";
-			
-			// The gamut rows are shorter than the gray rows, so the column count changes between
-			// blocks.
-			str += preColorGamut.Red.XValue + ",";
-			str += preColorGamut.Green.XValue + ",";
-			str += preColorGamut.Blue.XValue + ",";
-			str += preColorGamut.Yellow.XValue + ",";
-			str += preColorGamut.Cyan.XValue + ",";
-			str += preColorGamut.Magenta.XValue + ",";
-			str += preColorGamut.White.XValue + ",";
-			str += "\r\n";
-			str += preColorGamut.Red.YValue + ",";
-			str += preColorGamut.Green.YValue + ",";
-			str += preColorGamut.Blue.YValue + ",";
-			str += preColorGamut.Yellow.YValue + ",";
-			str += preColorGamut.Cyan.YValue + ",";
-			str += preColorGamut.Magenta.YValue + ",";
-			str += preColorGamut.White.YValue + ",";
-			str += "\r\n";
-			str += preColorGamut.Red.YyValue + ",";
-			str += preColorGamut.Green.YyValue + ",";
-			str += preColorGamut.Blue.YyValue + ",";
-			str += preColorGamut.Yellow.YyValue + ",";
-			str += preColorGamut.Cyan.YyValue + ",";
-			str += preColorGamut.Magenta.YyValue + ",";
-			str += preColorGamut.White.YyValue + ",";
-			str += "\r\n";
-			
-			str += postCalibrationGrayScale.Gray0.XValue + ",";
-			str += postCalibrationGrayScale.Gray10.XValue + ",";
-			str += postCalibrationGrayScale.Gray20.XValue + ",";
-			str += postCalibrationGrayScale.Gray30.XValue + ",";
-			str += postCalibrationGrayScale.Gray40.XValue + ",";
-			str += postCalibrationGrayScale.Gray50.XValue + ",";
-			str += postCalibrationGrayScale.Gray60.XValue + ",";
-			str += postCalibrationGrayScale.Gray70.XValue + ",";
-			str += postCalibrationGrayScale.Gray80.XValue + ",";
-			str += postCalibrationGrayScale.Gray90.XValue + ",";
-			str += postCalibrationGrayScale.Gray100.XValue + ",";
-			str += "\r\n";
-			str += postCalibrationGrayScale.Gray0.YValue + ",";
-			str += postCalibrationGrayScale.Gray10.YValue + ",";
-			str += postCalibrationGrayScale.Gray20.YValue + ",";
-			str += postCalibrationGrayScale.Gray30.YValue + ",";
-			str += postCalibrationGrayScale.Gray40.YValue + ",";
-			str += postCalibrationGrayScale.Gray50.YValue + ",";
-			str += postCalibrationGrayScale.Gray60.YValue + ",";
-			str += postCalibrationGrayScale.Gray70.YValue + ",";
-			str += postCalibrationGrayScale.Gray80.YValue + ",";
-			str += postCalibrationGrayScale.Gray90.YValue + ",";
-			str += postCalibrationGrayScale.Gray100.YValue + ",";
-			str += "\r\n";
-			str += postCalibrationGrayScale.Gray0.YyValue + ",";
-			str += postCalibrationGrayScale.Gray10.YyValue + ",";
-			str += postCalibrationGrayScale.Gray20.YyValue + ",";
-			str += postCalibrationGrayScale.Gray30.YyValue + ",";
-			str += postCalibrationGrayScale.Gray40.YyValue + ",";
-			str += postCalibrationGrayScale.Gray50.YyValue + ",";
-			str += postCalibrationGrayScale.Gray60.YyValue + ",";
-			str += postCalibrationGrayScale.Gray70.YyValue + ",";
-			str += postCalibrationGrayScale.Gray80.YyValue + ",";
-			str += postCalibrationGrayScale.Gray90.YyValue + ",";
-			str += postCalibrationGrayScale.Gray100.YyValue + ",";
-			str += "\r\n";
-			
-			str += postColorGamut.Red.XValue + ",";
-			str += postColorGamut.Green.XValue + ",";
-			str += postColorGamut.Blue.XValue + ",";
-			str += postColorGamut.Yellow.XValue + ",";
-			str += postColorGamut.Cyan.XValue + ",";
-			str += postColorGamut.Magenta.XValue + ",";
-			str += postColorGamut.White.XValue + ",";
-			str += "\r\n";
-			str += postColorGamut.Red.YValue + ",";
-			str += postColorGamut.Green.YValue + ",";
-			str += postColorGamut.Blue.YValue + ",";
-			str += postColorGamut.Yellow.YValue + ",";
-			str += postColorGamut.Cyan.YValue + ",";
-			str += postColorGamut.Magenta.YValue + ",";
-			str += postColorGamut.White.YValue + ",";
-			str += "\r\n";
-			str += postColorGamut.Red.YyValue + ",";
-			str += postColorGamut.Green.YyValue + ",";
-			str += postColorGamut.Blue.YyValue + ",";
-			str += postColorGamut.Yellow.YyValue + ",";
-			str += postColorGamut.Cyan.YyValue + ",";
-			str += postColorGamut.Magenta.YyValue + ",";
-			str += postColorGamut.White.YyValue + ",";
-			str += "\r\n";
-			return str;
+			// Numbers are written with the invariant culture's decimal point whatever the regional
+			// settings, so a decimal comma never splits a value into two fields.
+			System.Globalization.CultureInfo culture = System.Threading.Thread.CurrentThread.CurrentCulture;
+			System.Threading.Thread.CurrentThread.CurrentCulture = System.Globalization.CultureInfo.InvariantCulture;
+			try {
+				var str = "";
+				// Every value is followed by a comma, trailing one included, so each row ends with an
+				// empty field before the CRLF.
+				str = preCalibrationGrayScale.Gray0.XValue + ",";
+				str += preCalibrationGrayScale.Gray10.XValue + ",";
+				str += preCalibrationGrayScale.Gray20.XValue + ",";
+				str += preCalibrationGrayScale.Gray30.XValue + ",";
+				str += preCalibrationGrayScale.Gray40.XValue + ",";
+				str += preCalibrationGrayScale.Gray50.XValue + ",";
+				str += preCalibrationGrayScale.Gray60.XValue + ",";
+				str += preCalibrationGrayScale.Gray70.XValue + ",";
+				str += preCalibrationGrayScale.Gray80.XValue + ",";
+				str += preCalibrationGrayScale.Gray90.XValue + ",";
+				str += preCalibrationGrayScale.Gray100.XValue + ",";
+				str += "\r\n";
+				// XValue, YValue and YyValue are written as x, y and Y in that order for every block
+				// below.
+				str += preCalibrationGrayScale.Gray0.YValue + ",";
+				str += preCalibrationGrayScale.Gray10.YValue + ",";
+				str += preCalibrationGrayScale.Gray20.YValue + ",";
+				str += preCalibrationGrayScale.Gray30.YValue + ",";
+				str += preCalibrationGrayScale.Gray40.YValue + ",";
+				str += preCalibrationGrayScale.Gray50.YValue + ",";
+				str += preCalibrationGrayScale.Gray60.YValue + ",";
+				str += preCalibrationGrayScale.Gray70.YValue + ",";
+				str += preCalibrationGrayScale.Gray80.YValue + ",";
+				str += preCalibrationGrayScale.Gray90.YValue + ",";
+				str += preCalibrationGrayScale.Gray100.YValue + ",";
+				str += "\r\n";
+				str += preCalibrationGrayScale.Gray0.YyValue + ",";
+				str += preCalibrationGrayScale.Gray10.YyValue + ",";
+				str += preCalibrationGrayScale.Gray20.YyValue + ",";
+				str += preCalibrationGrayScale.Gray30.YyValue + ",";
+				str += preCalibrationGrayScale.Gray40.YyValue + ",";
+				str += preCalibrationGrayScale.Gray50.YyValue + ",";
+				str += preCalibrationGrayScale.Gray60.YyValue + ",";
+				str += preCalibrationGrayScale.Gray70.YyValue + ",";
+				str += preCalibrationGrayScale.Gray80.YyValue + ",";
+				str += preCalibrationGrayScale.Gray90.YyValue + ",";
+				str += preCalibrationGrayScale.Gray100.YyValue + ",";
+				str += "\r\n";
+				
+				// The gamut rows are shorter than the gray rows, so the column count changes between
+				// blocks.
+				str += preColorGamut.Red.XValue + ",";
+				str += preColorGamut.Green.XValue + ",";
+				str += preColorGamut.Blue.XValue + ",";
+				str += preColorGamut.Yellow.XValue + ",";
+				str += preColorGamut.Cyan.XValue + ",";
+				str += preColorGamut.Magenta.XValue + ",";
+				str += preColorGamut.White.XValue + ",";
+				str += "\r\n";
+				str += preColorGamut.Red.YValue + ",";
+				str += preColorGamut.Green.YValue + ",";
+				str += preColorGamut.Blue.YValue + ",";
+				str += preColorGamut.Yellow.YValue + ",";
+				str += preColorGamut.Cyan.YValue + ",";
+				str += preColorGamut.Magenta.YValue + ",";
+				str += preColorGamut.White.YValue + ",";
+				str += "\r\n";
+				str += preColorGamut.Red.YyValue + ",";
+				str += preColorGamut.Green.YyValue + ",";
+				str += preColorGamut.Blue.YyValue + ",";
+				str += preColorGamut.Yellow.YyValue + ",";
+				str += preColorGamut.Cyan.YyValue + ",";
+				str += preColorGamut.Magenta.YyValue + ",";
+				str += preColorGamut.White.YyValue + ",";
+				str += "\r\n";
+				
+				str += postCalibrationGrayScale.Gray0.XValue + ",";
+				str += postCalibrationGrayScale.Gray10.XValue + ",";
+				str += postCalibrationGrayScale.Gray20.XValue + ",";
+				str += postCalibrationGrayScale.Gray30.XValue + ",";
+				str += postCalibrationGrayScale.Gray40.XValue + ",";
+				str += postCalibrationGrayScale.Gray50.XValue + ",";
+				str += postCalibrationGrayScale.Gray60.XValue + ",";
+				str += postCalibrationGrayScale.Gray70.XValue + ",";
+				str += postCalibrationGrayScale.Gray80.XValue + ",";
+				str += postCalibrationGrayScale.Gray90.XValue + ",";
+				str += postCalibrationGrayScale.Gray100.XValue + ",";
+				str += "\r\n";
+				str += postCalibrationGrayScale.Gray0.YValue + ",";
+				str += postCalibrationGrayScale.Gray10.YValue + ",";
+				str += postCalibrationGrayScale.Gray20.YValue + ",";
+				str += postCalibrationGrayScale.Gray30.YValue + ",";
+				str += postCalibrationGrayScale.Gray40.YValue + ",";
+				str += postCalibrationGrayScale.Gray50.YValue + ",";
+				str += postCalibrationGrayScale.Gray60.YValue + ",";
+				str += postCalibrationGrayScale.Gray70.YValue + ",";
+				str += postCalibrationGrayScale.Gray80.YValue + ",";
+				str += postCalibrationGrayScale.Gray90.YValue + ",";
+				str += postCalibrationGrayScale.Gray100.YValue + ",";
+				str += "\r\n";
+				str += postCalibrationGrayScale.Gray0.YyValue + ",";
+				str += postCalibrationGrayScale.Gray10.YyValue + ",";
+				str += postCalibrationGrayScale.Gray20.YyValue + ",";
+				str += postCalibrationGrayScale.Gray30.YyValue + ",";
+				str += postCalibrationGrayScale.Gray40.YyValue + ",";
+				str += postCalibrationGrayScale.Gray50.YyValue + ",";
+				str += postCalibrationGrayScale.Gray60.YyValue + ",";
+				str += postCalibrationGrayScale.Gray70.YyValue + ",";
+				str += postCalibrationGrayScale.Gray80.YyValue + ",";
+				str += postCalibrationGrayScale.Gray90.YyValue + ",";
+				str += postCalibrationGrayScale.Gray100.YyValue + ",";
+				str += "\r\n";
+				
+				str += postColorGamut.Red.XValue + ",";
+				str += postColorGamut.Green.XValue + ",";
+				str += postColorGamut.Blue.XValue + ",";
+				str += postColorGamut.Yellow.XValue + ",";
+				str += postColorGamut.Cyan.XValue + ",";
+				str += postColorGamut.Magenta.XValue + ",";
+				str += postColorGamut.White.XValue + ",";
+				str += "\r\n";
+				str += postColorGamut.Red.YValue + ",";
+				str += postColorGamut.Green.YValue + ",";
+				str += postColorGamut.Blue.YValue + ",";
+				str += postColorGamut.Yellow.YValue + ",";
+				str += postColorGamut.Cyan.YValue + ",";
+				str += postColorGamut.Magenta.YValue + ",";
+				str += postColorGamut.White.YValue + ",";
+				str += "\r\n";
+				str += postColorGamut.Red.YyValue + ",";
+				str += postColorGamut.Green.YyValue + ",";
+				str += postColorGamut.Blue.YyValue + ",";
+				str += postColorGamut.Yellow.YyValue + ",";
+				str += postColorGamut.Cyan.YyValue + ",";
+				str += postColorGamut.Magenta.YyValue + ",";
+				str += postColorGamut.White.YyValue + ",";
+				str += "\r\n";
+				return str;
+			}
+			finally {
+				System.Threading.Thread.CurrentThread.CurrentCulture = culture;
+			}
 		}
 		
 		/// <summary>

@@ -1,6 +1,8 @@
 using System;
+using System.Globalization;
 using System.IO;
 using System.Linq;
+using System.Threading;
 using WelnoNix.ColorScience;
 using WelnoNix.ColorScience.Calculations;
 using WelnoNix.ColorScience.ColorSpace;
@@ -86,10 +88,21 @@ namespace WelnoNix.Tests
         }
 
         [Fact]
-        public void SessionExportsTwelveCsvRows()
+        public void SessionExportsTwelveCsvRowsUnderACommaCulture()
         {
             ApplicationSettings settings = new ApplicationSettings();
-            string[] rows = SessionWithReadings(ref settings).ExportCsv().Split(new[] { "\r\n" }, StringSplitOptions.None);
+            CalibrationSession session = SessionWithReadings(ref settings);
+            CultureInfo culture = Thread.CurrentThread.CurrentCulture;
+            Thread.CurrentThread.CurrentCulture = new CultureInfo("de-DE");
+            string[] rows;
+            try
+            {
+                rows = session.ExportCsv().Split(new[] { "\r\n" }, StringSplitOptions.None);
+            }
+            finally
+            {
+                Thread.CurrentThread.CurrentCulture = culture;
+            }
             Assert.Equal(13, rows.Length);
             Assert.Equal("", rows[12]);
             // Pre grey scale: x, y, Y of 0 to 100 %, each value followed by a comma.
