@@ -20,6 +20,8 @@ namespace WelnoNix.Settings
     [Serializable()]
     public class ApplicationSettings
     {
+        // The listeners are not settings, so binary serialization leaves them out.
+        [field: NonSerialized]
         public event AppSettingsChangedEventHandler changed;
 
         /// <summary>

@@ -2,6 +2,7 @@ using System;
 using System.Globalization;
 using System.IO;
 using System.Linq;
+using System.Runtime.Serialization.Formatters.Binary;
 using System.Threading;
 using WelnoNix.ColorScience;
 using WelnoNix.ColorScience.Calculations;
@@ -58,6 +59,17 @@ namespace WelnoNix.Tests
             finally
             {
                 File.Delete(DataFile("WelnoNix.config"));
+            }
+        }
+
+        [Fact]
+        public void SettingsWithAWindowListeningAreSerializedWithoutIt()
+        {
+            ApplicationSettings settings = new ApplicationSettings();
+            using (System.Windows.Forms.Form listener = new System.Windows.Forms.Form())
+            {
+                settings.changed += (sender, e) => listener.Text = "changed";
+                new BinaryFormatter().Serialize(Stream.Null, settings);
             }
         }
 
