@@ -22,9 +22,9 @@ namespace WelnoNix.Controls.Wpf
             measurement = _measurement;
             mControl = control;
             // Subscribes to the control for the window's lifetime so it refreshes on every
-            // measurement change; nothing here unsubscribes, so the control keeps the window
-            // referenced after it closes.
+            // measurement change, and unsubscribes when it closes, so the control lets it go.
             mControl.mChanged += new MeasurementChangedEventHandler(control_mChanged);
+            Closed += delegate { mControl.mChanged -= new MeasurementChangedEventHandler(control_mChanged); };
             colorSystem = cSystem;
 
 
