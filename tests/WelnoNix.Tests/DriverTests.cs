@@ -32,6 +32,23 @@ namespace WelnoNix.Tests
             return licence;
         }
 
+        /// <summary>
+        /// Runs the action with a culture whose decimal separator is a comma.
+        /// </summary>
+        private static void UnderCommaCulture(Action action)
+        {
+            CultureInfo culture = Thread.CurrentThread.CurrentCulture;
+            Thread.CurrentThread.CurrentCulture = new CultureInfo("de-DE");
+            try
+            {
+                action();
+            }
+            finally
+            {
+                Thread.CurrentThread.CurrentCulture = culture;
+            }
+        }
+
         private static void AssertReading(double x, double y, double Y, xyY reading)
         {
             Assert.Equal(x, reading.XValue, 3);
@@ -78,9 +95,7 @@ namespace WelnoNix.Tests
         [Fact]
         public void PR655AndPR670ReadTheirDeviceUnderACommaCulture()
         {
-            CultureInfo culture = Thread.CurrentThread.CurrentCulture;
-            Thread.CurrentThread.CurrentCulture = new CultureInfo("de-DE");
-            try
+            UnderCommaCulture(() =>
             {
                 foreach (string model in new[] { "pr655", "pr670" })
                 {
@@ -95,11 +110,7 @@ namespace WelnoNix.Tests
                         Assert.Equal(new[] { "PHOTO", "D110", "M", "Q" }, device.Received(4));
                     }
                 }
-            }
-            finally
-            {
-                Thread.CurrentThread.CurrentCulture = culture;
-            }
+            });
         }
 
         [Fact]
@@ -121,7 +132,7 @@ namespace WelnoNix.Tests
         }
 
         [Fact]
-        public void Dtp94ReadsItsLibrary()
+        public void Dtp94ReadsItsLibraryUnderACommaCulture()
         {
             Environment.SetEnvironmentVariable("WELNONIX_DTP94_SERIAL", "94001");
             Environment.SetEnvironmentVariable("WELNONIX_DTP94_XYY", "0.3127 0.329 21.8");
@@ -130,7 +141,7 @@ namespace WelnoNix.Tests
             Assert.True(meter.IsConnected());
             Assert.Equal("94001", meter.GetSerialNumber());
             Assert.Equal("True", meter.Calibrate());
-            AssertReading(0.3127, 0.329, 21.8, meter.TriggerMeasurement(MeasurementType.Single, ColorLib.White));
+            UnderCommaCulture(() => AssertReading(0.3127, 0.329, 21.8, meter.TriggerMeasurement(MeasurementType.Single, ColorLib.White)));
             meter.Disconnect();
             Assert.False(meter.IsConnected());
         }
