@@ -12,7 +12,8 @@ namespace WelnoNix.Controls
 {
     /// <summary>
     /// Dialog that edits the caller's SerialPort in place. Apply copies the control's settings onto
-    /// that same object; Test tries them on a port of its own, so Cancel leaves the caller's as it was.
+    /// that same object; Test tries them on a port of its own, so Cancel leaves the caller's port
+    /// as it was.
     /// </summary>
     public class frmSerialPort : Form
     {
