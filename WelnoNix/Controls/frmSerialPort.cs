@@ -63,62 +63,62 @@ namespace WelnoNix.Controls
         private void btnTest_Click(object sender, EventArgs e)
         {
             // The test's own port, not the caller's.
-            SerialPort serialPort = new SerialPort();
-            serialPort.BaudRate = serialPortControl1.GetSerialPort().BaudRate;
-            serialPort.Parity = serialPortControl1.GetSerialPort().Parity;
-            serialPort.PortName = serialPortControl1.GetSerialPort().PortName;
-            serialPort.DataBits = serialPortControl1.GetSerialPort().DataBits;
-            serialPort.StopBits = serialPortControl1.GetSerialPort().StopBits;
+            SerialPort testPort = new SerialPort();
+            testPort.BaudRate = serialPortControl1.GetSerialPort().BaudRate;
+            testPort.Parity = serialPortControl1.GetSerialPort().Parity;
+            testPort.PortName = serialPortControl1.GetSerialPort().PortName;
+            testPort.DataBits = serialPortControl1.GetSerialPort().DataBits;
+            testPort.StopBits = serialPortControl1.GetSerialPort().StopBits;
             // ReadLine waits up to 5000 ms for a newline. On timeout it throws, the outer catch
             // logs "Failure", and finally closes the port.
-            serialPort.ReadTimeout = 5000;
+            testPort.ReadTimeout = 5000;
             lbTestLog.Items.Add("Test serial connection to " + tbDevice.Text);
             lbTestLog.Items.Add("Opening Port");
             try
             {
-                serialPort.Open();
+                testPort.Open();
                 lbTestLog.Items.Add("Success");
                 lbTestLog.Items.Add("Getting Serial Number");
                 if (signalGenerator.GetType() == typeof(Hdg4000))
                 {
                     // WriteLine appends the port's own NewLine after this text, so two line
                     // endings follow the command.
-                    serialPort.WriteLine("Ver?" + Environment.NewLine);
-                    lbTestLog.Items.Add(serialPort.ReadLine());
+                    testPort.WriteLine("Ver?" + Environment.NewLine);
+                    lbTestLog.Items.Add(testPort.ReadLine());
                 }
                 else if (signalGenerator.GetType() == typeof(Hdg3000))
                 {
-                    serialPort.WriteLine("Ver?" + Environment.NewLine);
-                    lbTestLog.Items.Add(serialPort.ReadLine());
+                    testPort.WriteLine("Ver?" + Environment.NewLine);
+                    lbTestLog.Items.Add(testPort.ReadLine());
                 }
                 else if (signalGenerator.GetType() == typeof(Qd780))
                 {
                     // ReadExisting returns only what is already buffered and does not wait, so the
                     // reply gets the same pause as the VP403's. It can still be empty, and the
                     // inner catch keeps a read error from failing the test.
-                    serialPort.WriteLine("*IDN?" + Environment.NewLine);
+                    testPort.WriteLine("*IDN?" + Environment.NewLine);
                     Thread.Sleep(100);
                     try
                     {
-                        lbTestLog.Items.Add(serialPort.ReadExisting());
+                        lbTestLog.Items.Add(testPort.ReadExisting());
                     }
                     catch{}
                 }
                 else if (signalGenerator.GetType() == typeof(Vp40x))
                 {
-                    serialPort.WriteLine("*IDN?" + Environment.NewLine);
+                    testPort.WriteLine("*IDN?" + Environment.NewLine);
                     // This pause gives the reply time to arrive before ReadExisting.
                     Thread.Sleep(100);
                     try
                     {
-                        lbTestLog.Items.Add(serialPort.ReadExisting());
+                        lbTestLog.Items.Add(testPort.ReadExisting());
                     }
                     catch{}
                 }
                 // Reached whenever nothing threw, even if the reply was empty.
                 lbTestLog.Items.Add("Success");
                 lbTestLog.Items.Add("Closing Port");
-                serialPort.Close();
+                testPort.Close();
                 lbTestLog.Items.Add("Test Successful");
             }
             catch
@@ -127,8 +127,8 @@ namespace WelnoNix.Controls
             }
             finally
             {
-                if (serialPort.IsOpen)
-                    serialPort.Close();
+                if (testPort.IsOpen)
+                    testPort.Close();
             }
         }
         private void btnApply_Click(object sender, EventArgs e)

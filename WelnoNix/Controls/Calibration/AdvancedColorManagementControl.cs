@@ -18,13 +18,13 @@ namespace WelnoNix.Controls.Calibration
     {
         private ElementHost elementHost1;
         private Button btnMeasure;
-        private xyY white;
+        private xyY whiteReading;
 
         public AdvancedColorManagementControl(ref ApplicationSettings appSettings, ref CalibrationSession appSession)
             : base(ref appSettings, ref appSession)
         {
             AdvCmMeasurementControl measurements = new AdvCmMeasurementControl();
-            measurements.selecetedControlChanged += (sender, e) => OnColorChanged(e);
+            measurements.selectedControlChanged += (sender, e) => OnColorChanged(e);
             elementHost1 = new ElementHost { Dock = DockStyle.Fill, Child = measurements };
             btnMeasure = new Button { Dock = DockStyle.Bottom, Text = "Measure" };
             btnMeasure.Click += btnMeasure_Click;
@@ -37,8 +37,8 @@ namespace WelnoNix.Controls.Calibration
             AdvCmMeasurementControl measurements = (AdvCmMeasurementControl)elementHost1.Child;
             xyY reading = Measure(measurements.SelectedColor);
             if (measurements.SelectedColor == ColorLib.White)
-                white = reading;
-            reading.White = white;
+                whiteReading = reading;
+            reading.White = whiteReading;
             measurements.SetMeasurement(reading);
             measurements.Advance();
         }

@@ -141,7 +141,7 @@ namespace WelnoNix.Controls.Calibration
             double dE = 0;
             // Any colour without a case below, White included, is compared against this zero
             // reference.
-            xyY reference = (new xyY(0, 0, 0));
+            xyY reference = new xyY(0, 0, 0);
             // SMPTEC stays the reference when the colour system setting matches none of the cases
             // below.
             ColorDefinitionBase defaultReference = new SMPTEC();
@@ -277,8 +277,7 @@ namespace WelnoNix.Controls.Calibration
                     var l = new XyyCollection();
                     for (var i = 1; i <= settings.MCluster; i++)
                     {
-                        xyY encoded = settings.Meters[settings.SelectedMeter].TriggerMeasurement(MeasurementType.Normal, sColor);
-                        l.Add(encoded);
+                        l.Add(settings.Meters[settings.SelectedMeter].TriggerMeasurement(MeasurementType.Normal, sColor));
                     }
                     if (settings.MSmoothing == SmoothingMethod.Median)
                         m = l.Median();
@@ -351,8 +350,7 @@ namespace WelnoNix.Controls.Calibration
                 var l = new XyyCollection();
                 for (var i = 1; i <= settings.MCluster; i++)
                 {
-                    xyY encoded = settings.Meters[settings.SelectedMeter].TriggerMeasurement(MeasurementType.Continuous, selectedColor);
-                    l.Add(encoded);
+                    l.Add(settings.Meters[settings.SelectedMeter].TriggerMeasurement(MeasurementType.Continuous, selectedColor));
                 }
                 if (settings.MSmoothing == SmoothingMethod.Median)
                     m = l.Median();
@@ -392,7 +390,7 @@ namespace WelnoNix.Controls.Calibration
             // Exceptions thrown in DoWork arrive here on the UI thread. A plain cancellation shows
             // nothing.
             if (e.Error != null)
-                MessageBox.Show((e.Error.Message));
+                MessageBox.Show(e.Error.Message);
         }
         /// <summary>
         /// Called when background process is triggered

@@ -97,12 +97,12 @@ namespace WelnoNix.Controls.Calibration
                 this.magentaError = ((this.magenta.GetLuv().Hue - this.RgbRef1.Magenta.GetLuv().Hue) / 60) * 100;
 
                 //Send the result to the controll
-                ((FxColorDecoder)this.elementHost2.Child).SetColorReading(this.redError, ColorLib.Red);
-                ((FxColorDecoder)this.elementHost2.Child).SetColorReading(this.greenError, ColorLib.Green);
-                ((FxColorDecoder)this.elementHost2.Child).SetColorReading(this.blueError, ColorLib.Blue);
-                ((FxColorDecoder)this.elementHost2.Child).SetColorReading(this.yellowError, ColorLib.Yellow);
-                ((FxColorDecoder)this.elementHost2.Child).SetColorReading(this.cyanError, ColorLib.Cyan);
-                ((FxColorDecoder)this.elementHost2.Child).SetColorReading(this.magentaError, ColorLib.Magenta);
+                this.colorDecoder1.SetColorReading(this.redError, ColorLib.Red);
+                this.colorDecoder1.SetColorReading(this.greenError, ColorLib.Green);
+                this.colorDecoder1.SetColorReading(this.blueError, ColorLib.Blue);
+                this.colorDecoder1.SetColorReading(this.yellowError, ColorLib.Yellow);
+                this.colorDecoder1.SetColorReading(this.cyanError, ColorLib.Cyan);
+                this.colorDecoder1.SetColorReading(this.magentaError, ColorLib.Magenta);
             }
         }
         #endregion
@@ -202,25 +202,25 @@ namespace WelnoNix.Controls.Calibration
             switch (this.selectedColor)
             {
                 case ColorLib.Red:
-                    ((FxColorMeasurementPanel)this.elementHost1.Child).SetMeasurement(this.red, ColorLib.Red, this.settings.Lum);
+                    this.colorMeasurementPanel1.SetMeasurement(this.red, ColorLib.Red, this.settings.Lum);
                     break;
                 case ColorLib.Green:
-                    ((FxColorMeasurementPanel)this.elementHost1.Child).SetMeasurement(this.green, ColorLib.Green, this.settings.Lum);
+                    this.colorMeasurementPanel1.SetMeasurement(this.green, ColorLib.Green, this.settings.Lum);
                     break;
                 case ColorLib.Blue:
-                    ((FxColorMeasurementPanel)this.elementHost1.Child).SetMeasurement(this.blue, ColorLib.Blue, this.settings.Lum);
+                    this.colorMeasurementPanel1.SetMeasurement(this.blue, ColorLib.Blue, this.settings.Lum);
                     break;
                 case ColorLib.Yellow:
-                    ((FxColorMeasurementPanel)this.elementHost1.Child).SetMeasurement(this.yellow, ColorLib.Yellow, this.settings.Lum);
+                    this.colorMeasurementPanel1.SetMeasurement(this.yellow, ColorLib.Yellow, this.settings.Lum);
                     break;
                 case ColorLib.Cyan:
-                    ((FxColorMeasurementPanel)this.elementHost1.Child).SetMeasurement(this.cyan, ColorLib.Cyan, this.settings.Lum);
+                    this.colorMeasurementPanel1.SetMeasurement(this.cyan, ColorLib.Cyan, this.settings.Lum);
                     break;
                 case ColorLib.Magenta:
-                    ((FxColorMeasurementPanel)this.elementHost1.Child).SetMeasurement(this.magenta, ColorLib.Magenta, this.settings.Lum);
+                    this.colorMeasurementPanel1.SetMeasurement(this.magenta, ColorLib.Magenta, this.settings.Lum);
                     break;
                 case ColorLib.White:
-                    ((FxColorMeasurementPanel)this.elementHost1.Child).SetMeasurement(this.white, ColorLib.White, this.settings.Lum);
+                    this.colorMeasurementPanel1.SetMeasurement(this.white, ColorLib.White, this.settings.Lum);
                     break;
             }
         }
@@ -234,7 +234,7 @@ namespace WelnoNix.Controls.Calibration
             // so the chart always shows the full set.
             ColorValuePair p = new ColorValuePair(this.redError, this.greenError, this.blueError,
                 this.yellowError, this.cyanError, this.magentaError);
-            ((FxColorDecoder)this.elementHost2.Child).SetColorReading(p);
+            this.colorDecoder1.SetColorReading(p);
         }
         #endregion
 
@@ -274,7 +274,7 @@ namespace WelnoNix.Controls.Calibration
                         this.red = this.color;
 
                         //Render the result in the xyY panel
-                        ((FxColorMeasurementPanel)this.elementHost1.Child).SetMeasurement(this.red, ColorLib.Red, this.settings.Lum);
+                        this.colorMeasurementPanel1.SetMeasurement(this.red, ColorLib.Red, this.settings.Lum);
 
                         //Enable the next measurement button
                         if (!this.rbGreen.Enabled)
@@ -304,7 +304,7 @@ namespace WelnoNix.Controls.Calibration
                         this.green = this.color;
 
                         //Render the result in the xyY panel
-                        ((FxColorMeasurementPanel)this.elementHost1.Child).SetMeasurement(this.green, ColorLib.Green, this.settings.Lum);
+                        this.colorMeasurementPanel1.SetMeasurement(this.green, ColorLib.Green, this.settings.Lum);
 
                         //Enable the next measurement button
                         if (!this.rbBlue.Enabled)
@@ -330,7 +330,7 @@ namespace WelnoNix.Controls.Calibration
                         this.blue = this.color;
 
                         //Render the result in the xyY panel
-                        ((FxColorMeasurementPanel)this.elementHost1.Child).SetMeasurement(this.blue, ColorLib.Blue, this.settings.Lum);
+                        this.colorMeasurementPanel1.SetMeasurement(this.blue, ColorLib.Blue, this.settings.Lum);
 
                         //Enable the next measurement button
                         if (!this.rbYellow.Enabled)
@@ -356,7 +356,7 @@ namespace WelnoNix.Controls.Calibration
                         this.yellow = this.color;
 
                         //Render the result in the xyY panel
-                        ((FxColorMeasurementPanel)this.elementHost1.Child).SetMeasurement(this.yellow, ColorLib.Yellow, this.settings.Lum);
+                        this.colorMeasurementPanel1.SetMeasurement(this.yellow, ColorLib.Yellow, this.settings.Lum);
 
                         //Enable the next measurement button
                         if (!this.rbCyan.Enabled)
@@ -382,7 +382,7 @@ namespace WelnoNix.Controls.Calibration
                         this.cyan = this.color;
 
                         //Render the result in the xyY panel
-                        ((FxColorMeasurementPanel)this.elementHost1.Child).SetMeasurement(this.cyan, ColorLib.Cyan, this.settings.Lum);
+                        this.colorMeasurementPanel1.SetMeasurement(this.cyan, ColorLib.Cyan, this.settings.Lum);
 
                         //Enable the next measurement button
                         if (!this.rbMagenta.Enabled)
@@ -408,7 +408,7 @@ namespace WelnoNix.Controls.Calibration
                         this.magenta = this.color;
 
                         //Render the result in the xyY panel
-                        ((FxColorMeasurementPanel)this.elementHost1.Child).SetMeasurement(this.magenta, ColorLib.Magenta, this.settings.Lum);
+                        this.colorMeasurementPanel1.SetMeasurement(this.magenta, ColorLib.Magenta, this.settings.Lum);
 
                         //Enable the continuous checkbox
                         this.cbContinuous.Enabled = true;
@@ -447,7 +447,7 @@ namespace WelnoNix.Controls.Calibration
                 }
 
                 //Render the result in the xyY panel
-                ((FxColorMeasurementPanel)this.elementHost1.Child).SetMeasurement(this.white, ColorLib.White, this.settings.Lum);
+                this.colorMeasurementPanel1.SetMeasurement(this.white, ColorLib.White, this.settings.Lum);
 
                 //Calculate the color errors
                 this.Calculate();
@@ -569,21 +569,21 @@ namespace WelnoNix.Controls.Calibration
             this.magentaError = 0;
 
             //send the reset to the xyY control
-            ((FxColorMeasurementPanel)this.elementHost1.Child).SetMeasurement(this.white, ColorLib.White, this.settings.Lum);
-            ((FxColorMeasurementPanel)this.elementHost1.Child).SetMeasurement(this.red, ColorLib.Red, this.settings.Lum);
-            ((FxColorMeasurementPanel)this.elementHost1.Child).SetMeasurement(this.green, ColorLib.Green, this.settings.Lum);
-            ((FxColorMeasurementPanel)this.elementHost1.Child).SetMeasurement(this.blue, ColorLib.Blue, this.settings.Lum);
-            ((FxColorMeasurementPanel)this.elementHost1.Child).SetMeasurement(this.yellow, ColorLib.Yellow, this.settings.Lum);
-            ((FxColorMeasurementPanel)this.elementHost1.Child).SetMeasurement(this.cyan, ColorLib.Cyan, this.settings.Lum);
-            ((FxColorMeasurementPanel)this.elementHost1.Child).SetMeasurement(this.magenta, ColorLib.Magenta, this.settings.Lum);
+            this.colorMeasurementPanel1.SetMeasurement(this.white, ColorLib.White, this.settings.Lum);
+            this.colorMeasurementPanel1.SetMeasurement(this.red, ColorLib.Red, this.settings.Lum);
+            this.colorMeasurementPanel1.SetMeasurement(this.green, ColorLib.Green, this.settings.Lum);
+            this.colorMeasurementPanel1.SetMeasurement(this.blue, ColorLib.Blue, this.settings.Lum);
+            this.colorMeasurementPanel1.SetMeasurement(this.yellow, ColorLib.Yellow, this.settings.Lum);
+            this.colorMeasurementPanel1.SetMeasurement(this.cyan, ColorLib.Cyan, this.settings.Lum);
+            this.colorMeasurementPanel1.SetMeasurement(this.magenta, ColorLib.Magenta, this.settings.Lum);
 
             //Reset the error panel
-            ((FxColorDecoder)this.elementHost2.Child).SetColorReading(this.redError, ColorLib.Red);
-            ((FxColorDecoder)this.elementHost2.Child).SetColorReading(this.greenError, ColorLib.Green);
-            ((FxColorDecoder)this.elementHost2.Child).SetColorReading(this.blueError, ColorLib.Blue);
-            ((FxColorDecoder)this.elementHost2.Child).SetColorReading(this.yellowError, ColorLib.Yellow);
-            ((FxColorDecoder)this.elementHost2.Child).SetColorReading(this.cyanError, ColorLib.Cyan);
-            ((FxColorDecoder)this.elementHost2.Child).SetColorReading(this.magentaError, ColorLib.Magenta);
+            this.colorDecoder1.SetColorReading(this.redError, ColorLib.Red);
+            this.colorDecoder1.SetColorReading(this.greenError, ColorLib.Green);
+            this.colorDecoder1.SetColorReading(this.blueError, ColorLib.Blue);
+            this.colorDecoder1.SetColorReading(this.yellowError, ColorLib.Yellow);
+            this.colorDecoder1.SetColorReading(this.cyanError, ColorLib.Cyan);
+            this.colorDecoder1.SetColorReading(this.magentaError, ColorLib.Magenta);
 
             //Enable the white and presset the rest of the radio buttons
             this.rbWhite.Enabled = true;
@@ -617,21 +617,21 @@ namespace WelnoNix.Controls.Calibration
             base.environment_changed(sender, e);
 
             //refresh all controls
-            ((FxColorMeasurementPanel)this.elementHost1.Child).SetMeasurement(this.white, ColorLib.White, this.settings.Lum);
-            ((FxColorMeasurementPanel)this.elementHost1.Child).SetMeasurement(this.red, ColorLib.Red, this.settings.Lum);
-            ((FxColorMeasurementPanel)this.elementHost1.Child).SetMeasurement(this.green, ColorLib.Green, this.settings.Lum);
-            ((FxColorMeasurementPanel)this.elementHost1.Child).SetMeasurement(this.blue, ColorLib.Blue, this.settings.Lum);
-            ((FxColorMeasurementPanel)this.elementHost1.Child).SetMeasurement(this.yellow, ColorLib.Yellow, this.settings.Lum);
-            ((FxColorMeasurementPanel)this.elementHost1.Child).SetMeasurement(this.cyan, ColorLib.Cyan, this.settings.Lum);
-            ((FxColorMeasurementPanel)this.elementHost1.Child).SetMeasurement(this.magenta, ColorLib.Magenta, this.settings.Lum);
+            this.colorMeasurementPanel1.SetMeasurement(this.white, ColorLib.White, this.settings.Lum);
+            this.colorMeasurementPanel1.SetMeasurement(this.red, ColorLib.Red, this.settings.Lum);
+            this.colorMeasurementPanel1.SetMeasurement(this.green, ColorLib.Green, this.settings.Lum);
+            this.colorMeasurementPanel1.SetMeasurement(this.blue, ColorLib.Blue, this.settings.Lum);
+            this.colorMeasurementPanel1.SetMeasurement(this.yellow, ColorLib.Yellow, this.settings.Lum);
+            this.colorMeasurementPanel1.SetMeasurement(this.cyan, ColorLib.Cyan, this.settings.Lum);
+            this.colorMeasurementPanel1.SetMeasurement(this.magenta, ColorLib.Magenta, this.settings.Lum);
 
             //Refresh the error panel
-            ((FxColorDecoder)this.elementHost2.Child).SetColorReading(this.redError, ColorLib.Red);
-            ((FxColorDecoder)this.elementHost2.Child).SetColorReading(this.greenError, ColorLib.Green);
-            ((FxColorDecoder)this.elementHost2.Child).SetColorReading(this.blueError, ColorLib.Blue);
-            ((FxColorDecoder)this.elementHost2.Child).SetColorReading(this.yellowError, ColorLib.Yellow);
-            ((FxColorDecoder)this.elementHost2.Child).SetColorReading(this.cyanError, ColorLib.Cyan);
-            ((FxColorDecoder)this.elementHost2.Child).SetColorReading(this.magentaError, ColorLib.Magenta);
+            this.colorDecoder1.SetColorReading(this.redError, ColorLib.Red);
+            this.colorDecoder1.SetColorReading(this.greenError, ColorLib.Green);
+            this.colorDecoder1.SetColorReading(this.blueError, ColorLib.Blue);
+            this.colorDecoder1.SetColorReading(this.yellowError, ColorLib.Yellow);
+            this.colorDecoder1.SetColorReading(this.cyanError, ColorLib.Cyan);
+            this.colorDecoder1.SetColorReading(this.magentaError, ColorLib.Magenta);
         }
         #endregion
     }

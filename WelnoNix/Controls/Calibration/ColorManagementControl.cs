@@ -351,22 +351,22 @@ namespace WelnoNix.Controls.Calibration
                 (white != null))
             {
                 //Red
-                ((FxLshGraph)elementHost2.Child).SetColorReading(redLightnessError, redSaturationError, redHueError, redDeltaE, ColorLib.Red);
+                lshGraph1.SetColorReading(redLightnessError, redSaturationError, redHueError, redDeltaE, ColorLib.Red);
 
                 //Green
-                ((FxLshGraph)elementHost2.Child).SetColorReading(greenLightnessError, greenSaturationError, greenHueError, greenDeltaE, ColorLib.Green);
+                lshGraph1.SetColorReading(greenLightnessError, greenSaturationError, greenHueError, greenDeltaE, ColorLib.Green);
 
                 //Blue
-                ((FxLshGraph)elementHost2.Child).SetColorReading(blueLightnessError, blueSaturationError, blueHueError, blueDeltaE, ColorLib.Blue);
+                lshGraph1.SetColorReading(blueLightnessError, blueSaturationError, blueHueError, blueDeltaE, ColorLib.Blue);
 
                 //Yellow
-                ((FxLshGraph)elementHost2.Child).SetColorReading(yellowLightnessError, yellowSaturationError, yellowHueError, yellowDeltaE, ColorLib.Yellow);
+                lshGraph1.SetColorReading(yellowLightnessError, yellowSaturationError, yellowHueError, yellowDeltaE, ColorLib.Yellow);
 
                 //Cyan
-                ((FxLshGraph)elementHost2.Child).SetColorReading(cyanLightnessError, cyanSaturationError, cyanHueError, cyanDeltaE, ColorLib.Cyan);
+                lshGraph1.SetColorReading(cyanLightnessError, cyanSaturationError, cyanHueError, cyanDeltaE, ColorLib.Cyan);
 
                 //Magenta
-                ((FxLshGraph)elementHost2.Child).SetColorReading(magentaLightnessError, magentaSaturationError, magentaHueError, magentaDeltaE, ColorLib.Magenta);
+                lshGraph1.SetColorReading(magentaLightnessError, magentaSaturationError, magentaHueError, magentaDeltaE, ColorLib.Magenta);
             }
         }
 
@@ -407,12 +407,13 @@ namespace WelnoNix.Controls.Calibration
                             redSaturationError = ((red.GetLuv().Saturation / RgbRef.Red.GetLuv().Saturation) - 1) * 100;
                             // Hue error is the hue difference scaled so that 60 degrees equals
                             // 100, e.g. a hue 6 degrees above the reference gives (6/60) * 100 =
-                            // 10. There is no wrap at 0/360.
+                            // 10. Red's difference is wrapped into -180..180, as its reference
+                            // lies near 0/360.
                             redHueError = (((red.GetLuv().Hue - RgbRef.Red.GetLuv().Hue + 540) % 360 - 180) / 60) * 100;
                             redDeltaE = CalculateDeltaE(color, ColorLib.Red);
                         }
 
-                        ((FxColorMeasurementPanel)elementHost1.Child).SetMeasurement(red, ColorLib.Red, settings.Lum);
+                        colorMeasurementPanel1.SetMeasurement(red, ColorLib.Red, settings.Lum);
 
                         // Enable green
                         if (rbGreen.Enabled == false)
@@ -450,7 +451,7 @@ namespace WelnoNix.Controls.Calibration
                             greenDeltaE = CalculateDeltaE(color, ColorLib.Green);
                         }
 
-                        ((FxColorMeasurementPanel)elementHost1.Child).SetMeasurement(green, ColorLib.Green, settings.Lum);
+                        colorMeasurementPanel1.SetMeasurement(green, ColorLib.Green, settings.Lum);
 
                         // Enable blue                
                         if (rbBlue.Enabled == false)
@@ -483,7 +484,7 @@ namespace WelnoNix.Controls.Calibration
                             blueDeltaE = CalculateDeltaE(color, ColorLib.Blue);
                         }
 
-                        ((FxColorMeasurementPanel)elementHost1.Child).SetMeasurement(blue, ColorLib.Blue, settings.Lum);
+                        colorMeasurementPanel1.SetMeasurement(blue, ColorLib.Blue, settings.Lum);
 
                         // Enable yellow                
                         if (rbYellow.Enabled == false)
@@ -515,7 +516,7 @@ namespace WelnoNix.Controls.Calibration
                             yellowDeltaE = CalculateDeltaE(color, ColorLib.Yellow);
                         }
 
-                        ((FxColorMeasurementPanel)elementHost1.Child).SetMeasurement(yellow, ColorLib.Yellow, settings.Lum);
+                        colorMeasurementPanel1.SetMeasurement(yellow, ColorLib.Yellow, settings.Lum);
 
                         // Enable cyan                
                         if (rbCyan.Enabled == false)
@@ -547,7 +548,7 @@ namespace WelnoNix.Controls.Calibration
                             cyanDeltaE = CalculateDeltaE(color, ColorLib.Cyan);
                         }
 
-                        ((FxColorMeasurementPanel)elementHost1.Child).SetMeasurement(cyan, ColorLib.Cyan, settings.Lum);
+                        colorMeasurementPanel1.SetMeasurement(cyan, ColorLib.Cyan, settings.Lum);
 
                         // Enable magenta                
                         if (rbMagenta.Enabled == false)
@@ -579,7 +580,7 @@ namespace WelnoNix.Controls.Calibration
                             magentaDeltaE = CalculateDeltaE(color, ColorLib.Magenta);
                         }
 
-                        ((FxColorMeasurementPanel)elementHost1.Child).SetMeasurement(magenta, ColorLib.Magenta, settings.Lum);
+                        colorMeasurementPanel1.SetMeasurement(magenta, ColorLib.Magenta, settings.Lum);
 
                         // Enable continuous
                         cbContinuous.Enabled = true;
@@ -604,7 +605,7 @@ namespace WelnoNix.Controls.Calibration
                         if (cyan != null) { cyan.White = color; }
                         if (magenta != null) { magenta.White = color; }
 
-                        ((FxColorMeasurementPanel)elementHost1.Child).SetMeasurement(white, ColorLib.White, settings.Lum);
+                        colorMeasurementPanel1.SetMeasurement(white, ColorLib.White, settings.Lum);
 
                         //red
                         if (rbRed.Enabled == false)
@@ -879,22 +880,22 @@ namespace WelnoNix.Controls.Calibration
             switch (selectedColor)
             {
                 case ColorLib.Red:
-                    ((FxColorMeasurementPanel)elementHost1.Child).SetMeasurement(red, ColorLib.Red, settings.Lum);
+                    colorMeasurementPanel1.SetMeasurement(red, ColorLib.Red, settings.Lum);
                     break;
                 case ColorLib.Green:
-                    ((FxColorMeasurementPanel)elementHost1.Child).SetMeasurement(green, ColorLib.Green, settings.Lum);
+                    colorMeasurementPanel1.SetMeasurement(green, ColorLib.Green, settings.Lum);
                     break;
                 case ColorLib.Blue:
-                    ((FxColorMeasurementPanel)elementHost1.Child).SetMeasurement(blue, ColorLib.Blue, settings.Lum);
+                    colorMeasurementPanel1.SetMeasurement(blue, ColorLib.Blue, settings.Lum);
                     break;
                 case ColorLib.Yellow:
-                    ((FxColorMeasurementPanel)elementHost1.Child).SetMeasurement(yellow, ColorLib.Yellow, settings.Lum);
+                    colorMeasurementPanel1.SetMeasurement(yellow, ColorLib.Yellow, settings.Lum);
                     break;
                 case ColorLib.Cyan:
-                    ((FxColorMeasurementPanel)elementHost1.Child).SetMeasurement(cyan, ColorLib.Cyan, settings.Lum);
+                    colorMeasurementPanel1.SetMeasurement(cyan, ColorLib.Cyan, settings.Lum);
                     break;
                 case ColorLib.Magenta:
-                    ((FxColorMeasurementPanel)elementHost1.Child).SetMeasurement(magenta, ColorLib.Magenta, settings.Lum);
+                    colorMeasurementPanel1.SetMeasurement(magenta, ColorLib.Magenta, settings.Lum);
                     break;
             }
         }
@@ -905,22 +906,22 @@ namespace WelnoNix.Controls.Calibration
         protected override void UpdateGraph()
         {
             //Red
-            ((FxLshGraph)elementHost2.Child).SetColorReading(redLightnessError, redSaturationError, redHueError, redDeltaE, ColorLib.Red);
+            lshGraph1.SetColorReading(redLightnessError, redSaturationError, redHueError, redDeltaE, ColorLib.Red);
 
             //Green
-            ((FxLshGraph)elementHost2.Child).SetColorReading(greenLightnessError, greenSaturationError, greenHueError, greenDeltaE, ColorLib.Green);
+            lshGraph1.SetColorReading(greenLightnessError, greenSaturationError, greenHueError, greenDeltaE, ColorLib.Green);
 
             //Blue
-            ((FxLshGraph)elementHost2.Child).SetColorReading(blueLightnessError, blueSaturationError, blueHueError, blueDeltaE, ColorLib.Blue);
+            lshGraph1.SetColorReading(blueLightnessError, blueSaturationError, blueHueError, blueDeltaE, ColorLib.Blue);
 
             //Yellow
-            ((FxLshGraph)elementHost2.Child).SetColorReading(yellowLightnessError, yellowSaturationError, yellowHueError, yellowDeltaE, ColorLib.Yellow);
+            lshGraph1.SetColorReading(yellowLightnessError, yellowSaturationError, yellowHueError, yellowDeltaE, ColorLib.Yellow);
 
             //Cyan
-            ((FxLshGraph)elementHost2.Child).SetColorReading(cyanLightnessError, cyanSaturationError, cyanHueError, cyanDeltaE, ColorLib.Cyan);
+            lshGraph1.SetColorReading(cyanLightnessError, cyanSaturationError, cyanHueError, cyanDeltaE, ColorLib.Cyan);
 
             //Magenta
-            ((FxLshGraph)elementHost2.Child).SetColorReading(magentaLightnessError, magentaSaturationError, magentaHueError, magentaDeltaE, ColorLib.Magenta);
+            lshGraph1.SetColorReading(magentaLightnessError, magentaSaturationError, magentaHueError, magentaDeltaE, ColorLib.Magenta);
         }
 
         private void btnReset_Click(object sender, EventArgs e)
@@ -972,30 +973,30 @@ namespace WelnoNix.Controls.Calibration
             #region " Update Panels "
 
             //Red
-            ((FxLshGraph)elementHost2.Child).SetColorReading(redLightnessError, redSaturationError, redHueError, redDeltaE, ColorLib.Red);
+            lshGraph1.SetColorReading(redLightnessError, redSaturationError, redHueError, redDeltaE, ColorLib.Red);
 
             //Green
-            ((FxLshGraph)elementHost2.Child).SetColorReading(greenLightnessError, greenSaturationError, greenHueError, greenDeltaE, ColorLib.Green);
+            lshGraph1.SetColorReading(greenLightnessError, greenSaturationError, greenHueError, greenDeltaE, ColorLib.Green);
 
             //Blue
-            ((FxLshGraph)elementHost2.Child).SetColorReading(blueLightnessError, blueSaturationError, blueHueError, blueDeltaE, ColorLib.Blue);
+            lshGraph1.SetColorReading(blueLightnessError, blueSaturationError, blueHueError, blueDeltaE, ColorLib.Blue);
 
             //Yellow
-            ((FxLshGraph)elementHost2.Child).SetColorReading(yellowLightnessError, yellowSaturationError, yellowHueError, yellowDeltaE, ColorLib.Yellow);
+            lshGraph1.SetColorReading(yellowLightnessError, yellowSaturationError, yellowHueError, yellowDeltaE, ColorLib.Yellow);
 
             //Cyan
-            ((FxLshGraph)elementHost2.Child).SetColorReading(cyanLightnessError, cyanSaturationError, cyanHueError, cyanDeltaE, ColorLib.Cyan);
+            lshGraph1.SetColorReading(cyanLightnessError, cyanSaturationError, cyanHueError, cyanDeltaE, ColorLib.Cyan);
 
             //Magenta
-            ((FxLshGraph)elementHost2.Child).SetColorReading(magentaLightnessError, magentaSaturationError, magentaHueError, magentaDeltaE, ColorLib.Magenta);
+            lshGraph1.SetColorReading(magentaLightnessError, magentaSaturationError, magentaHueError, magentaDeltaE, ColorLib.Magenta);
 
-            ((FxColorMeasurementPanel)elementHost1.Child).SetMeasurement(white, ColorLib.White, settings.Lum);
-            ((FxColorMeasurementPanel)elementHost1.Child).SetMeasurement(red, ColorLib.Red, settings.Lum);
-            ((FxColorMeasurementPanel)elementHost1.Child).SetMeasurement(green, ColorLib.Green, settings.Lum);
-            ((FxColorMeasurementPanel)elementHost1.Child).SetMeasurement(blue, ColorLib.Blue, settings.Lum);
-            ((FxColorMeasurementPanel)elementHost1.Child).SetMeasurement(yellow, ColorLib.Yellow, settings.Lum);
-            ((FxColorMeasurementPanel)elementHost1.Child).SetMeasurement(cyan, ColorLib.Cyan, settings.Lum);
-            ((FxColorMeasurementPanel)elementHost1.Child).SetMeasurement(magenta, ColorLib.Magenta, settings.Lum);
+            colorMeasurementPanel1.SetMeasurement(white, ColorLib.White, settings.Lum);
+            colorMeasurementPanel1.SetMeasurement(red, ColorLib.Red, settings.Lum);
+            colorMeasurementPanel1.SetMeasurement(green, ColorLib.Green, settings.Lum);
+            colorMeasurementPanel1.SetMeasurement(blue, ColorLib.Blue, settings.Lum);
+            colorMeasurementPanel1.SetMeasurement(yellow, ColorLib.Yellow, settings.Lum);
+            colorMeasurementPanel1.SetMeasurement(cyan, ColorLib.Cyan, settings.Lum);
+            colorMeasurementPanel1.SetMeasurement(magenta, ColorLib.Magenta, settings.Lum);
 
             #endregion
 
@@ -1034,30 +1035,30 @@ namespace WelnoNix.Controls.Calibration
             magentaDeltaE = CalculateDeltaE(magenta, ColorLib.Magenta);
 
             //Red
-            ((FxLshGraph)elementHost2.Child).SetColorReading(redLightnessError, redSaturationError, redHueError, redDeltaE, ColorLib.Red);
+            lshGraph1.SetColorReading(redLightnessError, redSaturationError, redHueError, redDeltaE, ColorLib.Red);
 
             //Green
-            ((FxLshGraph)elementHost2.Child).SetColorReading(greenLightnessError, greenSaturationError, greenHueError, greenDeltaE, ColorLib.Green);
+            lshGraph1.SetColorReading(greenLightnessError, greenSaturationError, greenHueError, greenDeltaE, ColorLib.Green);
 
             //Blue
-            ((FxLshGraph)elementHost2.Child).SetColorReading(blueLightnessError, blueSaturationError, blueHueError, blueDeltaE, ColorLib.Blue);
+            lshGraph1.SetColorReading(blueLightnessError, blueSaturationError, blueHueError, blueDeltaE, ColorLib.Blue);
 
             //Yellow
-            ((FxLshGraph)elementHost2.Child).SetColorReading(yellowLightnessError, yellowSaturationError, yellowHueError, yellowDeltaE, ColorLib.Yellow);
+            lshGraph1.SetColorReading(yellowLightnessError, yellowSaturationError, yellowHueError, yellowDeltaE, ColorLib.Yellow);
 
             //Cyan
-            ((FxLshGraph)elementHost2.Child).SetColorReading(cyanLightnessError, cyanSaturationError, cyanHueError, cyanDeltaE, ColorLib.Cyan);
+            lshGraph1.SetColorReading(cyanLightnessError, cyanSaturationError, cyanHueError, cyanDeltaE, ColorLib.Cyan);
 
             //Magenta
-            ((FxLshGraph)elementHost2.Child).SetColorReading(magentaLightnessError, magentaSaturationError, magentaHueError, magentaDeltaE, ColorLib.Magenta);
+            lshGraph1.SetColorReading(magentaLightnessError, magentaSaturationError, magentaHueError, magentaDeltaE, ColorLib.Magenta);
 
-            ((FxColorMeasurementPanel)elementHost1.Child).SetMeasurement(white, ColorLib.White, settings.Lum);
-            ((FxColorMeasurementPanel)elementHost1.Child).SetMeasurement(red, ColorLib.Red, settings.Lum);
-            ((FxColorMeasurementPanel)elementHost1.Child).SetMeasurement(green, ColorLib.Green, settings.Lum);
-            ((FxColorMeasurementPanel)elementHost1.Child).SetMeasurement(blue, ColorLib.Blue, settings.Lum);
-            ((FxColorMeasurementPanel)elementHost1.Child).SetMeasurement(yellow, ColorLib.Yellow, settings.Lum);
-            ((FxColorMeasurementPanel)elementHost1.Child).SetMeasurement(cyan, ColorLib.Cyan, settings.Lum);
-            ((FxColorMeasurementPanel)elementHost1.Child).SetMeasurement(magenta, ColorLib.Magenta, settings.Lum);
+            colorMeasurementPanel1.SetMeasurement(white, ColorLib.White, settings.Lum);
+            colorMeasurementPanel1.SetMeasurement(red, ColorLib.Red, settings.Lum);
+            colorMeasurementPanel1.SetMeasurement(green, ColorLib.Green, settings.Lum);
+            colorMeasurementPanel1.SetMeasurement(blue, ColorLib.Blue, settings.Lum);
+            colorMeasurementPanel1.SetMeasurement(yellow, ColorLib.Yellow, settings.Lum);
+            colorMeasurementPanel1.SetMeasurement(cyan, ColorLib.Cyan, settings.Lum);
+            colorMeasurementPanel1.SetMeasurement(magenta, ColorLib.Magenta, settings.Lum);
         }
     }
 }

@@ -344,7 +344,7 @@ namespace WelnoNix.Controls.Calibration
 			this.btnMeasure.TabIndex = 10;
 			this.btnMeasure.Text = "Measure";
 			this.btnMeasure.UseVisualStyleBackColor = true;
-			this.btnMeasure.Click += new System.EventHandler(this.bntnCalculate_Click);
+			this.btnMeasure.Click += new System.EventHandler(this.btnMeasure_Click);
 			// 
 			// rb20
 			// 
@@ -470,7 +470,7 @@ namespace WelnoNix.Controls.Calibration
 			rb100.CheckedChanged += new EventHandler(this.ColorRadioButton_CheckedChanged);
 		}
 
-		private void bntnCalculate_Click(object sender, System.EventArgs e)
+		private void btnMeasure_Click(object sender, System.EventArgs e)
 		{
 			if (!cbContinuous.Checked && !ContinuousActive) 
 			{
@@ -660,18 +660,18 @@ namespace WelnoNix.Controls.Calibration
 					}
 					// The target gamma is read from the panel just before it is used, so a changed
 					// selection applies to this reading and to the target line.
-					this.tGamma = ((FxGammaMeasurementPanel)(this.elementHost2.Child)).GetSelectedGamma();
+					this.tGamma = this.gammaMeasurementPanel1.GetSelectedGamma();
 
 					// Only the 100% reading sets whiteY; lower steps are measured against the last
 					// stored white. Any step measured before 100% after a reset uses whiteY = 0.
 					if(brightness ==1)
 						whiteY = tColor.YyValue;
-					Gamma tGamma = new Gamma(tColor.YyValue, this.tGamma, brightness, whiteY);
+					Gamma measured = new Gamma(tColor.YyValue, this.tGamma, brightness, whiteY);
 					// Removing by brightness first keeps one entry per level, so measuring a step
 					// again replaces its old value.
-					gammas.Remove(tGamma.Brightness);
-					gammas.Add(tGamma);
-					((FxGammaMeasurementPanel)(this.elementHost2.Child)).SetMeasurement(ref gammas, settings.Lum);
+					gammas.Remove(measured.Brightness);
+					gammas.Add(measured);
+					this.gammaMeasurementPanel1.SetMeasurement(ref gammas, settings.Lum);
 					UpdateChart();
 				
 				}
@@ -699,7 +699,7 @@ namespace WelnoNix.Controls.Calibration
 				btnMeasure.Text = "Stop";
 				// tGamma is captured once at start and then used for every continuous reading
 				// until it stops.
-				tGamma = ((FxGammaMeasurementPanel)(this.elementHost2.Child)).GetSelectedGamma();
+				tGamma = this.gammaMeasurementPanel1.GetSelectedGamma();
 
 				StartBackgroundProcess(ColorLib.White100);
 			}
@@ -822,7 +822,7 @@ namespace WelnoNix.Controls.Calibration
 
 		private void UpdateXyy()
 		{
-			((FxGammaMeasurementPanel)(this.elementHost2.Child)).SetMeasurement(ref gammas, settings.Lum);
+			this.gammaMeasurementPanel1.SetMeasurement(ref gammas, settings.Lum);
 		}
 
 		/// <summary>
@@ -928,7 +928,7 @@ namespace WelnoNix.Controls.Calibration
 			gammas.Add(new Gamma(1e-12, tGamma, .9, whiteY));
 			gammas.Add(new Gamma(1e-12, tGamma, .95, whiteY));
 			gammas.Add(new Gamma(1e-12, tGamma, 1, whiteY));
-			((FxGammaMeasurementPanel)(this.elementHost2.Child)).SetMeasurement(ref gammas, settings.Lum);
+			this.gammaMeasurementPanel1.SetMeasurement(ref gammas, settings.Lum);
 			UpdateChart();
 			// Returns to the initial state, with only 100% selectable and continuous mode locked
 			// until a 100% reading succeeds.

@@ -25,7 +25,7 @@ namespace WelnoNix.Controls.Calibration
         private Fx.FxRawXyY rawXyY1;
         private GroupBox gpMode;
         private CheckBox cbContinuous;
-        private Button btmMeasure;
+        private Button btnMeasure;
         private Button btnHelp;
         private Panel panel1;
         internal RadioButton rbMagenta;
@@ -76,7 +76,7 @@ namespace WelnoNix.Controls.Calibration
         /// The button has three states: take one reading, start a continuous run, or stop the
         /// running one.
         /// </summary>
-        private void btmMeasure_Click(object sender, EventArgs e)
+        private void btnMeasure_Click(object sender, EventArgs e)
         {
             System.Windows.Forms.Cursor.Current = System.Windows.Forms.Cursors.WaitCursor;
             ColorLib color;
@@ -117,7 +117,7 @@ namespace WelnoNix.Controls.Calibration
             if (!cbContinuous.Checked & !ContinuousActive)
             {
                 m = Measure(color);
-                ((Fx.FxRawXyY) elementHost1.Child).UpdateXyY(m, settings.Lum);
+                rawXyY1.UpdateXyY(m, settings.Lum);
                 System.Windows.Forms.Cursor.Current = System.Windows.Forms.Cursors.Default;
             }
             else if (!ContinuousActive & cbContinuous.Checked)
@@ -147,7 +147,7 @@ namespace WelnoNix.Controls.Calibration
 
                 // The same button becomes the stop control; UpdateMeasurementPanel restores its
                 // "Measure" text.
-                btmMeasure.Text = ("Stop");
+                btnMeasure.Text = "Stop";
                 System.Windows.Forms.Cursor.Current = System.Windows.Forms.Cursors.Default;
                 StartBackgroundProcess(color);
             }
@@ -190,7 +190,7 @@ namespace WelnoNix.Controls.Calibration
                 rb90.Enabled = true;
                 rb100.Enabled = true;
 
-                btmMeasure.Text = ("Measure");
+                btnMeasure.Text = "Measure";
             }
         }
 
@@ -244,7 +244,7 @@ namespace WelnoNix.Controls.Calibration
 
         private void UpdateXyy()
         {
-            ((Fx.FxRawXyY) elementHost1.Child).UpdateXyY(color, settings.Lum);
+            rawXyY1.UpdateXyY(color, settings.Lum);
         }
 
         private void btnHelp_Click(object sender, EventArgs e)
@@ -287,7 +287,7 @@ namespace WelnoNix.Controls.Calibration
             this.rb80 = new RadioButton();
             this.rbBlue = new RadioButton();
             this.rb40 = new RadioButton();
-            this.btmMeasure = new Button();
+            this.btnMeasure = new Button();
             this.rb70 = new RadioButton();
             this.rbGreen = new RadioButton();
             this.rb60 = new RadioButton();
@@ -324,7 +324,7 @@ namespace WelnoNix.Controls.Calibration
             this.gpMode.Controls.Add(this.rb80);
             this.gpMode.Controls.Add(this.rbBlue);
             this.gpMode.Controls.Add(this.rb40);
-            this.gpMode.Controls.Add(this.btmMeasure);
+            this.gpMode.Controls.Add(this.btnMeasure);
             this.gpMode.Controls.Add(this.rb70);
             this.gpMode.Controls.Add(this.rbGreen);
             this.gpMode.Controls.Add(this.rb60);
@@ -434,16 +434,16 @@ namespace WelnoNix.Controls.Calibration
             this.rb40.Text = "40%";
             this.rb40.UseVisualStyleBackColor = true;
             // 
-            // btmMeasure
+            // btnMeasure
             // 
-            this.btmMeasure.FlatStyle = FlatStyle.Flat;
-            this.btmMeasure.Location = new System.Drawing.Point(6, 138);
-            this.btmMeasure.Name = "btmMeasure";
-            this.btmMeasure.Size = new System.Drawing.Size(236, 23);
-            this.btmMeasure.TabIndex = 10;
-            this.btmMeasure.Text = "Measure";
-            this.btmMeasure.UseVisualStyleBackColor = true;
-            this.btmMeasure.Click += new EventHandler(this.btmMeasure_Click);
+            this.btnMeasure.FlatStyle = FlatStyle.Flat;
+            this.btnMeasure.Location = new System.Drawing.Point(6, 138);
+            this.btnMeasure.Name = "btnMeasure";
+            this.btnMeasure.Size = new System.Drawing.Size(236, 23);
+            this.btnMeasure.TabIndex = 10;
+            this.btnMeasure.Text = "Measure";
+            this.btnMeasure.UseVisualStyleBackColor = true;
+            this.btnMeasure.Click += new EventHandler(this.btnMeasure_Click);
             // 
             // rb70
             // 

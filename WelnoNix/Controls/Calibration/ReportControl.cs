@@ -1,8 +1,10 @@
+using WelnoNix.ColorScience;
 using WelnoNix.ColorScience.Calculations;
 using WelnoNix.ColorScience.ColorDefinition;
 using WelnoNix.ColorScience.ColorSpace;
 using WelnoNix.IO;
 using WelnoNix.Reports;
+using WelnoNix.Session;
 using WelnoNix.Settings;
 using Microsoft.Reporting.WinForms;
 using System;
@@ -10,8 +12,6 @@ using System.Collections.Generic;
 using System.Drawing.Imaging;
 using System.IO;
 using System.Windows.Forms;
-using pc = WelnoNix.ColorScience;
-using sdm = WelnoNix.Session;
 namespace WelnoNix.Controls.Calibration
 {
     public sealed partial class ReportControl : BaseControl
@@ -24,11 +24,10 @@ namespace WelnoNix.Controls.Calibration
 
         /// <summary>
         /// The settings radio button is hidden in the designer and made visible here when the
-        /// control loads. The value read from settings.BType is not used.
+        /// control loads.
         /// </summary>
         private void ReportControl_Load(object sender, EventArgs e)
         {
-            BuildType myType = settings.BType;
             rbSettings.Visible = true; 
         }
 
@@ -63,7 +62,6 @@ namespace WelnoNix.Controls.Calibration
         {
             reportViewer1.Visible = true;
             reportViewer1.ProcessingMode = ProcessingMode.Local;
-            BuildType myType = settings.BType;
             // Each report file is loaded from the Reports folder under the install path at run
             // time, which replaces the embedded resource set in the designer.
             reportViewer1.LocalReport.ReportPath = ClassSerialiizer.GetInstallPath() + "\\Reports\\SettingsReport.rdlc";
@@ -74,125 +72,125 @@ namespace WelnoNix.Controls.Calibration
             // are disposed with the control, but a new set is created on every run.
             BindingSource myBindingSource = new BindingSource(components);
             ((System.ComponentModel.ISupportInitialize)myBindingSource).BeginInit();
-            myBindingSource.DataSource = typeof(sdm.Person);
+            myBindingSource.DataSource = typeof(Person);
             ((System.ComponentModel.ISupportInitialize)myBindingSource).EndInit();
             ReportDataSource myReportDataSource = new ReportDataSource();
             myReportDataSource.Name = "dsCustomer";
             myReportDataSource.Value = myBindingSource;
             reportViewer1.LocalReport.DataSources.Add(myReportDataSource);
-            List<sdm.Person> myCustomerData = new List<sdm.Person>();
+            List<Person> myCustomerData = new List<Person>();
             // Each data set is a single-item list wrapping one settings object. A null object
             // gives the report one null row.
             myCustomerData.Add(session.Settings.Customer);
             myBindingSource.DataSource = myCustomerData;
             BindingSource myDisplayBindingSource = new BindingSource(components);
             ((System.ComponentModel.ISupportInitialize)myDisplayBindingSource).BeginInit();
-            myDisplayBindingSource.DataSource = typeof(sdm.Display);
+            myDisplayBindingSource.DataSource = typeof(Display);
             ((System.ComponentModel.ISupportInitialize)myDisplayBindingSource).EndInit();
             ReportDataSource myDisplayReportDataSource = new ReportDataSource();
             myDisplayReportDataSource.Name = "dsTv";
             myDisplayReportDataSource.Value = myDisplayBindingSource;
             reportViewer1.LocalReport.DataSources.Add(myDisplayReportDataSource);
-            List<sdm.Display> myDisplayData = new List<sdm.Display>();
+            List<Display> myDisplayData = new List<Display>();
             myDisplayData.Add(session.Settings.Tv);
             myDisplayBindingSource.DataSource = myDisplayData;
             BindingSource myTechBindingSource = new BindingSource(components);
             ((System.ComponentModel.ISupportInitialize)myTechBindingSource).BeginInit();
-            myTechBindingSource.DataSource = typeof(sdm.Person);
+            myTechBindingSource.DataSource = typeof(Person);
             ((System.ComponentModel.ISupportInitialize)myTechBindingSource).EndInit();
             ReportDataSource myTechReportDataSource = new ReportDataSource();
             myTechReportDataSource.Name = "dsTech";
             myTechReportDataSource.Value = myTechBindingSource;
             reportViewer1.LocalReport.DataSources.Add(myTechReportDataSource);
-            List<sdm.Person> myTechData = new List<sdm.Person>();
+            List<Person> myTechData = new List<Person>();
             myTechData.Add(session.Settings.Technician);
             myTechBindingSource.DataSource = myTechData;
             BindingSource myInput1PreBindingSource = new BindingSource(components);
             ((System.ComponentModel.ISupportInitialize)myInput1PreBindingSource).BeginInit();
-            myInput1PreBindingSource.DataSource = typeof(sdm.NormalMode);
+            myInput1PreBindingSource.DataSource = typeof(NormalMode);
             ((System.ComponentModel.ISupportInitialize)myInput1PreBindingSource).EndInit();
             ReportDataSource myInput1PreReportDataSource = new ReportDataSource();
             myInput1PreReportDataSource.Name = "dsNormalInput1Pre";
             myInput1PreReportDataSource.Value = myInput1PreBindingSource;
             reportViewer1.LocalReport.DataSources.Add(myInput1PreReportDataSource);
-            List<sdm.NormalMode> myInput1PreData = new List<sdm.NormalMode>();
+            List<NormalMode> myInput1PreData = new List<NormalMode>();
             myInput1PreData.Add(session.Settings.NormalInput1Pre);
             myInput1PreBindingSource.DataSource = myInput1PreData;
             BindingSource myInput2PreBindingSource = new BindingSource(components);
             ((System.ComponentModel.ISupportInitialize)myInput2PreBindingSource).BeginInit();
-            myInput2PreBindingSource.DataSource = typeof(sdm.NormalMode);
+            myInput2PreBindingSource.DataSource = typeof(NormalMode);
             ((System.ComponentModel.ISupportInitialize)myInput2PreBindingSource).EndInit();
             ReportDataSource myInput2PreReportDataSource = new ReportDataSource();
             myInput2PreReportDataSource.Name = "dsNormalInput2Pre";
             myInput2PreReportDataSource.Value = myInput2PreBindingSource;
             reportViewer1.LocalReport.DataSources.Add(myInput2PreReportDataSource);
-            List<sdm.NormalMode> myInput2PreData = new List<sdm.NormalMode>();
+            List<NormalMode> myInput2PreData = new List<NormalMode>();
             myInput2PreData.Add(session.Settings.NormalInput2Pre);
             myInput2PreBindingSource.DataSource = myInput2PreData;
             BindingSource myInput1PostBindingSource = new BindingSource(components);
             ((System.ComponentModel.ISupportInitialize)myInput1PostBindingSource).BeginInit();
-            myInput1PostBindingSource.DataSource = typeof(sdm.NormalMode);
+            myInput1PostBindingSource.DataSource = typeof(NormalMode);
             ((System.ComponentModel.ISupportInitialize)myInput1PostBindingSource).EndInit();
             ReportDataSource myInput1PostReportDataSource = new ReportDataSource();
             myInput1PostReportDataSource.Name = "dsNormalInput1Post";
             myInput1PostReportDataSource.Value = myInput1PostBindingSource;
             reportViewer1.LocalReport.DataSources.Add(myInput1PostReportDataSource);
-            List<sdm.NormalMode> myInput1PostData = new List<sdm.NormalMode>();
+            List<NormalMode> myInput1PostData = new List<NormalMode>();
             myInput1PostData.Add(session.Settings.NormalInput1Post);
             myInput1PostBindingSource.DataSource = myInput1PostData;
             BindingSource myInput2PostBindingSource = new BindingSource(components);
             ((System.ComponentModel.ISupportInitialize)myInput2PostBindingSource).BeginInit();
-            myInput2PostBindingSource.DataSource = typeof(sdm.NormalMode);
+            myInput2PostBindingSource.DataSource = typeof(NormalMode);
             ((System.ComponentModel.ISupportInitialize)myInput2PostBindingSource).EndInit();
             ReportDataSource myInput2PostReportDataSource = new ReportDataSource();
             myInput2PostReportDataSource.Name = "dsNormalInput2Post";
             myInput2PostReportDataSource.Value = myInput2PostBindingSource;
             reportViewer1.LocalReport.DataSources.Add(myInput2PostReportDataSource);
-            List<sdm.NormalMode> myInput2PostData = new List<sdm.NormalMode>();
+            List<NormalMode> myInput2PostData = new List<NormalMode>();
             myInput2PostData.Add(session.Settings.NormalInput2Post);
             myInput2PostBindingSource.DataSource = myInput2PostData;
             BindingSource myDarkInput1PreBindingSource = new BindingSource(components);
             ((System.ComponentModel.ISupportInitialize)myDarkInput1PreBindingSource).BeginInit();
-            myDarkInput1PreBindingSource.DataSource = typeof(sdm.DarkMode);
+            myDarkInput1PreBindingSource.DataSource = typeof(DarkMode);
             ((System.ComponentModel.ISupportInitialize)myDarkInput1PreBindingSource).EndInit();
             ReportDataSource myDarkInput1PreReportDataSource = new ReportDataSource();
             myDarkInput1PreReportDataSource.Name = "dsDarkInput1Pre";
             myDarkInput1PreReportDataSource.Value = myDarkInput1PreBindingSource;
             reportViewer1.LocalReport.DataSources.Add(myDarkInput1PreReportDataSource);
-            List<sdm.DarkMode> myDarkInput1PreData = new List<sdm.DarkMode>();
+            List<DarkMode> myDarkInput1PreData = new List<DarkMode>();
             myDarkInput1PreData.Add(session.Settings.DarkInput1Pre);
             myDarkInput1PreBindingSource.DataSource = myDarkInput1PreData;
             BindingSource myDarkInput2PreBindingSource = new BindingSource(components);
             ((System.ComponentModel.ISupportInitialize)myDarkInput2PreBindingSource).BeginInit();
-            myDarkInput2PreBindingSource.DataSource = typeof(sdm.DarkMode);
+            myDarkInput2PreBindingSource.DataSource = typeof(DarkMode);
             ((System.ComponentModel.ISupportInitialize)myDarkInput2PreBindingSource).EndInit();
             ReportDataSource myDarkInput2PreReportDataSource = new ReportDataSource();
             myDarkInput2PreReportDataSource.Name = "dsDarkInput2Pre";
             myDarkInput2PreReportDataSource.Value = myDarkInput2PreBindingSource;
             reportViewer1.LocalReport.DataSources.Add(myDarkInput2PreReportDataSource);
-            List<sdm.DarkMode> myDarkInput2PreData = new List<sdm.DarkMode>();
+            List<DarkMode> myDarkInput2PreData = new List<DarkMode>();
             myDarkInput2PreData.Add(session.Settings.DarkInput2Pre);
             myDarkInput2PreBindingSource.DataSource = myDarkInput2PreData;
             BindingSource myDarkInput1PostBindingSource = new BindingSource(components);
             ((System.ComponentModel.ISupportInitialize)myDarkInput1PostBindingSource).BeginInit();
-            myDarkInput1PostBindingSource.DataSource = typeof(sdm.DarkMode);
+            myDarkInput1PostBindingSource.DataSource = typeof(DarkMode);
             ((System.ComponentModel.ISupportInitialize)myDarkInput1PostBindingSource).EndInit();
             ReportDataSource myDarkInput1PostReportDataSource = new ReportDataSource();
             myDarkInput1PostReportDataSource.Name = "dsDarkInput1Post";
             myDarkInput1PostReportDataSource.Value = myDarkInput1PostBindingSource;
             reportViewer1.LocalReport.DataSources.Add(myDarkInput1PostReportDataSource);
-            List<sdm.DarkMode> myDarkInput1PostData = new List<sdm.DarkMode>();
+            List<DarkMode> myDarkInput1PostData = new List<DarkMode>();
             myDarkInput1PostData.Add(session.Settings.DarkInput1Post);
             myDarkInput1PostBindingSource.DataSource = myDarkInput1PostData;
             BindingSource myDarkInput2PostBindingSource = new BindingSource(components);
             ((System.ComponentModel.ISupportInitialize)myDarkInput2PostBindingSource).BeginInit();
-            myDarkInput2PostBindingSource.DataSource = typeof(sdm.DarkMode);
+            myDarkInput2PostBindingSource.DataSource = typeof(DarkMode);
             ((System.ComponentModel.ISupportInitialize)myDarkInput2PostBindingSource).EndInit();
             ReportDataSource myDarkInput2PostReportDataSource = new ReportDataSource();
             myDarkInput2PostReportDataSource.Name = "dsDarkInput2Post";
             myDarkInput2PostReportDataSource.Value = myDarkInput2PostBindingSource;
             reportViewer1.LocalReport.DataSources.Add(myDarkInput2PostReportDataSource);
-            List<sdm.DarkMode> myDarkInput2PostData = new List<sdm.DarkMode>();
+            List<DarkMode> myDarkInput2PostData = new List<DarkMode>();
             myDarkInput2PostData.Add(session.Settings.DarkInput2Post);
             myDarkInput2PostBindingSource.DataSource = myDarkInput2PostData;
             reportViewer1.RefreshReport();
@@ -248,22 +246,22 @@ namespace WelnoNix.Controls.Calibration
             myColorGamut.NormalizedYy = xyy.GetYNormalized();
             myColorGamut.Color = xyy.Color.ToString();
             myColorGamut.DeltaE = xyy.GetDeltaE(settings.ColorSystemSetting, settings.DeltaECalculation);
-            ColorDefinitionBase smpte = new SMPTEC();
+            ColorDefinitionBase standard = new SMPTEC();
             // SMPTEC is the fallback whenever the colour system is not one of the four listed, so
-            // an unknown setting is still compared against SMPTE C and never leaves smpte null.
+            // an unknown setting is still compared against SMPTE C and never leaves standard null.
             switch (settings.ColorSystemSetting)
             {
-                case pc.ColorSystem.DCI:
-                    smpte = new DCI();
+                case ColorSystem.DCI:
+                    standard = new DCI();
                     break;
-                case pc.ColorSystem.PAL:
-                    smpte = new PAL();
+                case ColorSystem.PAL:
+                    standard = new PAL();
                     break;
-                case pc.ColorSystem.Rec709:
-                    smpte = new Rec709();
+                case ColorSystem.Rec709:
+                    standard = new Rec709();
                     break;
-                case pc.ColorSystem.SMPTEC:
-                    smpte = new SMPTEC();
+                case ColorSystem.SMPTEC:
+                    standard = new SMPTEC();
                     break;
                 default:
                     break;
@@ -274,105 +272,105 @@ namespace WelnoNix.Controls.Calibration
             // leaves that earlier value in place.
             switch (settings.DeltaECalculation)
             {
-                case pc.DeltaE.CIE97:
+                case DeltaE.CIE97:
                     // The ifs are independent rather than else-if. A colour matching none of them
                     // leaves DeltaE unchanged.
-                    if (xyy.Color == pc.ColorLib.Red)
-                        myColorGamut.DeltaE = xyy.GetLab().DeltaE94(smpte.Red.GetLab());
-                    if (xyy.Color == pc.ColorLib.Green)
-                        myColorGamut.DeltaE = xyy.GetLab().DeltaE94(smpte.Green.GetLab());
-                    if (xyy.Color == pc.ColorLib.Blue)
-                        myColorGamut.DeltaE = xyy.GetLab().DeltaE94(smpte.Blue.GetLab());
-                    if (xyy.Color == pc.ColorLib.Yellow)
-                        myColorGamut.DeltaE = xyy.GetLab().DeltaE94(smpte.Yellow.GetLab());
-                    if (xyy.Color == pc.ColorLib.Cyan)
-                        myColorGamut.DeltaE = xyy.GetLab().DeltaE94(smpte.Cyan.GetLab());
-                    if (xyy.Color == pc.ColorLib.Magenta)
-                        myColorGamut.DeltaE = xyy.GetLab().DeltaE94(smpte.Magenta.GetLab());
+                    if (xyy.Color == ColorLib.Red)
+                        myColorGamut.DeltaE = xyy.GetLab().DeltaE94(standard.Red.GetLab());
+                    if (xyy.Color == ColorLib.Green)
+                        myColorGamut.DeltaE = xyy.GetLab().DeltaE94(standard.Green.GetLab());
+                    if (xyy.Color == ColorLib.Blue)
+                        myColorGamut.DeltaE = xyy.GetLab().DeltaE94(standard.Blue.GetLab());
+                    if (xyy.Color == ColorLib.Yellow)
+                        myColorGamut.DeltaE = xyy.GetLab().DeltaE94(standard.Yellow.GetLab());
+                    if (xyy.Color == ColorLib.Cyan)
+                        myColorGamut.DeltaE = xyy.GetLab().DeltaE94(standard.Cyan.GetLab());
+                    if (xyy.Color == ColorLib.Magenta)
+                        myColorGamut.DeltaE = xyy.GetLab().DeltaE94(standard.Magenta.GetLab());
                     break;
-                case pc.DeltaE.CIE2000:
-                    if (xyy.Color == pc.ColorLib.Red)
-                        myColorGamut.DeltaE = xyy.GetLab().DeltaE2000(smpte.Red.GetLab());
-                    if (xyy.Color == pc.ColorLib.Green)
-                        myColorGamut.DeltaE = xyy.GetLab().DeltaE2000(smpte.Green.GetLab());
-                    if (xyy.Color == pc.ColorLib.Blue)
-                        myColorGamut.DeltaE = xyy.GetLab().DeltaE2000(smpte.Blue.GetLab());
-                    if (xyy.Color == pc.ColorLib.Yellow)
-                        myColorGamut.DeltaE = xyy.GetLab().DeltaE2000(smpte.Yellow.GetLab());
-                    if (xyy.Color == pc.ColorLib.Cyan)
-                        myColorGamut.DeltaE = xyy.GetLab().DeltaE2000(smpte.Cyan.GetLab());
-                    if (xyy.Color == pc.ColorLib.Magenta)
-                        myColorGamut.DeltaE = xyy.GetLab().DeltaE2000(smpte.Magenta.GetLab());
+                case DeltaE.CIE2000:
+                    if (xyy.Color == ColorLib.Red)
+                        myColorGamut.DeltaE = xyy.GetLab().DeltaE2000(standard.Red.GetLab());
+                    if (xyy.Color == ColorLib.Green)
+                        myColorGamut.DeltaE = xyy.GetLab().DeltaE2000(standard.Green.GetLab());
+                    if (xyy.Color == ColorLib.Blue)
+                        myColorGamut.DeltaE = xyy.GetLab().DeltaE2000(standard.Blue.GetLab());
+                    if (xyy.Color == ColorLib.Yellow)
+                        myColorGamut.DeltaE = xyy.GetLab().DeltaE2000(standard.Yellow.GetLab());
+                    if (xyy.Color == ColorLib.Cyan)
+                        myColorGamut.DeltaE = xyy.GetLab().DeltaE2000(standard.Cyan.GetLab());
+                    if (xyy.Color == ColorLib.Magenta)
+                        myColorGamut.DeltaE = xyy.GetLab().DeltaE2000(standard.Magenta.GetLab());
                     break;
-                case pc.DeltaE.CIELab:
-                    if (xyy.Color == pc.ColorLib.Red)
-                        myColorGamut.DeltaE = xyy.GetLab().DeltaECIELab(smpte.Red.GetLab());
-                    if (xyy.Color == pc.ColorLib.Green)
-                        myColorGamut.DeltaE = xyy.GetLab().DeltaECIELab(smpte.Green.GetLab());
-                    if (xyy.Color == pc.ColorLib.Blue)
-                        myColorGamut.DeltaE = xyy.GetLab().DeltaECIELab(smpte.Blue.GetLab());
-                    if (xyy.Color == pc.ColorLib.Yellow)
-                        myColorGamut.DeltaE = xyy.GetLab().DeltaECIELab(smpte.Yellow.GetLab());
-                    if (xyy.Color == pc.ColorLib.Cyan)
-                        myColorGamut.DeltaE = xyy.GetLab().DeltaECIELab(smpte.Cyan.GetLab());
-                    if (xyy.Color == pc.ColorLib.Magenta)
-                        myColorGamut.DeltaE = xyy.GetLab().DeltaECIELab(smpte.Magenta.GetLab());
+                case DeltaE.CIELab:
+                    if (xyy.Color == ColorLib.Red)
+                        myColorGamut.DeltaE = xyy.GetLab().DeltaECIELab(standard.Red.GetLab());
+                    if (xyy.Color == ColorLib.Green)
+                        myColorGamut.DeltaE = xyy.GetLab().DeltaECIELab(standard.Green.GetLab());
+                    if (xyy.Color == ColorLib.Blue)
+                        myColorGamut.DeltaE = xyy.GetLab().DeltaECIELab(standard.Blue.GetLab());
+                    if (xyy.Color == ColorLib.Yellow)
+                        myColorGamut.DeltaE = xyy.GetLab().DeltaECIELab(standard.Yellow.GetLab());
+                    if (xyy.Color == ColorLib.Cyan)
+                        myColorGamut.DeltaE = xyy.GetLab().DeltaECIELab(standard.Cyan.GetLab());
+                    if (xyy.Color == ColorLib.Magenta)
+                        myColorGamut.DeltaE = xyy.GetLab().DeltaECIELab(standard.Magenta.GetLab());
                     break;
                 // The CIELuv case compares in Luv space; the other cases compare in Lab.
-                case pc.DeltaE.CIELuv:
-                    if (xyy.Color == pc.ColorLib.Red)
-                        myColorGamut.DeltaE = xyy.GetLuv().DeltaECIELuv(smpte.Red.GetLuv());
-                    if (xyy.Color == pc.ColorLib.Green)
-                        myColorGamut.DeltaE = xyy.GetLuv().DeltaECIELuv(smpte.Green.GetLuv());
-                    if (xyy.Color == pc.ColorLib.Blue)
-                        myColorGamut.DeltaE = xyy.GetLuv().DeltaECIELuv(smpte.Blue.GetLuv());
-                    if (xyy.Color == pc.ColorLib.Yellow)
-                        myColorGamut.DeltaE = xyy.GetLuv().DeltaECIELuv(smpte.Yellow.GetLuv());
-                    if (xyy.Color == pc.ColorLib.Cyan)
-                        myColorGamut.DeltaE = xyy.GetLuv().DeltaECIELuv(smpte.Cyan.GetLuv());
-                    if (xyy.Color == pc.ColorLib.Magenta)
-                        myColorGamut.DeltaE = xyy.GetLuv().DeltaECIELuv(smpte.Magenta.GetLuv());
+                case DeltaE.CIELuv:
+                    if (xyy.Color == ColorLib.Red)
+                        myColorGamut.DeltaE = xyy.GetLuv().DeltaECIELuv(standard.Red.GetLuv());
+                    if (xyy.Color == ColorLib.Green)
+                        myColorGamut.DeltaE = xyy.GetLuv().DeltaECIELuv(standard.Green.GetLuv());
+                    if (xyy.Color == ColorLib.Blue)
+                        myColorGamut.DeltaE = xyy.GetLuv().DeltaECIELuv(standard.Blue.GetLuv());
+                    if (xyy.Color == ColorLib.Yellow)
+                        myColorGamut.DeltaE = xyy.GetLuv().DeltaECIELuv(standard.Yellow.GetLuv());
+                    if (xyy.Color == ColorLib.Cyan)
+                        myColorGamut.DeltaE = xyy.GetLuv().DeltaECIELuv(standard.Cyan.GetLuv());
+                    if (xyy.Color == ColorLib.Magenta)
+                        myColorGamut.DeltaE = xyy.GetLuv().DeltaECIELuv(standard.Magenta.GetLuv());
                     break;
                 default:
                     break;
             }
-            xyY myReferenceCoor = new xyY();
+            xyY myReference = new xyY();
             switch (xyy.Color)
             {
-                case pc.ColorLib.Red:
-                    myColorGamut.RefX = smpte.Red.XValue;
-                    myColorGamut.RefY = smpte.Red.YValue;
-                    myReferenceCoor = smpte.Red;
+                case ColorLib.Red:
+                    myColorGamut.RefX = standard.Red.XValue;
+                    myColorGamut.RefY = standard.Red.YValue;
+                    myReference = standard.Red;
                     break;
-                case pc.ColorLib.Green:
-                    myColorGamut.RefX = smpte.Green.XValue;
-                    myColorGamut.RefY = smpte.Green.YValue;
-                    myReferenceCoor = smpte.Green;
+                case ColorLib.Green:
+                    myColorGamut.RefX = standard.Green.XValue;
+                    myColorGamut.RefY = standard.Green.YValue;
+                    myReference = standard.Green;
                     break;
-                case pc.ColorLib.Blue:
-                    myColorGamut.RefX = smpte.Blue.XValue;
-                    myColorGamut.RefY = smpte.Blue.YValue;
-                    myReferenceCoor = smpte.Blue;
+                case ColorLib.Blue:
+                    myColorGamut.RefX = standard.Blue.XValue;
+                    myColorGamut.RefY = standard.Blue.YValue;
+                    myReference = standard.Blue;
                     break;
-                case pc.ColorLib.Yellow:
-                    myColorGamut.RefX = smpte.Yellow.XValue;
-                    myColorGamut.RefY = smpte.Yellow.YValue;
-                    myReferenceCoor = smpte.Yellow;
+                case ColorLib.Yellow:
+                    myColorGamut.RefX = standard.Yellow.XValue;
+                    myColorGamut.RefY = standard.Yellow.YValue;
+                    myReference = standard.Yellow;
                     break;
-                case pc.ColorLib.Cyan:
-                    myColorGamut.RefX = smpte.Cyan.XValue;
-                    myColorGamut.RefY = smpte.Cyan.YValue;
-                    myReferenceCoor = smpte.Cyan;
+                case ColorLib.Cyan:
+                    myColorGamut.RefX = standard.Cyan.XValue;
+                    myColorGamut.RefY = standard.Cyan.YValue;
+                    myReference = standard.Cyan;
                     break;
-                case pc.ColorLib.Magenta:
-                    myColorGamut.RefX = smpte.Magenta.XValue;
-                    myColorGamut.RefY = smpte.Magenta.YValue;
-                    myReferenceCoor = smpte.Magenta;
+                case ColorLib.Magenta:
+                    myColorGamut.RefX = standard.Magenta.XValue;
+                    myColorGamut.RefY = standard.Magenta.YValue;
+                    myReference = standard.Magenta;
                     break;
-                case pc.ColorLib.White:
-                    myColorGamut.RefX = smpte.White.XValue;
-                    myColorGamut.RefY = smpte.White.YValue;
-                    myReferenceCoor = smpte.White;
+                case ColorLib.White:
+                    myColorGamut.RefX = standard.White.XValue;
+                    myColorGamut.RefY = standard.White.YValue;
+                    myReference = standard.White;
                     break;
                 default:
                     break;
@@ -383,11 +381,11 @@ namespace WelnoNix.Controls.Calibration
             // A reference with zero lightness or zero saturation makes the double division yield
             // infinity or NaN rather than throw. If xyy.Color matches none of the seven cases
             // above, the reference stays a default xyY.
-            myColorGamut.LightnessError = (xyy.GetLuv().Lightness / myReferenceCoor.GetLuv().Lightness) - 1;
-            myColorGamut.SaturationError = (xyy.GetLuv().Saturation / myReferenceCoor.GetLuv().Saturation) - 1;
+            myColorGamut.LightnessError = (xyy.GetLuv().Lightness / myReference.GetLuv().Lightness) - 1;
+            myColorGamut.SaturationError = (xyy.GetLuv().Saturation / myReference.GetLuv().Saturation) - 1;
             // Hue error is the hue difference divided by 60, so a 30-unit shift reads as 0.5. The
             // difference is wrapped into -180 to 180, so two hues either side of 0/360 read close.
-            myColorGamut.HueError = ((xyy.GetLuv().Hue - myReferenceCoor.GetLuv().Hue + 540) % 360 - 180) / 60;
+            myColorGamut.HueError = ((xyy.GetLuv().Hue - myReference.GetLuv().Hue + 540) % 360 - 180) / 60;
 
             return myColorGamut;
         }
@@ -400,40 +398,40 @@ namespace WelnoNix.Controls.Calibration
             // fraction, 0.2 to 1. The type argument picks the Pre or Post subclass, which lets the
             // as-cast succeed. If GetGrayScaleData returns the other subclass, the cast gives null
             // and a null row is added.
-            myCalibrationReport.PreGrayscale.Add(GetGrayScaleData(session.PreCalibrationGrayScale.Gray20, 0.2, new PreGrayscaleData().GetType()) as PreGrayscaleData);
-            myCalibrationReport.PreGrayscale.Add(GetGrayScaleData(session.PreCalibrationGrayScale.Gray30, 0.3, new PreGrayscaleData().GetType()) as PreGrayscaleData);
-            myCalibrationReport.PreGrayscale.Add(GetGrayScaleData(session.PreCalibrationGrayScale.Gray40, 0.4, new PreGrayscaleData().GetType()) as PreGrayscaleData);
-            myCalibrationReport.PreGrayscale.Add(GetGrayScaleData(session.PreCalibrationGrayScale.Gray50, 0.5, new PreGrayscaleData().GetType()) as PreGrayscaleData);
-            myCalibrationReport.PreGrayscale.Add(GetGrayScaleData(session.PreCalibrationGrayScale.Gray60, 0.6, new PreGrayscaleData().GetType()) as PreGrayscaleData);
-            myCalibrationReport.PreGrayscale.Add(GetGrayScaleData(session.PreCalibrationGrayScale.Gray70, 0.7, new PreGrayscaleData().GetType()) as PreGrayscaleData);
-            myCalibrationReport.PreGrayscale.Add(GetGrayScaleData(session.PreCalibrationGrayScale.Gray80, 0.8, new PreGrayscaleData().GetType()) as PreGrayscaleData);
-            myCalibrationReport.PreGrayscale.Add(GetGrayScaleData(session.PreCalibrationGrayScale.Gray90, 0.9, new PreGrayscaleData().GetType()) as PreGrayscaleData);
-            myCalibrationReport.PreGrayscale.Add(GetGrayScaleData(session.PreCalibrationGrayScale.Gray100, 1, new PreGrayscaleData().GetType()) as PreGrayscaleData);
-            myCalibrationReport.PostGrayscale.Add(GetGrayScaleData(session.PostCalibrationGrayScale.Gray20, 0.2, new PostGrayscaleData().GetType()) as PostGrayscaleData);
-            myCalibrationReport.PostGrayscale.Add(GetGrayScaleData(session.PostCalibrationGrayScale.Gray30, 0.3, new PostGrayscaleData().GetType()) as PostGrayscaleData);
-            myCalibrationReport.PostGrayscale.Add(GetGrayScaleData(session.PostCalibrationGrayScale.Gray40, 0.4, new PostGrayscaleData().GetType()) as PostGrayscaleData);
-            myCalibrationReport.PostGrayscale.Add(GetGrayScaleData(session.PostCalibrationGrayScale.Gray50, 0.5, new PostGrayscaleData().GetType()) as PostGrayscaleData);
-            myCalibrationReport.PostGrayscale.Add(GetGrayScaleData(session.PostCalibrationGrayScale.Gray60, 0.6, new PostGrayscaleData().GetType()) as PostGrayscaleData);
-            myCalibrationReport.PostGrayscale.Add(GetGrayScaleData(session.PostCalibrationGrayScale.Gray70, 0.7, new PostGrayscaleData().GetType()) as PostGrayscaleData);
-            myCalibrationReport.PostGrayscale.Add(GetGrayScaleData(session.PostCalibrationGrayScale.Gray80, 0.8, new PostGrayscaleData().GetType()) as PostGrayscaleData);
-            myCalibrationReport.PostGrayscale.Add(GetGrayScaleData(session.PostCalibrationGrayScale.Gray90, 0.9, new PostGrayscaleData().GetType()) as PostGrayscaleData);
-            myCalibrationReport.PostGrayscale.Add(GetGrayScaleData(session.PostCalibrationGrayScale.Gray100, 1, new PostGrayscaleData().GetType()) as PostGrayscaleData);
+            myCalibrationReport.PreGrayscale.Add(GetGrayScaleData(session.PreCalibrationGrayScale.Gray20, 0.2, typeof(PreGrayscaleData)) as PreGrayscaleData);
+            myCalibrationReport.PreGrayscale.Add(GetGrayScaleData(session.PreCalibrationGrayScale.Gray30, 0.3, typeof(PreGrayscaleData)) as PreGrayscaleData);
+            myCalibrationReport.PreGrayscale.Add(GetGrayScaleData(session.PreCalibrationGrayScale.Gray40, 0.4, typeof(PreGrayscaleData)) as PreGrayscaleData);
+            myCalibrationReport.PreGrayscale.Add(GetGrayScaleData(session.PreCalibrationGrayScale.Gray50, 0.5, typeof(PreGrayscaleData)) as PreGrayscaleData);
+            myCalibrationReport.PreGrayscale.Add(GetGrayScaleData(session.PreCalibrationGrayScale.Gray60, 0.6, typeof(PreGrayscaleData)) as PreGrayscaleData);
+            myCalibrationReport.PreGrayscale.Add(GetGrayScaleData(session.PreCalibrationGrayScale.Gray70, 0.7, typeof(PreGrayscaleData)) as PreGrayscaleData);
+            myCalibrationReport.PreGrayscale.Add(GetGrayScaleData(session.PreCalibrationGrayScale.Gray80, 0.8, typeof(PreGrayscaleData)) as PreGrayscaleData);
+            myCalibrationReport.PreGrayscale.Add(GetGrayScaleData(session.PreCalibrationGrayScale.Gray90, 0.9, typeof(PreGrayscaleData)) as PreGrayscaleData);
+            myCalibrationReport.PreGrayscale.Add(GetGrayScaleData(session.PreCalibrationGrayScale.Gray100, 1, typeof(PreGrayscaleData)) as PreGrayscaleData);
+            myCalibrationReport.PostGrayscale.Add(GetGrayScaleData(session.PostCalibrationGrayScale.Gray20, 0.2, typeof(PostGrayscaleData)) as PostGrayscaleData);
+            myCalibrationReport.PostGrayscale.Add(GetGrayScaleData(session.PostCalibrationGrayScale.Gray30, 0.3, typeof(PostGrayscaleData)) as PostGrayscaleData);
+            myCalibrationReport.PostGrayscale.Add(GetGrayScaleData(session.PostCalibrationGrayScale.Gray40, 0.4, typeof(PostGrayscaleData)) as PostGrayscaleData);
+            myCalibrationReport.PostGrayscale.Add(GetGrayScaleData(session.PostCalibrationGrayScale.Gray50, 0.5, typeof(PostGrayscaleData)) as PostGrayscaleData);
+            myCalibrationReport.PostGrayscale.Add(GetGrayScaleData(session.PostCalibrationGrayScale.Gray60, 0.6, typeof(PostGrayscaleData)) as PostGrayscaleData);
+            myCalibrationReport.PostGrayscale.Add(GetGrayScaleData(session.PostCalibrationGrayScale.Gray70, 0.7, typeof(PostGrayscaleData)) as PostGrayscaleData);
+            myCalibrationReport.PostGrayscale.Add(GetGrayScaleData(session.PostCalibrationGrayScale.Gray80, 0.8, typeof(PostGrayscaleData)) as PostGrayscaleData);
+            myCalibrationReport.PostGrayscale.Add(GetGrayScaleData(session.PostCalibrationGrayScale.Gray90, 0.9, typeof(PostGrayscaleData)) as PostGrayscaleData);
+            myCalibrationReport.PostGrayscale.Add(GetGrayScaleData(session.PostCalibrationGrayScale.Gray100, 1, typeof(PostGrayscaleData)) as PostGrayscaleData);
 
-            myCalibrationReport.PreColorGamut.Add(GetColorGamutData(session.PreColorGamut.Red, new PreColorGamutData().GetType()) as PreColorGamutData);
-            myCalibrationReport.PreColorGamut.Add(GetColorGamutData(session.PreColorGamut.Green, new PreColorGamutData().GetType()) as PreColorGamutData);
-            myCalibrationReport.PreColorGamut.Add(GetColorGamutData(session.PreColorGamut.Blue, new PreColorGamutData().GetType()) as PreColorGamutData);
-            myCalibrationReport.PreColorGamut.Add(GetColorGamutData(session.PreColorGamut.Yellow, new PreColorGamutData().GetType()) as PreColorGamutData);
-            myCalibrationReport.PreColorGamut.Add(GetColorGamutData(session.PreColorGamut.Cyan, new PreColorGamutData().GetType()) as PreColorGamutData);
-            myCalibrationReport.PreColorGamut.Add(GetColorGamutData(session.PreColorGamut.Magenta, new PreColorGamutData().GetType()) as PreColorGamutData);
-            myCalibrationReport.PreColorGamut.Add(GetColorGamutData(session.PreColorGamut.White, new PreColorGamutData().GetType()) as PreColorGamutData);
+            myCalibrationReport.PreColorGamut.Add(GetColorGamutData(session.PreColorGamut.Red, typeof(PreColorGamutData)) as PreColorGamutData);
+            myCalibrationReport.PreColorGamut.Add(GetColorGamutData(session.PreColorGamut.Green, typeof(PreColorGamutData)) as PreColorGamutData);
+            myCalibrationReport.PreColorGamut.Add(GetColorGamutData(session.PreColorGamut.Blue, typeof(PreColorGamutData)) as PreColorGamutData);
+            myCalibrationReport.PreColorGamut.Add(GetColorGamutData(session.PreColorGamut.Yellow, typeof(PreColorGamutData)) as PreColorGamutData);
+            myCalibrationReport.PreColorGamut.Add(GetColorGamutData(session.PreColorGamut.Cyan, typeof(PreColorGamutData)) as PreColorGamutData);
+            myCalibrationReport.PreColorGamut.Add(GetColorGamutData(session.PreColorGamut.Magenta, typeof(PreColorGamutData)) as PreColorGamutData);
+            myCalibrationReport.PreColorGamut.Add(GetColorGamutData(session.PreColorGamut.White, typeof(PreColorGamutData)) as PreColorGamutData);
 
-            myCalibrationReport.PostColorGamut.Add(GetColorGamutData(session.PostColorGamut.Red, new PostColorGamutData().GetType()) as PostColorGamutData);
-            myCalibrationReport.PostColorGamut.Add(GetColorGamutData(session.PostColorGamut.Green, new PostColorGamutData().GetType()) as PostColorGamutData);
-            myCalibrationReport.PostColorGamut.Add(GetColorGamutData(session.PostColorGamut.Blue, new PostColorGamutData().GetType()) as PostColorGamutData);
-            myCalibrationReport.PostColorGamut.Add(GetColorGamutData(session.PostColorGamut.Yellow, new PostColorGamutData().GetType()) as PostColorGamutData);
-            myCalibrationReport.PostColorGamut.Add(GetColorGamutData(session.PostColorGamut.Cyan, new PostColorGamutData().GetType()) as PostColorGamutData);
-            myCalibrationReport.PostColorGamut.Add(GetColorGamutData(session.PostColorGamut.Magenta, new PostColorGamutData().GetType()) as PostColorGamutData);
-            myCalibrationReport.PostColorGamut.Add(GetColorGamutData(session.PostColorGamut.White, new PostColorGamutData().GetType()) as PostColorGamutData);
+            myCalibrationReport.PostColorGamut.Add(GetColorGamutData(session.PostColorGamut.Red, typeof(PostColorGamutData)) as PostColorGamutData);
+            myCalibrationReport.PostColorGamut.Add(GetColorGamutData(session.PostColorGamut.Green, typeof(PostColorGamutData)) as PostColorGamutData);
+            myCalibrationReport.PostColorGamut.Add(GetColorGamutData(session.PostColorGamut.Blue, typeof(PostColorGamutData)) as PostColorGamutData);
+            myCalibrationReport.PostColorGamut.Add(GetColorGamutData(session.PostColorGamut.Yellow, typeof(PostColorGamutData)) as PostColorGamutData);
+            myCalibrationReport.PostColorGamut.Add(GetColorGamutData(session.PostColorGamut.Cyan, typeof(PostColorGamutData)) as PostColorGamutData);
+            myCalibrationReport.PostColorGamut.Add(GetColorGamutData(session.PostColorGamut.Magenta, typeof(PostColorGamutData)) as PostColorGamutData);
+            myCalibrationReport.PostColorGamut.Add(GetColorGamutData(session.PostColorGamut.White, typeof(PostColorGamutData)) as PostColorGamutData);
 
             reportViewer1.Visible = true;
             reportViewer1.ProcessingMode = ProcessingMode.Local;
@@ -491,16 +489,16 @@ namespace WelnoNix.Controls.Calibration
             // The detailed report adds a 10% step, giving ten rows from 0.1 to 1. The simple
             // report starts at 20% and has nine rows. The stimulus argument must equal the Gray
             // step being read, because gamma is computed from it.
-            myCalibrationReport.PreGrayscale.Add(GetGrayScaleData(session.PreCalibrationGrayScale.Gray10, 0.1, new PreGrayscaleData().GetType()) as PreGrayscaleData);
-            myCalibrationReport.PreGrayscale.Add(GetGrayScaleData(session.PreCalibrationGrayScale.Gray20, 0.2, new PreGrayscaleData().GetType()) as PreGrayscaleData);
-            myCalibrationReport.PreGrayscale.Add(GetGrayScaleData(session.PreCalibrationGrayScale.Gray30, 0.3, new PreGrayscaleData().GetType()) as PreGrayscaleData);
-            myCalibrationReport.PreGrayscale.Add(GetGrayScaleData(session.PreCalibrationGrayScale.Gray40, 0.4, new PreGrayscaleData().GetType()) as PreGrayscaleData);
-            myCalibrationReport.PreGrayscale.Add(GetGrayScaleData(session.PreCalibrationGrayScale.Gray50, 0.5, new PreGrayscaleData().GetType()) as PreGrayscaleData);
-            myCalibrationReport.PreGrayscale.Add(GetGrayScaleData(session.PreCalibrationGrayScale.Gray60, 0.6, new PreGrayscaleData().GetType()) as PreGrayscaleData);
-            myCalibrationReport.PreGrayscale.Add(GetGrayScaleData(session.PreCalibrationGrayScale.Gray70, 0.7, new PreGrayscaleData().GetType()) as PreGrayscaleData);
-            myCalibrationReport.PreGrayscale.Add(GetGrayScaleData(session.PreCalibrationGrayScale.Gray80, 0.8, new PreGrayscaleData().GetType()) as PreGrayscaleData);
-            myCalibrationReport.PreGrayscale.Add(GetGrayScaleData(session.PreCalibrationGrayScale.Gray90, 0.9, new PreGrayscaleData().GetType()) as PreGrayscaleData);
-            myCalibrationReport.PreGrayscale.Add(GetGrayScaleData(session.PreCalibrationGrayScale.Gray100, 1, new PreGrayscaleData().GetType()) as PreGrayscaleData);
+            myCalibrationReport.PreGrayscale.Add(GetGrayScaleData(session.PreCalibrationGrayScale.Gray10, 0.1, typeof(PreGrayscaleData)) as PreGrayscaleData);
+            myCalibrationReport.PreGrayscale.Add(GetGrayScaleData(session.PreCalibrationGrayScale.Gray20, 0.2, typeof(PreGrayscaleData)) as PreGrayscaleData);
+            myCalibrationReport.PreGrayscale.Add(GetGrayScaleData(session.PreCalibrationGrayScale.Gray30, 0.3, typeof(PreGrayscaleData)) as PreGrayscaleData);
+            myCalibrationReport.PreGrayscale.Add(GetGrayScaleData(session.PreCalibrationGrayScale.Gray40, 0.4, typeof(PreGrayscaleData)) as PreGrayscaleData);
+            myCalibrationReport.PreGrayscale.Add(GetGrayScaleData(session.PreCalibrationGrayScale.Gray50, 0.5, typeof(PreGrayscaleData)) as PreGrayscaleData);
+            myCalibrationReport.PreGrayscale.Add(GetGrayScaleData(session.PreCalibrationGrayScale.Gray60, 0.6, typeof(PreGrayscaleData)) as PreGrayscaleData);
+            myCalibrationReport.PreGrayscale.Add(GetGrayScaleData(session.PreCalibrationGrayScale.Gray70, 0.7, typeof(PreGrayscaleData)) as PreGrayscaleData);
+            myCalibrationReport.PreGrayscale.Add(GetGrayScaleData(session.PreCalibrationGrayScale.Gray80, 0.8, typeof(PreGrayscaleData)) as PreGrayscaleData);
+            myCalibrationReport.PreGrayscale.Add(GetGrayScaleData(session.PreCalibrationGrayScale.Gray90, 0.9, typeof(PreGrayscaleData)) as PreGrayscaleData);
+            myCalibrationReport.PreGrayscale.Add(GetGrayScaleData(session.PreCalibrationGrayScale.Gray100, 1, typeof(PreGrayscaleData)) as PreGrayscaleData);
             
             foreach (var item in myCalibrationReport.PreGrayscale)
             {
@@ -512,37 +510,37 @@ namespace WelnoNix.Controls.Calibration
                 item.Gamma = new Gamma(item.Yy, 2.2, item.PercentStimulous, session.PreCalibrationGrayScale.Gray100.YyValue).MeasuredGamma;
             }
 
-            myCalibrationReport.PostGrayscale.Add(GetGrayScaleData(session.PostCalibrationGrayScale.Gray10, 0.1, new PostGrayscaleData().GetType()) as PostGrayscaleData);
-            myCalibrationReport.PostGrayscale.Add(GetGrayScaleData(session.PostCalibrationGrayScale.Gray20, 0.2, new PostGrayscaleData().GetType()) as PostGrayscaleData);
-            myCalibrationReport.PostGrayscale.Add(GetGrayScaleData(session.PostCalibrationGrayScale.Gray30, 0.3, new PostGrayscaleData().GetType()) as PostGrayscaleData);
-            myCalibrationReport.PostGrayscale.Add(GetGrayScaleData(session.PostCalibrationGrayScale.Gray40, 0.4, new PostGrayscaleData().GetType()) as PostGrayscaleData);
-            myCalibrationReport.PostGrayscale.Add(GetGrayScaleData(session.PostCalibrationGrayScale.Gray50, 0.5, new PostGrayscaleData().GetType()) as PostGrayscaleData);
-            myCalibrationReport.PostGrayscale.Add(GetGrayScaleData(session.PostCalibrationGrayScale.Gray60, 0.6, new PostGrayscaleData().GetType()) as PostGrayscaleData);
-            myCalibrationReport.PostGrayscale.Add(GetGrayScaleData(session.PostCalibrationGrayScale.Gray70, 0.7, new PostGrayscaleData().GetType()) as PostGrayscaleData);
-            myCalibrationReport.PostGrayscale.Add(GetGrayScaleData(session.PostCalibrationGrayScale.Gray80, 0.8, new PostGrayscaleData().GetType()) as PostGrayscaleData);
-            myCalibrationReport.PostGrayscale.Add(GetGrayScaleData(session.PostCalibrationGrayScale.Gray90, 0.9, new PostGrayscaleData().GetType()) as PostGrayscaleData);
-            myCalibrationReport.PostGrayscale.Add(GetGrayScaleData(session.PostCalibrationGrayScale.Gray100, 1, new PostGrayscaleData().GetType()) as PostGrayscaleData);
+            myCalibrationReport.PostGrayscale.Add(GetGrayScaleData(session.PostCalibrationGrayScale.Gray10, 0.1, typeof(PostGrayscaleData)) as PostGrayscaleData);
+            myCalibrationReport.PostGrayscale.Add(GetGrayScaleData(session.PostCalibrationGrayScale.Gray20, 0.2, typeof(PostGrayscaleData)) as PostGrayscaleData);
+            myCalibrationReport.PostGrayscale.Add(GetGrayScaleData(session.PostCalibrationGrayScale.Gray30, 0.3, typeof(PostGrayscaleData)) as PostGrayscaleData);
+            myCalibrationReport.PostGrayscale.Add(GetGrayScaleData(session.PostCalibrationGrayScale.Gray40, 0.4, typeof(PostGrayscaleData)) as PostGrayscaleData);
+            myCalibrationReport.PostGrayscale.Add(GetGrayScaleData(session.PostCalibrationGrayScale.Gray50, 0.5, typeof(PostGrayscaleData)) as PostGrayscaleData);
+            myCalibrationReport.PostGrayscale.Add(GetGrayScaleData(session.PostCalibrationGrayScale.Gray60, 0.6, typeof(PostGrayscaleData)) as PostGrayscaleData);
+            myCalibrationReport.PostGrayscale.Add(GetGrayScaleData(session.PostCalibrationGrayScale.Gray70, 0.7, typeof(PostGrayscaleData)) as PostGrayscaleData);
+            myCalibrationReport.PostGrayscale.Add(GetGrayScaleData(session.PostCalibrationGrayScale.Gray80, 0.8, typeof(PostGrayscaleData)) as PostGrayscaleData);
+            myCalibrationReport.PostGrayscale.Add(GetGrayScaleData(session.PostCalibrationGrayScale.Gray90, 0.9, typeof(PostGrayscaleData)) as PostGrayscaleData);
+            myCalibrationReport.PostGrayscale.Add(GetGrayScaleData(session.PostCalibrationGrayScale.Gray100, 1, typeof(PostGrayscaleData)) as PostGrayscaleData);
             foreach (var item in myCalibrationReport.PostGrayscale)
             {
                 // Post gamma is normalised to the Post 100% reading, in the same way the Pre loop
                 // uses the Pre 100% reading.
                 item.Gamma = new Gamma(item.Yy, 2.2, item.PercentStimulous, session.PostCalibrationGrayScale.Gray100.YyValue).MeasuredGamma;
             }
-            myCalibrationReport.PreColorGamut.Add(GetColorGamutData(session.PreColorGamut.Red, new PreColorGamutData().GetType()) as PreColorGamutData);
-            myCalibrationReport.PreColorGamut.Add(GetColorGamutData(session.PreColorGamut.Green, new PreColorGamutData().GetType()) as PreColorGamutData);
-            myCalibrationReport.PreColorGamut.Add(GetColorGamutData(session.PreColorGamut.Blue, new PreColorGamutData().GetType()) as PreColorGamutData);
-            myCalibrationReport.PreColorGamut.Add(GetColorGamutData(session.PreColorGamut.Yellow, new PreColorGamutData().GetType()) as PreColorGamutData);
-            myCalibrationReport.PreColorGamut.Add(GetColorGamutData(session.PreColorGamut.Cyan, new PreColorGamutData().GetType()) as PreColorGamutData);
-            myCalibrationReport.PreColorGamut.Add(GetColorGamutData(session.PreColorGamut.Magenta, new PreColorGamutData().GetType()) as PreColorGamutData);
-            myCalibrationReport.PreColorGamut.Add(GetColorGamutData(session.PreColorGamut.White, new PreColorGamutData().GetType()) as PreColorGamutData);
+            myCalibrationReport.PreColorGamut.Add(GetColorGamutData(session.PreColorGamut.Red, typeof(PreColorGamutData)) as PreColorGamutData);
+            myCalibrationReport.PreColorGamut.Add(GetColorGamutData(session.PreColorGamut.Green, typeof(PreColorGamutData)) as PreColorGamutData);
+            myCalibrationReport.PreColorGamut.Add(GetColorGamutData(session.PreColorGamut.Blue, typeof(PreColorGamutData)) as PreColorGamutData);
+            myCalibrationReport.PreColorGamut.Add(GetColorGamutData(session.PreColorGamut.Yellow, typeof(PreColorGamutData)) as PreColorGamutData);
+            myCalibrationReport.PreColorGamut.Add(GetColorGamutData(session.PreColorGamut.Cyan, typeof(PreColorGamutData)) as PreColorGamutData);
+            myCalibrationReport.PreColorGamut.Add(GetColorGamutData(session.PreColorGamut.Magenta, typeof(PreColorGamutData)) as PreColorGamutData);
+            myCalibrationReport.PreColorGamut.Add(GetColorGamutData(session.PreColorGamut.White, typeof(PreColorGamutData)) as PreColorGamutData);
 
-            myCalibrationReport.PostColorGamut.Add(GetColorGamutData(session.PostColorGamut.Red, new PostColorGamutData().GetType()) as PostColorGamutData);
-            myCalibrationReport.PostColorGamut.Add(GetColorGamutData(session.PostColorGamut.Green, new PostColorGamutData().GetType()) as PostColorGamutData);
-            myCalibrationReport.PostColorGamut.Add(GetColorGamutData(session.PostColorGamut.Blue, new PostColorGamutData().GetType()) as PostColorGamutData);
-            myCalibrationReport.PostColorGamut.Add(GetColorGamutData(session.PostColorGamut.Yellow, new PostColorGamutData().GetType()) as PostColorGamutData);
-            myCalibrationReport.PostColorGamut.Add(GetColorGamutData(session.PostColorGamut.Cyan, new PostColorGamutData().GetType()) as PostColorGamutData);
-            myCalibrationReport.PostColorGamut.Add(GetColorGamutData(session.PostColorGamut.Magenta, new PostColorGamutData().GetType()) as PostColorGamutData);
-            myCalibrationReport.PostColorGamut.Add(GetColorGamutData(session.PostColorGamut.White, new PostColorGamutData().GetType()) as PostColorGamutData);
+            myCalibrationReport.PostColorGamut.Add(GetColorGamutData(session.PostColorGamut.Red, typeof(PostColorGamutData)) as PostColorGamutData);
+            myCalibrationReport.PostColorGamut.Add(GetColorGamutData(session.PostColorGamut.Green, typeof(PostColorGamutData)) as PostColorGamutData);
+            myCalibrationReport.PostColorGamut.Add(GetColorGamutData(session.PostColorGamut.Blue, typeof(PostColorGamutData)) as PostColorGamutData);
+            myCalibrationReport.PostColorGamut.Add(GetColorGamutData(session.PostColorGamut.Yellow, typeof(PostColorGamutData)) as PostColorGamutData);
+            myCalibrationReport.PostColorGamut.Add(GetColorGamutData(session.PostColorGamut.Cyan, typeof(PostColorGamutData)) as PostColorGamutData);
+            myCalibrationReport.PostColorGamut.Add(GetColorGamutData(session.PostColorGamut.Magenta, typeof(PostColorGamutData)) as PostColorGamutData);
+            myCalibrationReport.PostColorGamut.Add(GetColorGamutData(session.PostColorGamut.White, typeof(PostColorGamutData)) as PostColorGamutData);
 
 
             // The aggregate colour gamut list holds Pre, Post and Ref rows in a single data set,
@@ -582,20 +580,20 @@ namespace WelnoNix.Controls.Calibration
 
 
             // Reference
-            ColorDefinitionBase smpte = new SMPTEC();
+            ColorDefinitionBase standard = new SMPTEC();
             switch (settings.ColorSystemSetting)
             {
-                case pc.ColorSystem.DCI:
-                    smpte = new DCI();
+                case ColorSystem.DCI:
+                    standard = new DCI();
                     break;
-                case pc.ColorSystem.PAL:
-                    smpte = new PAL();
+                case ColorSystem.PAL:
+                    standard = new PAL();
                     break;
-                case pc.ColorSystem.Rec709:
-                    smpte = new Rec709();
+                case ColorSystem.Rec709:
+                    standard = new Rec709();
                     break;
-                case pc.ColorSystem.SMPTEC:
-                    smpte = new SMPTEC();
+                case ColorSystem.SMPTEC:
+                    standard = new SMPTEC();
                     break;
                 default:
                     break;
@@ -609,9 +607,9 @@ namespace WelnoNix.Controls.Calibration
                 // the colours the same way for the report to line them up.
                 myRed.Series = "Ref";
                 myRed.Color = "Red";
-                myRed.X = smpte.Red.XValue;
-                myRed.Y = smpte.Red.YValue;
-                myRed.Yy = smpte.Red.YyValue;
+                myRed.X = standard.Red.XValue;
+                myRed.Y = standard.Red.YValue;
+                myRed.Yy = standard.Red.YyValue;
 
                 myCalibrationReport.AggregateColorGamut.Add(myRed);
             }
@@ -619,54 +617,54 @@ namespace WelnoNix.Controls.Calibration
             {
                 myGreen.Series = "Ref";
                 myGreen.Color = "Green";
-                myGreen.X = smpte.Green.XValue;
-                myGreen.Y = smpte.Green.YValue;
-                myGreen.Yy = smpte.Green.YyValue;
+                myGreen.X = standard.Green.XValue;
+                myGreen.Y = standard.Green.YValue;
+                myGreen.Yy = standard.Green.YyValue;
                 myCalibrationReport.AggregateColorGamut.Add(myGreen);
             }
             using (AggregateColorGamutData myBlue = new AggregateColorGamutData())
             {
                 myBlue.Series = "Ref";
                 myBlue.Color = "Blue";
-                myBlue.X = smpte.Blue.XValue;
-                myBlue.Y = smpte.Blue.YValue;
-                myBlue.Yy = smpte.Blue.YyValue;
+                myBlue.X = standard.Blue.XValue;
+                myBlue.Y = standard.Blue.YValue;
+                myBlue.Yy = standard.Blue.YyValue;
                 myCalibrationReport.AggregateColorGamut.Add(myBlue);
             }
             using (AggregateColorGamutData myYellow = new AggregateColorGamutData())
             {
                 myYellow.Series = "Ref";
                 myYellow.Color = "Yellow";
-                myYellow.X = smpte.Yellow.XValue;
-                myYellow.Y = smpte.Yellow.YValue;
-                myYellow.Yy = smpte.Yellow.YyValue;
+                myYellow.X = standard.Yellow.XValue;
+                myYellow.Y = standard.Yellow.YValue;
+                myYellow.Yy = standard.Yellow.YyValue;
                 myCalibrationReport.AggregateColorGamut.Add(myYellow);
             }
             using (AggregateColorGamutData myCyan = new AggregateColorGamutData())
             {
                 myCyan.Series = "Ref";
                 myCyan.Color = "Cyan";
-                myCyan.X = smpte.Cyan.XValue;
-                myCyan.Y = smpte.Cyan.YValue;
-                myCyan.Yy = smpte.Cyan.YyValue;
+                myCyan.X = standard.Cyan.XValue;
+                myCyan.Y = standard.Cyan.YValue;
+                myCyan.Yy = standard.Cyan.YyValue;
                 myCalibrationReport.AggregateColorGamut.Add(myCyan);
             }
             using (AggregateColorGamutData myMagenta = new AggregateColorGamutData())
             {
                 myMagenta.Series = "Ref";
                 myMagenta.Color = "Magenta";
-                myMagenta.X = smpte.Magenta.XValue;
-                myMagenta.Y = smpte.Magenta.YValue;
-                myMagenta.Yy = smpte.Magenta.YyValue;
+                myMagenta.X = standard.Magenta.XValue;
+                myMagenta.Y = standard.Magenta.YValue;
+                myMagenta.Yy = standard.Magenta.YyValue;
                 myCalibrationReport.AggregateColorGamut.Add(myMagenta);
             }
             using (AggregateColorGamutData myWhite = new AggregateColorGamutData())
             {
                 myWhite.Series = "Ref";
                 myWhite.Color = "White";
-                myWhite.X = smpte.White.XValue;
-                myWhite.Y = smpte.White.YValue;
-                myWhite.Yy = smpte.White.YyValue;
+                myWhite.X = standard.White.XValue;
+                myWhite.Y = standard.White.YValue;
+                myWhite.Yy = standard.White.YyValue;
                 myCalibrationReport.AggregateColorGamut.Add(myWhite);
             }
 

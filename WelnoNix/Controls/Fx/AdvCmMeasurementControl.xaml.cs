@@ -17,7 +17,7 @@ namespace WelnoNix.Controls.Fx {
         /// This is raised each time a patch reports its selection through cSelected, and it passes
         /// that patch's ColorChangedEventArgs on unchanged.
         /// </summary>
-        public event ControlSelectedEventHandler selecetedControlChanged;
+        public event ControlSelectedEventHandler selectedControlChanged;
 
         private ColorLib selectedColor;
 
@@ -31,7 +31,7 @@ namespace WelnoNix.Controls.Fx {
 
         /// <summary>
         /// This holds the base colour of the last patch reported through a patch's cSelected event.
-        /// It stays null until the first such report arrives.
+        /// It stays Red, the enum's first value, until the first such report arrives.
         /// </summary>
         public ColorLib SelectedColor {
             get { return this.selectedColor; }
@@ -86,10 +86,10 @@ namespace WelnoNix.Controls.Fx {
 
         #region Functions
 
-        public void OnSelecetedControlChanged(ColorChangedEventArgs e) {
+        public void OnSelectedControlChanged(ColorChangedEventArgs e) {
             // With no subscribers, nothing is raised.
-            if (selecetedControlChanged != null) {
-                this.selecetedControlChanged(this, e);
+            if (selectedControlChanged != null) {
+                this.selectedControlChanged(this, e);
             }
         }
 
@@ -111,7 +111,7 @@ namespace WelnoNix.Controls.Fx {
                         // been visited.
                         if (mc.Next != null)//Check to make sure we are not at the end of the list.
                         {
-                            ((MeasurementControl)o).Next.Selected = true;
+                            mc.Next.Selected = true;
                             return true;
                         } else {
                             return false;
@@ -396,7 +396,7 @@ namespace WelnoNix.Controls.Fx {
         /// </summary>
         private void measurementControlSelected(object sender, ColorChangedEventArgs e) {
             SelectedColor = ((MeasurementControl)sender).Color;
-            this.OnSelecetedControlChanged(e);
+            this.OnSelectedControlChanged(e);
         }
 
         #endregion Events

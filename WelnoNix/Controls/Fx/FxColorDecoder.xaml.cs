@@ -13,18 +13,15 @@ namespace WelnoNix.Controls.Fx
     /// </summary>
     public partial class FxColorDecoder : System.Windows.Controls.UserControl
     {
-        double initialError;
-
         public FxColorDecoder()
         {
             InitializeComponent();
-            initialError = 0.0;
-            SetColorReading(initialError, ColorLib.Red);
-            SetColorReading(initialError, ColorLib.Green);
-            SetColorReading(initialError, ColorLib.Blue);
-            SetColorReading(initialError, ColorLib.Yellow);
-            SetColorReading(initialError, ColorLib.Cyan);
-            SetColorReading(initialError, ColorLib.Magenta);
+            SetColorReading(0, ColorLib.Red);
+            SetColorReading(0, ColorLib.Green);
+            SetColorReading(0, ColorLib.Blue);
+            SetColorReading(0, ColorLib.Yellow);
+            SetColorReading(0, ColorLib.Cyan);
+            SetColorReading(0, ColorLib.Magenta);
         }
 
         /// <summary>

@@ -33,13 +33,13 @@ namespace WelnoNix.Controls.Fx {
             if (((ComboBoxItem)cbDimension.SelectedItem).Content.ToString() == "_diagonal") {
                 _diagonal = _screenSize;
             }
-            else if (((ComboBoxItem)cbAspectRation.SelectedItem).Content.ToString() == "2.35:1")
+            else if (((ComboBoxItem)cbAspectRatio.SelectedItem).Content.ToString() == "2.35:1")
                 _diagonal = _screenSize * 1.0868;
             else
                 _diagonal = _screenSize * 1.146;
 
             // Calculate Height and Width
-            if (((ComboBoxItem)cbAspectRation.SelectedItem).Content.ToString() == "2.35:1") {
+            if (((ComboBoxItem)cbAspectRatio.SelectedItem).Content.ToString() == "2.35:1") {
                 // These are the height and width shares of the diagonal for each aspect ratio. For
                 // a 100 diagonal at 16:9, the height is 49.1 and the width is 87.2.
                 _height = _diagonal * .3916;

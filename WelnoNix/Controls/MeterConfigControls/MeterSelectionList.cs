@@ -111,7 +111,7 @@ public class MeterSelectionList : System.Windows.Forms.UserControl
 			this.SuspendLayout();
 			int i = 0;
 
-			foreach(WelnoNix.Licensing.LicensedMeter l in (System.Collections.ObjectModel.Collection<WelnoNix.Licensing.LicensedMeter>)license.Meters)
+			foreach(WelnoNix.Licensing.LicensedMeter l in license.Meters)
 			{
 				MeterSelectionControl m = new MeterSelectionControl(l.Meter, WelnoNix.Hardware.ConnectionType.USB, l.SerialNumber,l.Corrections, WelnoNix.Hardware.Meters.MeterState.Uninitialized);
 				m.MeterId = l.Id;
@@ -128,7 +128,7 @@ public class MeterSelectionList : System.Windows.Forms.UserControl
 				WelnoNix.Hardware.Meters.MeterBase mtr = new WelnoNix.Hardware.Meters.xRite.Chroma5(l);
 				// If settings already hold this meter, its correction mode and state carry over
 				// into the row; otherwise a new meter object is added in its initial state.
-				if(!(((System.Collections.ObjectModel.KeyedCollection<System.Guid, WelnoNix.Hardware.Meters.MeterBase>)settings.Meters).Contains(l.Id)))
+				if(!settings.Meters.Contains(l.Id))
 				{
 				
 					switch (l.Meter)
@@ -161,16 +161,16 @@ public class MeterSelectionList : System.Windows.Forms.UserControl
 							mtr = new WelnoNix.Hardware.Meters.PhotoReseach.PR670(l);
 							break;
 					}
-					((System.Collections.ObjectModel.Collection<WelnoNix.Hardware.Meters.MeterBase>)this.settings.Meters).Add(mtr);
+					this.settings.Meters.Add(mtr);
 				}
 				else
 				{
-					m.CurrentCorrection = ((System.Collections.ObjectModel.KeyedCollection<System.Guid, WelnoNix.Hardware.Meters.MeterBase>)this.settings.Meters)[l.Id].CorrectionMode;
-					m.CurrentState = ((System.Collections.ObjectModel.KeyedCollection<System.Guid, WelnoNix.Hardware.Meters.MeterBase>)this.settings.Meters)[l.Id].State;
+					m.CurrentCorrection = this.settings.Meters[l.Id].CorrectionMode;
+					m.CurrentState = this.settings.Meters[l.Id].State;
 				}
 				// After the if/else the meter is expected under l.Id, either already present or
 				// just added; if it is absent, the indexer throws KeyNotFoundException.
-				m.CType = ((System.Collections.ObjectModel.KeyedCollection<System.Guid, WelnoNix.Hardware.Meters.MeterBase>)this.settings.Meters)[l.Id].InterfaceType;
+				m.CType = this.settings.Meters[l.Id].InterfaceType;
 			}
 			this.ResumeLayout();
 
@@ -187,7 +187,7 @@ public class MeterSelectionList : System.Windows.Forms.UserControl
 		/// </summary>
 		private void meterControl_modeChanged(object sender, ModeEventArgs e)
 		{
-			((System.Collections.ObjectModel.KeyedCollection<System.Guid, WelnoNix.Hardware.Meters.MeterBase>)this.settings.Meters)[e.MeterId].CorrectionMode = e.MeasurementMode;
+			this.settings.Meters[e.MeterId].CorrectionMode = e.MeasurementMode;
 		}
 
 		private void meterControl_meterInit(object sender, WelnoNix.Controls.MeterConfigControls.MeterInitEventArgs e)
@@ -202,7 +202,7 @@ public class MeterSelectionList : System.Windows.Forms.UserControl
 				// Each click on a row's init button moves its meter one step: Uninitialized
 				// connects and checks the serial, Initialized calibrates, Calibrated resets to a
 				// fresh Uninitialized meter, and MeterNotFound or Error only restore the cursor.
-				switch (((System.Collections.ObjectModel.KeyedCollection<System.Guid, WelnoNix.Hardware.Meters.MeterBase>)this.settings.Meters)[e.MeterId].State)
+				switch (this.settings.Meters[e.MeterId].State)
 				{
 					case WelnoNix.Hardware.Meters.MeterState.Uninitialized:
 
@@ -216,25 +216,25 @@ public class MeterSelectionList : System.Windows.Forms.UserControl
 								// The exact GetType comparison matches only these concrete
 								// classes, so a subclass of one of them would not receive the
 								// port.
-								if(((System.Collections.ObjectModel.KeyedCollection<System.Guid, WelnoNix.Hardware.Meters.MeterBase>)this.settings.Meters)[e.MeterId].GetType() == typeof(WelnoNix.Hardware.Meters.Klein.K10))
+								if(this.settings.Meters[e.MeterId].GetType() == typeof(WelnoNix.Hardware.Meters.Klein.K10))
 								{
-									((WelnoNix.Hardware.Meters.Klein.K10)((System.Collections.ObjectModel.KeyedCollection<System.Guid, WelnoNix.Hardware.Meters.MeterBase>)this.settings.Meters)[e.MeterId]).SPort = e.SPort;
+									((WelnoNix.Hardware.Meters.Klein.K10)this.settings.Meters[e.MeterId]).SPort = e.SPort;
 								}
 								
-								else if (((System.Collections.ObjectModel.KeyedCollection<System.Guid, WelnoNix.Hardware.Meters.MeterBase>)this.settings.Meters)[e.MeterId].GetType() == typeof(WelnoNix.Hardware.Meters.PhotoReseach.PR655))
+								else if (this.settings.Meters[e.MeterId].GetType() == typeof(WelnoNix.Hardware.Meters.PhotoReseach.PR655))
 								{
-									((WelnoNix.Hardware.Meters.PhotoReseach.PR655)((System.Collections.ObjectModel.KeyedCollection<System.Guid, WelnoNix.Hardware.Meters.MeterBase>)this.settings.Meters)[e.MeterId]).SPort = e.SPort;
+									((WelnoNix.Hardware.Meters.PhotoReseach.PR655)this.settings.Meters[e.MeterId]).SPort = e.SPort;
 								}
-								else if (((System.Collections.ObjectModel.KeyedCollection<System.Guid, WelnoNix.Hardware.Meters.MeterBase>)this.settings.Meters)[e.MeterId].GetType()  == typeof(WelnoNix.Hardware.Meters.PhotoReseach.PR670))
+								else if (this.settings.Meters[e.MeterId].GetType()  == typeof(WelnoNix.Hardware.Meters.PhotoReseach.PR670))
 								{
-									((WelnoNix.Hardware.Meters.PhotoReseach.PR670)((System.Collections.ObjectModel.KeyedCollection<System.Guid, WelnoNix.Hardware.Meters.MeterBase>)this.settings.Meters)[e.MeterId]).SPort = e.SPort;
+									((WelnoNix.Hardware.Meters.PhotoReseach.PR670)this.settings.Meters[e.MeterId]).SPort = e.SPort;
 								}
-								else if (((System.Collections.ObjectModel.KeyedCollection<System.Guid, WelnoNix.Hardware.Meters.MeterBase>)this.settings.Meters)[e.MeterId].GetType()  == typeof(WelnoNix.Hardware.Meters.Orb.Sp100))
+								else if (this.settings.Meters[e.MeterId].GetType()  == typeof(WelnoNix.Hardware.Meters.Orb.Sp100))
 								{
-									((WelnoNix.Hardware.Meters.Orb.Sp100)((System.Collections.ObjectModel.KeyedCollection<System.Guid, WelnoNix.Hardware.Meters.MeterBase>)this.settings.Meters)[e.MeterId]).SPort = e.SPort;
+									((WelnoNix.Hardware.Meters.Orb.Sp100)this.settings.Meters[e.MeterId]).SPort = e.SPort;
 								}
 							}
-							((System.Collections.ObjectModel.KeyedCollection<System.Guid, WelnoNix.Hardware.Meters.MeterBase>)this.settings.Meters)[e.MeterId].Initialize();
+							this.settings.Meters[e.MeterId].Initialize();
 						}
 						catch (System.DllNotFoundException)
 						{
@@ -242,14 +242,14 @@ public class MeterSelectionList : System.Windows.Forms.UserControl
 								"Dll Not Found", 
 								System.Windows.Forms.MessageBoxButtons.OK,
 								System.Windows.Forms.MessageBoxIcon.Error);
-							((System.Collections.ObjectModel.KeyedCollection<System.Guid, WelnoNix.Hardware.Meters.MeterBase>)this.settings.Meters)[e.MeterId].State = WelnoNix.Hardware.Meters.MeterState.Uninitialized;
+							this.settings.Meters[e.MeterId].State = WelnoNix.Hardware.Meters.MeterState.Uninitialized;
 							System.Windows.Forms.Cursor.Current = System.Windows.Forms.Cursors.Default;
 							return;
 						}
 						
 						// When no meter is detected, the state stays Uninitialized and nothing is
 						// disconnected.
-						if(! ((System.Collections.ObjectModel.KeyedCollection<System.Guid, WelnoNix.Hardware.Meters.MeterBase>)this.settings.Meters)[e.MeterId].IsConnected())
+						if(! this.settings.Meters[e.MeterId].IsConnected())
 						{
 							System.Windows.Forms.MessageBox.Show("The selected meter was not detected.", 
 								"Error", 
@@ -258,15 +258,15 @@ public class MeterSelectionList : System.Windows.Forms.UserControl
 						}
 						else
 						{
-							string serial = ((System.Collections.ObjectModel.KeyedCollection<System.Guid, WelnoNix.Hardware.Meters.MeterBase>)this.settings.Meters)[e.MeterId].GetSerialNumber();
+							string serial = this.settings.Meters[e.MeterId].GetSerialNumber();
 							// This is an exact, case-sensitive string match against the serial the
 							// meter reports. Only a match advances the state to Initialized;
 							// otherwise the meter is disconnected and stays Uninitialized, so the
 							// next click tries to connect again.
 							if(e.SerialNumber == serial)
 							{
-								((System.Collections.ObjectModel.KeyedCollection<System.Guid, WelnoNix.Hardware.Meters.MeterBase>)this.settings.Meters)[e.MeterId].State = WelnoNix.Hardware.Meters.MeterState.Initialized;
-								((MeterSelectionControl) sender).CurrentState = ((System.Collections.ObjectModel.KeyedCollection<System.Guid, WelnoNix.Hardware.Meters.MeterBase>)this.settings.Meters)[e.MeterId].State;
+								this.settings.Meters[e.MeterId].State = WelnoNix.Hardware.Meters.MeterState.Initialized;
+								((MeterSelectionControl) sender).CurrentState = this.settings.Meters[e.MeterId].State;
 								// A successful connect also makes this meter the saved selection,
 								// even if the user never clicked its row.
 								settings.SelectedMeter = e.MeterId;
@@ -290,7 +290,7 @@ public class MeterSelectionList : System.Windows.Forms.UserControl
 										// For the Hubble, EyeOnePro, K10, Sp100, PR655 and PR670,
 										// the mode hint is shown only at the full software level;
 										// other levels get no message.
-										if(((System.Collections.ObjectModel.KeyedCollection<System.Guid, WelnoNix.Hardware.Meters.MeterBase>)this.settings.Meters)[e.MeterId].MeterLicense.Level== WelnoNix.Licensing.SoftwareLevel.full)
+										if(this.settings.Meters[e.MeterId].MeterLicense.Level== WelnoNix.Licensing.SoftwareLevel.full)
 										{
 											System.Windows.Forms.MessageBox.Show(
 											"Please select the desired mode and place on a flat surface shielded from any light, and then click Apply Mode button.",
@@ -309,7 +309,7 @@ public class MeterSelectionList : System.Windows.Forms.UserControl
 										break;
 									case WelnoNix.Licensing.MeterType.EyeOnePro:
 										
-										if(((System.Collections.ObjectModel.KeyedCollection<System.Guid, WelnoNix.Hardware.Meters.MeterBase>)this.settings.Meters)[e.MeterId].MeterLicense.Level== WelnoNix.Licensing.SoftwareLevel.full)
+										if(this.settings.Meters[e.MeterId].MeterLicense.Level== WelnoNix.Licensing.SoftwareLevel.full)
 										{
 											System.Windows.Forms.MessageBox.Show(
 											"Please select the desired mode and place on a flat surface shielded from any light, and then click Apply Mode button.",
@@ -319,7 +319,7 @@ public class MeterSelectionList : System.Windows.Forms.UserControl
 									}
 									break;
 									case WelnoNix.Licensing.MeterType.K10:
-										if(((System.Collections.ObjectModel.KeyedCollection<System.Guid, WelnoNix.Hardware.Meters.MeterBase>)this.settings.Meters)[e.MeterId].MeterLicense.Level== WelnoNix.Licensing.SoftwareLevel.full)
+										if(this.settings.Meters[e.MeterId].MeterLicense.Level== WelnoNix.Licensing.SoftwareLevel.full)
 										{
 											System.Windows.Forms.MessageBox.Show(
 											"Please select the desired mode and then click the Apply Mode button.",
@@ -329,7 +329,7 @@ public class MeterSelectionList : System.Windows.Forms.UserControl
 										}
 										break;
 										case WelnoNix.Licensing.MeterType.Sp100:
-										if(((System.Collections.ObjectModel.KeyedCollection<System.Guid, WelnoNix.Hardware.Meters.MeterBase>)this.settings.Meters)[e.MeterId].MeterLicense.Level== WelnoNix.Licensing.SoftwareLevel.full)
+										if(this.settings.Meters[e.MeterId].MeterLicense.Level== WelnoNix.Licensing.SoftwareLevel.full)
 										{
 											System.Windows.Forms.MessageBox.Show(
 											"Please select the desired mode and then click the Apply Mode button.",
@@ -339,7 +339,7 @@ public class MeterSelectionList : System.Windows.Forms.UserControl
 										}
 										break;
 									case WelnoNix.Licensing.MeterType.PR655:
-										if(((System.Collections.ObjectModel.KeyedCollection<System.Guid, WelnoNix.Hardware.Meters.MeterBase>)this.settings.Meters)[e.MeterId].MeterLicense.Level== WelnoNix.Licensing.SoftwareLevel.full)
+										if(this.settings.Meters[e.MeterId].MeterLicense.Level== WelnoNix.Licensing.SoftwareLevel.full)
 										{
 											System.Windows.Forms.MessageBox.Show(
 											"Please select the desired mode and then click the Apply Mode button.",
@@ -349,7 +349,7 @@ public class MeterSelectionList : System.Windows.Forms.UserControl
 										}
 										break;
 									case WelnoNix.Licensing.MeterType.PR670:
-										if(((System.Collections.ObjectModel.KeyedCollection<System.Guid, WelnoNix.Hardware.Meters.MeterBase>)this.settings.Meters)[e.MeterId].MeterLicense.Level== WelnoNix.Licensing.SoftwareLevel.full)
+										if(this.settings.Meters[e.MeterId].MeterLicense.Level== WelnoNix.Licensing.SoftwareLevel.full)
 										{
 											System.Windows.Forms.MessageBox.Show(
 											"Please select the desired mode and then click the Apply Mode button.",
@@ -368,55 +368,55 @@ public class MeterSelectionList : System.Windows.Forms.UserControl
 										System.Windows.Forms.MessageBox.Show("This device is not licensed for use with this software. Your meters Serial Number: " + e.SerialNumber + " does not match your license. Contact the vendor to obtain a license.", "Devise not licensed",
 											System.Windows.Forms.MessageBoxButtons.OK,
 											System.Windows.Forms.MessageBoxIcon.Warning);
-										((System.Collections.ObjectModel.KeyedCollection<System.Guid, WelnoNix.Hardware.Meters.MeterBase>)this.settings.Meters)[e.MeterId].Disconnect();
+										this.settings.Meters[e.MeterId].Disconnect();
 										break;
 									case WelnoNix.Licensing.MeterType.EyeOne:
 										System.Windows.Forms.MessageBox.Show("This device is not licensed for use with this software. Your meters Serial Number: " + e.SerialNumber + " does not match your license. Contact the vendor to obtain a license.", "Devise not licensed",
 											System.Windows.Forms.MessageBoxButtons.OK,
 											System.Windows.Forms.MessageBoxIcon.Warning);
-										((System.Collections.ObjectModel.KeyedCollection<System.Guid, WelnoNix.Hardware.Meters.MeterBase>)this.settings.Meters)[e.MeterId].Disconnect();
+										this.settings.Meters[e.MeterId].Disconnect();
 										break;
 									case WelnoNix.Licensing.MeterType.Dtp94:
 										System.Windows.Forms.MessageBox.Show("This device is not licensed for use with this software. Your meters Serial Number: " + e.SerialNumber + " does not match your license. Contact the vendor to obtain a license.", "Devise not licensed",
 											System.Windows.Forms.MessageBoxButtons.OK,
 											System.Windows.Forms.MessageBoxIcon.Warning);
-										((System.Collections.ObjectModel.KeyedCollection<System.Guid, WelnoNix.Hardware.Meters.MeterBase>)this.settings.Meters)[e.MeterId].Disconnect();
+										this.settings.Meters[e.MeterId].Disconnect();
 										break;
 									case WelnoNix.Licensing.MeterType.Hubble:
 										System.Windows.Forms.MessageBox.Show("This device is not licensed for use with this software. Your meters Serial Number: " + e.SerialNumber + " does not match your license. Contact the vendor to obtain a license.", "Devise not licensed",
 											System.Windows.Forms.MessageBoxButtons.OK,
 											System.Windows.Forms.MessageBoxIcon.Warning);
-										((System.Collections.ObjectModel.KeyedCollection<System.Guid, WelnoNix.Hardware.Meters.MeterBase>)this.settings.Meters)[e.MeterId].Disconnect();
+										this.settings.Meters[e.MeterId].Disconnect();
 										break;
 									case WelnoNix.Licensing.MeterType.EyeOnePro:
 										System.Windows.Forms.MessageBox.Show("This device is not licensed for use with this software. Your meters Serial Number: " + e.SerialNumber + " does not match your license. Contact the vendor to obtain a license.", "Devise not licensed",
 											System.Windows.Forms.MessageBoxButtons.OK,
 											System.Windows.Forms.MessageBoxIcon.Warning);
-										((System.Collections.ObjectModel.KeyedCollection<System.Guid, WelnoNix.Hardware.Meters.MeterBase>)this.settings.Meters)[e.MeterId].Disconnect();
+										this.settings.Meters[e.MeterId].Disconnect();
 										break;
 									case WelnoNix.Licensing.MeterType.K10:
 										System.Windows.Forms.MessageBox.Show("This device is not licensed for use with this software. Your meters Serial Number: " + e.SerialNumber + " does not match your license. Contact the vendor to obtain a license.", "Devise not licensed",
 											System.Windows.Forms.MessageBoxButtons.OK,
 											System.Windows.Forms.MessageBoxIcon.Warning);
-										((System.Collections.ObjectModel.KeyedCollection<System.Guid, WelnoNix.Hardware.Meters.MeterBase>)this.settings.Meters)[e.MeterId].Disconnect();
+										this.settings.Meters[e.MeterId].Disconnect();
 										break;
 									case WelnoNix.Licensing.MeterType.Sp100:
 										System.Windows.Forms.MessageBox.Show("This device is not licensed for use with this software. Your meters Serial Number: " + e.SerialNumber + " does not match your license. Contact the vendor to obtain a license.", "Devise not licensed",
 											System.Windows.Forms.MessageBoxButtons.OK,
 											System.Windows.Forms.MessageBoxIcon.Warning);
-										((System.Collections.ObjectModel.KeyedCollection<System.Guid, WelnoNix.Hardware.Meters.MeterBase>)this.settings.Meters)[e.MeterId].Disconnect();
+										this.settings.Meters[e.MeterId].Disconnect();
 										break;
 									case WelnoNix.Licensing.MeterType.PR655:
 										System.Windows.Forms.MessageBox.Show("This device is not licensed for use with this software. Your meters Serial Number: " + e.SerialNumber + " does not match your license. Contact the vendor to obtain a license.", "Devise not licensed",
 											System.Windows.Forms.MessageBoxButtons.OK,
 											System.Windows.Forms.MessageBoxIcon.Warning);
-										((System.Collections.ObjectModel.KeyedCollection<System.Guid, WelnoNix.Hardware.Meters.MeterBase>)this.settings.Meters)[e.MeterId].Disconnect();
+										this.settings.Meters[e.MeterId].Disconnect();
 										break;
 									case WelnoNix.Licensing.MeterType.PR670:
 										System.Windows.Forms.MessageBox.Show("This device is not licensed for use with this software. Your meters Serial Number: " + e.SerialNumber + " does not match your license. Contact the vendor to obtain a license.", "Devise not licensed",
 											System.Windows.Forms.MessageBoxButtons.OK,
 											System.Windows.Forms.MessageBoxIcon.Warning);
-										((System.Collections.ObjectModel.KeyedCollection<System.Guid, WelnoNix.Hardware.Meters.MeterBase>)this.settings.Meters)[e.MeterId].Disconnect();
+										this.settings.Meters[e.MeterId].Disconnect();
 										break;
 								}
 							}
@@ -429,11 +429,11 @@ public class MeterSelectionList : System.Windows.Forms.UserControl
 							// For the Chroma5 this step reads the integration time instead of
 							// calling Calibrate, and the result is discarded.
 							case WelnoNix.Licensing.MeterType.Chroma5:
-								((WelnoNix.Hardware.Meters.xRite.Chroma5)((System.Collections.ObjectModel.KeyedCollection<System.Guid, WelnoNix.Hardware.Meters.MeterBase>)this.settings.Meters)[e.MeterId]).GetIntegrationTime();
+								((WelnoNix.Hardware.Meters.xRite.Chroma5)this.settings.Meters[e.MeterId]).GetIntegrationTime();
 								this.ReadyMessage();
 								break;
 							case WelnoNix.Licensing.MeterType.EyeOne:
-							string result = ((System.Collections.ObjectModel.KeyedCollection<System.Guid, WelnoNix.Hardware.Meters.MeterBase>)this.settings.Meters)[e.MeterId].Calibrate();
+							string result = this.settings.Meters[e.MeterId].Calibrate();
 								// Calibrate results are compared as exact strings. Results other
 								// than the two handled here show no message.
 								if(result == "eNoError")
@@ -457,15 +457,15 @@ public class MeterSelectionList : System.Windows.Forms.UserControl
 									
 								break;
 							case WelnoNix.Licensing.MeterType.Dtp94:
-								((System.Collections.ObjectModel.KeyedCollection<System.Guid, WelnoNix.Hardware.Meters.MeterBase>)this.settings.Meters)[e.MeterId].Calibrate();
+								this.settings.Meters[e.MeterId].Calibrate();
 								this.ReadyMessage();
 								break;
 							case WelnoNix.Licensing.MeterType.Hubble:
-								((System.Collections.ObjectModel.KeyedCollection<System.Guid, WelnoNix.Hardware.Meters.MeterBase>)this.settings.Meters)[e.MeterId].Calibrate();
+								this.settings.Meters[e.MeterId].Calibrate();
 								this.ReadyMessage();
 								break;
 							case WelnoNix.Licensing.MeterType.EyeOnePro:
-								string eye1Res = ((System.Collections.ObjectModel.KeyedCollection<System.Guid, WelnoNix.Hardware.Meters.MeterBase>)this.settings.Meters)[e.MeterId].Calibrate();
+								string eye1Res = this.settings.Meters[e.MeterId].Calibrate();
 								if(eye1Res == "eNoError")
 								{
 									this.ReadyMessage();
@@ -495,23 +495,23 @@ public class MeterSelectionList : System.Windows.Forms.UserControl
 								this.ReadyMessage();
 								break;
 						}
-						((System.Collections.ObjectModel.KeyedCollection<System.Guid, WelnoNix.Hardware.Meters.MeterBase>)this.settings.Meters)[e.MeterId].State = WelnoNix.Hardware.Meters.MeterState.Calibrated;
-						((MeterSelectionControl) sender).CurrentState = ((System.Collections.ObjectModel.KeyedCollection<System.Guid, WelnoNix.Hardware.Meters.MeterBase>)this.settings.Meters)[e.MeterId].State;
+						this.settings.Meters[e.MeterId].State = WelnoNix.Hardware.Meters.MeterState.Calibrated;
+						((MeterSelectionControl) sender).CurrentState = this.settings.Meters[e.MeterId].State;
 						System.Windows.Forms.Cursor.Current = System.Windows.Forms.Cursors.Default;
 						break;
 					case WelnoNix.Hardware.Meters.MeterState.Calibrated:
 					
 						// The license must be read before Remove, because the removed instance is
 						// the only place it is held here; the rebuilt meter is created from it.
-						WelnoNix.Licensing.LicensedMeter oldLicense = ((System.Collections.ObjectModel.KeyedCollection<System.Guid, WelnoNix.Hardware.Meters.MeterBase>)this.settings.Meters)[e.MeterId].MeterLicense;
-						((System.Collections.ObjectModel.KeyedCollection<System.Guid, WelnoNix.Hardware.Meters.MeterBase>)this.settings.Meters)[e.MeterId].Disconnect();
+						WelnoNix.Licensing.LicensedMeter oldLicense = this.settings.Meters[e.MeterId].MeterLicense;
+						this.settings.Meters[e.MeterId].Disconnect();
 
-						((System.Collections.ObjectModel.KeyedCollection<System.Guid, WelnoNix.Hardware.Meters.MeterBase>)this.settings.Meters).Remove(e.MeterId);
+						this.settings.Meters.Remove(e.MeterId);
 					
 						// This Chroma5 instance is only a starting value; the switch below
 						// replaces it for every listed type.
 						WelnoNix.Hardware.Meters.MeterBase m = new WelnoNix.Hardware.Meters.xRite.Chroma5(oldLicense);
-						if(!(((System.Collections.ObjectModel.KeyedCollection<System.Guid, WelnoNix.Hardware.Meters.MeterBase>)settings.Meters).Contains(oldLicense.Id)))
+						if(!settings.Meters.Contains(oldLicense.Id))
 						{
 
 							switch (oldLicense.Meter)
@@ -544,10 +544,10 @@ public class MeterSelectionList : System.Windows.Forms.UserControl
 									m = new WelnoNix.Hardware.Meters.PhotoReseach.PR670(oldLicense);
 									break;
 							}
-							((System.Collections.ObjectModel.Collection<WelnoNix.Hardware.Meters.MeterBase>)this.settings.Meters).Add(m);
+							this.settings.Meters.Add(m);
 						}
-						((System.Collections.ObjectModel.KeyedCollection<System.Guid, WelnoNix.Hardware.Meters.MeterBase>)this.settings.Meters)[e.MeterId].State = WelnoNix.Hardware.Meters.MeterState.Uninitialized;
-						((MeterSelectionControl) sender).CurrentState = ((System.Collections.ObjectModel.KeyedCollection<System.Guid, WelnoNix.Hardware.Meters.MeterBase>)this.settings.Meters)[e.MeterId].State;
+						this.settings.Meters[e.MeterId].State = WelnoNix.Hardware.Meters.MeterState.Uninitialized;
+						((MeterSelectionControl) sender).CurrentState = this.settings.Meters[e.MeterId].State;
 						System.Windows.Forms.Cursor.Current = System.Windows.Forms.Cursors.Default;
 						break;
 					case WelnoNix.Hardware.Meters.MeterState.MeterNotFound:

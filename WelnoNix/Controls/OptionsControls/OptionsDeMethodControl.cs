@@ -8,7 +8,7 @@ namespace WelnoNix.Controls.OptionsControls
     /// <summary>
     /// Options page that picks the colour-difference formula stored in settings.DeltaECalculation.
     /// </summary>
-    public class OptionsDeMothodControl : OptionsBaseControl
+    public class OptionsDeMethodControl : OptionsBaseControl
     {
         private System.ComponentModel.IContainer components;
         private System.Windows.Forms.GroupBox groupBox2;
@@ -17,12 +17,12 @@ namespace WelnoNix.Controls.OptionsControls
         private System.Windows.Forms.RadioButton rbLab;
         private System.Windows.Forms.RadioButton rbDe94;
 
-        public OptionsDeMothodControl(ref ApplicationSettings appsettings) : base(ref appsettings)
+        public OptionsDeMethodControl(ref ApplicationSettings appsettings) : base(ref appsettings)
         {
             InitializeComponent();
         }
 
-        private void OptionsDeMothodControl_Load(object sender, EventArgs e)
+        private void OptionsDeMethodControl_Load(object sender, EventArgs e)
         {
             // A value outside these four cases leaves every button unchecked. Checking a button
             // here raises CheckedChanged, which writes the same value back.
@@ -48,7 +48,7 @@ namespace WelnoNix.Controls.OptionsControls
         /// button. It reads whichever button is checked rather than the sender, so the firing order
         /// does not matter. If none is checked, the setting stays unchanged.
         /// </summary>
-        private void rbLuv_CheckedChanged(object sender, EventArgs e)
+        private void rbDeMethod_CheckedChanged(object sender, EventArgs e)
         {
             if (this.rbdE2000.Checked)
             {
@@ -112,7 +112,7 @@ namespace WelnoNix.Controls.OptionsControls
             this.rbdE2000.TabStop = true;
             this.rbdE2000.Text = "CIE2000";
             this.rbdE2000.UseVisualStyleBackColor = true;
-            this.rbdE2000.CheckedChanged += new System.EventHandler(this.rbLuv_CheckedChanged);
+            this.rbdE2000.CheckedChanged += new System.EventHandler(this.rbDeMethod_CheckedChanged);
             // 
             // rbLuv
             // 
@@ -125,7 +125,7 @@ namespace WelnoNix.Controls.OptionsControls
             this.rbLuv.TabStop = true;
             this.rbLuv.Text = "CIELUV";
             this.rbLuv.UseVisualStyleBackColor = true;
-            this.rbLuv.CheckedChanged += new System.EventHandler(this.rbLuv_CheckedChanged);
+            this.rbLuv.CheckedChanged += new System.EventHandler(this.rbDeMethod_CheckedChanged);
             // 
             // rbLab
             // 
@@ -138,7 +138,7 @@ namespace WelnoNix.Controls.OptionsControls
             this.rbLab.TabStop = true;
             this.rbLab.Text = "CIELAB";
             this.rbLab.UseVisualStyleBackColor = true;
-            this.rbLab.CheckedChanged += new System.EventHandler(this.rbLuv_CheckedChanged);
+            this.rbLab.CheckedChanged += new System.EventHandler(this.rbDeMethod_CheckedChanged);
             // 
             // rbDe94
             // 
@@ -151,16 +151,16 @@ namespace WelnoNix.Controls.OptionsControls
             this.rbDe94.TabStop = true;
             this.rbDe94.Text = "CIE94";
             this.rbDe94.UseVisualStyleBackColor = true;
-            this.rbDe94.CheckedChanged += new System.EventHandler(this.rbLuv_CheckedChanged);
+            this.rbDe94.CheckedChanged += new System.EventHandler(this.rbDeMethod_CheckedChanged);
             // 
-            // OptionsDeMothodControl
+            // OptionsDeMethodControl
             // 
             this.AutoScaleDimensions = new System.Drawing.SizeF(6F, 13F);
             this.AutoScaleMode = System.Windows.Forms.AutoScaleMode.Font;
             this.Controls.Add(this.groupBox2);
-            this.Name = "OptionsDeMothodControl";
+            this.Name = "OptionsDeMethodControl";
             this.Size = new System.Drawing.Size(436, 318);
-            this.Load += new System.EventHandler(this.OptionsDeMothodControl_Load);
+            this.Load += new System.EventHandler(this.OptionsDeMethodControl_Load);
             this.groupBox2.ResumeLayout(false);
             this.groupBox2.PerformLayout();
             this.ResumeLayout(false);
