@@ -444,7 +444,7 @@ namespace WelnoNix
             using (Form options = new Form { Text = "Options", ClientSize = new System.Drawing.Size(436, 350), FormBorderStyle = FormBorderStyle.FixedDialog })
             {
                 Button ok = new Button { Text = "OK", DialogResult = DialogResult.OK, Dock = DockStyle.Bottom };
-                options.Controls.Add(new OptionsDeMethodControl(ref settings) { Dock = DockStyle.Fill });
+                options.Controls.Add(new OptionsDeMothodControl(ref settings) { Dock = DockStyle.Fill });
                 options.Controls.Add(ok);
                 options.AcceptButton = ok;
                 options.ShowDialog(this);

@@ -8,7 +8,7 @@ namespace WelnoNix.Controls.OptionsControls
     /// <summary>
     /// Options page that picks the colour-difference formula stored in settings.DeltaECalculation.
     /// </summary>
-    public class OptionsDeMethodControl : OptionsBaseControl
+    public class OptionsDeMothodControl : OptionsBaseControl
     {
         private System.ComponentModel.IContainer components;
         private System.Windows.Forms.GroupBox groupBox2;
@@ -17,12 +17,12 @@ namespace WelnoNix.Controls.OptionsControls
         private System.Windows.Forms.RadioButton rbLab;
         private System.Windows.Forms.RadioButton rbDe94;
 
-        public OptionsDeMethodControl(ref ApplicationSettings appsettings) : base(ref appsettings)
+        public OptionsDeMothodControl(ref ApplicationSettings appsettings) : base(ref appsettings)
         {
             InitializeComponent();
         }
 
-        private void OptionsDeMethodControl_Load(object sender, EventArgs e)
+        private void OptionsDeMothodControl_Load(object sender, EventArgs e)
         {
             // A value outside these four cases leaves every button unchecked. Checking a button
             // here raises CheckedChanged, which writes the same value back.
@@ -153,14 +153,14 @@ namespace WelnoNix.Controls.OptionsControls
             this.rbDe94.UseVisualStyleBackColor = true;
             this.rbDe94.CheckedChanged += new System.EventHandler(this.rbDeMethod_CheckedChanged);
             // 
-            // OptionsDeMethodControl
+            // OptionsDeMothodControl
             // 
             this.AutoScaleDimensions = new System.Drawing.SizeF(6F, 13F);
             this.AutoScaleMode = System.Windows.Forms.AutoScaleMode.Font;
             this.Controls.Add(this.groupBox2);
-            this.Name = "OptionsDeMethodControl";
+            this.Name = "OptionsDeMothodControl";
             this.Size = new System.Drawing.Size(436, 318);
-            this.Load += new System.EventHandler(this.OptionsDeMethodControl_Load);
+            this.Load += new System.EventHandler(this.OptionsDeMothodControl_Load);
             this.groupBox2.ResumeLayout(false);
             this.groupBox2.PerformLayout();
             this.ResumeLayout(false);
