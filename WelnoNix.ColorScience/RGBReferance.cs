@@ -199,10 +199,6 @@ namespace WelnoNix.ColorScience
             cyan.YyValueRaw = green.YyValue + blue.YyValue;
             magenta.YyValueRaw = red.YyValue + blue.YyValue;
 
-            m = null;
-            n = null;
-            Output = null;
-
             // After the luminances are derived, the primaries' chromaticities are set to Rec709
             // targets, while their Y stays the value derived from the measurement.
             red.XValueRaw = 0.64;

@@ -74,39 +74,39 @@ namespace WelnoNix.ColorScience.ColorDefinition
         private void CalcSecondaryRef()
         {
 
-            double grntoblu, radtoblu, grntored, nc, bnc, mc, bmc, yc, byc, grstoblu, rddtoblu, grstored;
+            double blueSlope, blueIntercept, redSlope, redIntercept, greenBlueSlope, redGreenSlope, redGreenIntercept, redBlueSlope, redBlueIntercept, greenSlope, greenIntercept, greenBlueIntercept;
             // Slope and intercept of the line from white through blue.
-            grntoblu = (0.329 - lBlue.YValue) / (0.3127 - lBlue.XValue);
-            radtoblu = (lBlue.YValue - lBlue.XValue * grntoblu);
+            blueSlope = (whiteY - lBlue.YValue) / (whiteX - lBlue.XValue);
+            blueIntercept = (lBlue.YValue - lBlue.XValue * blueSlope);
             // Slope and intercept of the line from white through red.
-            grntored = (0.329 - lRed.YValue) / (0.3127 - lRed.XValue);
-            nc = (lRed.YValue - lRed.XValue * grntored);
+            redSlope = (whiteY - lRed.YValue) / (whiteX - lRed.XValue);
+            redIntercept = (lRed.YValue - lRed.XValue * redSlope);
 
             // Slope and intercept of the line from white through green.
-            grstoblu = (0.329 - lGreen.YValue) / (0.3127 - lGreen.XValue);
-            rddtoblu = (lGreen.YValue - lGreen.XValue * grstoblu);
+            greenSlope = (whiteY - lGreen.YValue) / (whiteX - lGreen.XValue);
+            greenIntercept = (lGreen.YValue - lGreen.XValue * greenSlope);
 
             // Line from red to blue, where magenta lies.
-            yc = (lRed.YValue - lBlue.YValue) / (lRed.XValue - lBlue.XValue);
-            byc = lBlue.YValue - lBlue.XValue * yc;
+            redBlueSlope = (lRed.YValue - lBlue.YValue) / (lRed.XValue - lBlue.XValue);
+            redBlueIntercept = lBlue.YValue - lBlue.XValue * redBlueSlope;
 
             // Line from red to green, where yellow lies.
-            mc = (lRed.YValue - lGreen.YValue) / (lRed.XValue - lGreen.XValue);
-            bmc = lGreen.YValue - lGreen.XValue * mc;
+            redGreenSlope = (lRed.YValue - lGreen.YValue) / (lRed.XValue - lGreen.XValue);
+            redGreenIntercept = lGreen.YValue - lGreen.XValue * redGreenSlope;
 
             // Line from green to blue, where cyan lies.
-            bnc = (lGreen.YValue - lBlue.YValue) / (lGreen.XValue - lBlue.XValue);
-            grstored = lBlue.YValue - lBlue.XValue * bnc;
+            greenBlueSlope = (lGreen.YValue - lBlue.YValue) / (lGreen.XValue - lBlue.XValue);
+            greenBlueIntercept = lBlue.YValue - lBlue.XValue * greenBlueSlope;
             // Yellow's x is where the white-blue line meets the red-green line; y then follows
             // from the white-blue line. Parallel lines give a zero denominator.
-            Yellow.XValueRaw = (bmc - radtoblu) / (grntoblu - mc);
-            Yellow.yValueRaw = grntoblu * lYellow.XValue + radtoblu;
+            Yellow.XValueRaw = (redGreenIntercept - blueIntercept) / (blueSlope - redGreenSlope);
+            Yellow.yValueRaw = blueSlope * lYellow.XValue + blueIntercept;
 
-            Cyan.XValueRaw = (grstored - nc) / (grntored - bnc);
-            Cyan.yValueRaw = grntored * lCyan.XValue + nc;
+            Cyan.XValueRaw = (greenBlueIntercept - redIntercept) / (redSlope - greenBlueSlope);
+            Cyan.yValueRaw = redSlope * lCyan.XValue + redIntercept;
 
-            Magenta.XValueRaw = (byc - rddtoblu) / (grstoblu - yc);
-            Magenta.yValueRaw = grstoblu * lMagenta.XValue + rddtoblu;
+            Magenta.XValueRaw = (redBlueIntercept - greenIntercept) / (greenSlope - redBlueSlope);
+            Magenta.yValueRaw = greenSlope * lMagenta.XValue + greenIntercept;
         }
         /// <summary>
         /// Solves M1 * S = white XYZ, where column i of M1 holds (x, y, 1-x-y) of primary i.
@@ -129,10 +129,8 @@ namespace WelnoNix.ColorScience.ColorDefinition
             M2[1, 0] = yr;
             M2[2, 0] = zr;
 
-            Matrix M3;
             // Fails if the three primaries are collinear in xy, since M1 is then singular.
-            M3 = M1.Inverse();
-            Matrix S = M3 * M2;
+            Matrix S = M1.Inverse() * M2;
             Red.YyValueRaw = S[0, 0] * lRed.YValue;
             Green.YyValueRaw = S[1, 0] * lGreen.YValue;
             Blue.YyValueRaw = S[2, 0] * lBlue.YValue;

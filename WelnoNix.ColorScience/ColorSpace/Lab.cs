@@ -79,19 +79,19 @@ namespace WelnoNix.ColorScience.ColorSpace
 		/// </summary>
 		public double DeltaE94(Lab lab)
 		{
-			double num = this.lightness - lab.lValue;
-			double num2 = Math.Sqrt(Math.Pow(this.a, 2.0) + Math.Pow(this.b, 2.0));
-			double num3 = Math.Sqrt(Math.Pow(lab.aValue, 2.0) + Math.Pow(lab.bValue, 2.0));
-			double num4 = num2 - num3;
-			double num5 = this.a - lab.aValue;
-			double num6 = this.b - lab.bValue;
-			double num7 = 1.0;
-			double num8 = 1.0 + 0.045 * num2;
-			double num9 = 1.0 + 0.015 * num2;
+			double deltaL = this.lightness - lab.lValue;
+			double c1 = Math.Sqrt(Math.Pow(this.a, 2.0) + Math.Pow(this.b, 2.0));
+			double c2 = Math.Sqrt(Math.Pow(lab.aValue, 2.0) + Math.Pow(lab.bValue, 2.0));
+			double deltaC = c1 - c2;
+			double deltaA = this.a - lab.aValue;
+			double deltaB = this.b - lab.bValue;
+			double sl = 1.0;
+			double sc = 1.0 + 0.045 * c1;
+			double sh = 1.0 + 0.015 * c1;
 			// Abs guards against a small negative from rounding when the hue difference is near
 			// zero.
-			double num10 = Math.Sqrt(Math.Abs(Math.Pow(num5, 2.0) + Math.Pow(num6, 2.0) - Math.Pow(num4, 2.0)));
-			return Math.Sqrt(Math.Pow(num / num7, 2.0) + Math.Pow(num4 / num8, 2.0) + Math.Pow(num10 / num9, 2.0));
+			double deltaH = Math.Sqrt(Math.Abs(Math.Pow(deltaA, 2.0) + Math.Pow(deltaB, 2.0) - Math.Pow(deltaC, 2.0)));
+			return Math.Sqrt(Math.Pow(deltaL / sl, 2.0) + Math.Pow(deltaC / sc, 2.0) + Math.Pow(deltaH / sh, 2.0));
 		}
 
 		/// <summary>
@@ -106,7 +106,7 @@ namespace WelnoNix.ColorScience.ColorSpace
             double a2 =lab.aValue;//a2
             double b1 =this.b;//b1
             double b2 =lab.bValue;//b2
-            double c = (l + l2) / 2;////L'
+            double lT = (l + l2) / 2;////L'
             double cab1 = Math.Sqrt(Math.Pow(a1, 2) + Math.Pow(b1, 2));
             double cab2 = Math.Sqrt(Math.Pow(a2, 2) + Math.Pow(b2, 2));
             double cabt = (cab1+cab2)/2;   //mean of C1 and C2, for G only   
@@ -140,7 +140,7 @@ namespace WelnoNix.ColorScience.ColorSpace
             // of the two chromas.
             double dh1 = 2 * Math.Sqrt(c1T * c2T) * Math.Sin(Luv.ConvertDegreesToRadians(dh / 2));
 
-            double sl = 1 + 0.015 * Math.Pow((c - 50),2) / Math.Sqrt(20+ Math.Pow((c - 50),2));
+            double sl = 1 + 0.015 * Math.Pow((lT - 50),2) / Math.Sqrt(20+ Math.Pow((lT - 50),2));
             double sc = 1 + 0.045 * cT;
             double sh = 1 + 0.015 * cT * t;
 

@@ -70,18 +70,18 @@ namespace WelnoNix.ColorScience.ColorSpace
 		{
 			get
 			{
-				double num = Math.Atan2(this.v, this.u);
+				double hue = Math.Atan2(this.v, this.u);
 				// Atan2 returns -180 to 180 degrees; negatives are shifted into 0 to 360. An angle
 				// of exactly zero also takes this branch and becomes 360.
-				if (num > 0.0)
+				if (hue > 0.0)
 				{
-					num = Luv.ConvertRadiansToDegrees(num);
+					hue = Luv.ConvertRadiansToDegrees(hue);
 				}
 				else
 				{
-					num = Luv.ConvertRadiansToDegrees(num) + 360.0;
+					hue = Luv.ConvertRadiansToDegrees(hue) + 360.0;
 				}
-				return num;
+				return hue;
 			}
 		}
 
@@ -118,12 +118,12 @@ namespace WelnoNix.ColorScience.ColorSpace
 		/// </summary>
 		public static double ConvertRadiansToDegrees(double radians)
 		{
-			return radians * 180.0 / 3.1415926535897931;
+			return radians * 180.0 / Math.PI;
 		}
 
 		public static double ConvertDegreesToRadians(double degrees)
 		{
-			return degrees * 3.1415926535897931 / 180.0;
+			return degrees * Math.PI / 180.0;
 		}
 	}
 }

@@ -60,7 +60,7 @@ namespace WelnoNix.ColorScience.ColorSpace
 		}
 
 		/// <summary>
-		/// Solves primaries matrix times RGB equals the measured XYZ, then divides by the measured
+		/// Solves primaries primaries times RGB equals the measured XYZ, then divides by the measured
 		/// Y so the result is relative to the measurement's luminance.
 		/// </summary>
 		public RGB(XYZ xyzMeasurement, ColorSystem colorSystem)
@@ -68,10 +68,7 @@ namespace WelnoNix.ColorScience.ColorSpace
 			// Rec709 is used for any color system other than DCI, PAL or SMPTEC.
 			this.def = new Rec709();
 			// A measured Y of zero makes every channel infinite or NaN.
-			double num = xyzMeasurement.Y;
-			double num2 = 0.0;
-			double num3 = 0.0;
-			double num4 = 0.0;
+			double luminance = xyzMeasurement.Y;
 			if (colorSystem == ColorSystem.DCI)
 			{
 				this.def = new DCI();
@@ -86,28 +83,24 @@ namespace WelnoNix.ColorScience.ColorSpace
 			}
 			// Columns hold the XYZ of red, green and blue, so the inverse maps XYZ back to channel
 			// weights.
-			Matrix matrix = new Matrix(3, 3);
-			matrix[0, 0] = this.def.Red.GetXYZ().X;
-			matrix[1, 0] = this.def.Red.GetXYZ().Y;
-			matrix[2, 0] = this.def.Red.GetXYZ().Z;
-			matrix[0, 1] = this.def.Green.GetXYZ().X;
-			matrix[1, 1] = this.def.Green.GetXYZ().Y;
-			matrix[2, 1] = this.def.Green.GetXYZ().Z;
-			matrix[0, 2] = this.def.Blue.GetXYZ().X;
-			matrix[1, 2] = this.def.Blue.GetXYZ().Y;
-			matrix[2, 2] = this.def.Blue.GetXYZ().Z;
-			Matrix matrix2 = new Matrix(3, 1);
-			matrix2[0, 0] = xyzMeasurement.X;
-			matrix2[1, 0] = xyzMeasurement.Y;
-			matrix2[2, 0] = xyzMeasurement.Z;
-			matrix.Inverse();
-			Matrix matrix3 = matrix.Inverse() * matrix2;
-			num2 = matrix3[0, 0];
-			num3 = matrix3[1, 0];
-			num4 = matrix3[2, 0];
-			this.red = num2 / num;
-			this.green = num3 / num;
-			this.blue = num4 / num;
+			Matrix primaries = new Matrix(3, 3);
+			primaries[0, 0] = this.def.Red.GetXYZ().X;
+			primaries[1, 0] = this.def.Red.GetXYZ().Y;
+			primaries[2, 0] = this.def.Red.GetXYZ().Z;
+			primaries[0, 1] = this.def.Green.GetXYZ().X;
+			primaries[1, 1] = this.def.Green.GetXYZ().Y;
+			primaries[2, 1] = this.def.Green.GetXYZ().Z;
+			primaries[0, 2] = this.def.Blue.GetXYZ().X;
+			primaries[1, 2] = this.def.Blue.GetXYZ().Y;
+			primaries[2, 2] = this.def.Blue.GetXYZ().Z;
+			Matrix measured = new Matrix(3, 1);
+			measured[0, 0] = xyzMeasurement.X;
+			measured[1, 0] = xyzMeasurement.Y;
+			measured[2, 0] = xyzMeasurement.Z;
+			Matrix weights = primaries.Inverse() * measured;
+			this.red = weights[0, 0] / luminance;
+			this.green = weights[1, 0] / luminance;
+			this.blue = weights[2, 0] / luminance;
 		}
 
         public RGB(double _red, double _green, double _blue)

@@ -67,10 +67,6 @@ namespace WelnoNix.ColorScience.ColorSpace
               Offset offset
             )
         {
-            // This assignment is overwritten a few lines below by _white = white, so the stored
-            // white is always the argument.
-            this.White = new xyY(0, 0, 0, ColorLib.White, new Offset());
-
             x = xx;
             y = yy;
             Y = YY;
@@ -262,8 +258,7 @@ namespace WelnoNix.ColorScience.ColorSpace
 
         public RGB GetRGB(ColorSystem colorSystem)
         {
-            RGB rgb = new RGB(GetXYZ(this._white), colorSystem);
-            return rgb;
+            return new RGB(GetXYZ(this._white), colorSystem);
         }
 
         public XYZ GetXYZ()
@@ -402,8 +397,8 @@ namespace WelnoNix.ColorScience.ColorSpace
     {
         public ReferenceWhite()
             : base(
-                      0.3127,
-                      0.329,
+                      whiteX,
+                      whiteY,
                       1,
                       ColorLib.White,
                       new Offset()

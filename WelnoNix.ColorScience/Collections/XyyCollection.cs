@@ -31,7 +31,7 @@ namespace WelnoNix.ColorScience.Collections
                 yy[i] = item.YyValue;
                 i++;
             }
-            return new xyY(xMedian(x), xMedian(y), xMedian(yy));
+            return new xyY(MedianOf(x), MedianOf(y), MedianOf(yy));
         }
 
         public xyY Mean()
@@ -48,14 +48,14 @@ namespace WelnoNix.ColorScience.Collections
                 yy[i] = item.YyValue;
                 i++;
             }
-            return new xyY(xMean(x), xMean(y), xMean(yy));
+            return new xyY(MeanOf(x), MeanOf(y), MeanOf(yy));
         }
         /// <summary>
         /// Sorts v in place, which here is only the local copy made by the caller. With 4 values,
         /// arraySize is 3 and half is 1, so the result averages v[1] and v[2]. With 5 values,
         /// arraySize is 4 and the result is v[2].
         /// </summary>
-        private static double xMedian(double[] v)
+        private static double MedianOf(double[] v)
         {
             // place all items in an array and sort it      
 
@@ -71,7 +71,7 @@ namespace WelnoNix.ColorScience.Collections
         /// <summary>
         /// LINQ Average throws InvalidOperationException on an empty array.
         /// </summary>
-        private static double xMean(double[] values)
+        private static double MeanOf(double[] values)
         {
             return values.Average();
         }
