@@ -26,10 +26,10 @@ namespace WelnoNix.CommonLibrary.CpMath
         {
             if (avgQueue.Count > 0)
             {
-                double temp = Math.Abs(avgQueue.Average() - val);
+                double difference = Math.Abs(avgQueue.Average() - val);
                 // A jump of 5% or more empties the queue. With an average of 100, adding 105
                 // leaves only 105; adding 104.9 keeps the history.
-                if (((temp / avgQueue.Average()) * 100) >= 5.0)
+                if (((difference / avgQueue.Average()) * 100) >= 5.0)
                 {
                     avgQueue.Clear();
                 }
