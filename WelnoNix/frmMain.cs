@@ -282,7 +282,7 @@ namespace WelnoNix
                         break;
                 }
             }
-            generator.ColorByRgd(pattern, e.R, e.G, e.B);
+            generator.ColorByRgb(pattern, e.R, e.G, e.B);
         }
 
         private static System.Collections.Generic.IEnumerable<Control> AllControls(Control parent)

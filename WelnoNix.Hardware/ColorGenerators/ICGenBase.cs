@@ -22,7 +22,7 @@ namespace WelnoNix.Hardware.ColorGenerators
         /// Unlike CustomColor, this takes r, g and b component values directly rather than
         /// percentages.
         /// </summary>
-        bool ColorByRgd(PatternType patternType, int r, int g, int b);
+        bool ColorByRgb(PatternType patternType, int r, int g, int b);
         System.Collections.Generic.List<PatternResolution> GetSupportedResolutions();
         System.Collections.Generic.List<PatternColorFormat> GetSupportedColorFormats();
         System.Collections.Generic.List<Patterns> GetSupportedPatterns();

@@ -248,12 +248,12 @@ namespace WelnoNix.Hardware.ColorGenerators.Accupel
 		/// Scales 0-255 channel values to whole percentages by truncation, e.g. 128 gives 50.19,
 		/// which becomes 50, and 255 gives 100.
 		/// </summary>
-		public bool ColorByRgd(PatternType patternType, int r, int g, int b)
+		public bool ColorByRgb(PatternType patternType, int r, int g, int b)
 		{
 			double red, green, blue;
-			red = (double)r;
-			green = (double)g;
-			blue = (double)b;
+			red = r;
+			green = g;
+			blue = b;
 			red /= 255d;
 			green /= 255d;
 			blue /= 255d;

@@ -49,7 +49,7 @@ namespace WelnoNix.Hardware.ColorGenerators.BuiltIn
             this.Controls.Add(this.elementHost1);
             this.Name = "frmColorWindow";
             this.Text = "Built-In Test Patterns";
-            this.Load += new System.EventHandler(this.Form1_Load);
+            this.Load += new System.EventHandler(this.frmColorWindow_Load);
             this.ResumeLayout(false);
 
         }

@@ -19,29 +19,23 @@ namespace WelnoNix.Hardware.ColorGenerators.BuiltIn
         /// The form opens on a full black field, because White_0 maps to 0,0,0, and stays that way
         /// until a caller picks a colour.
         /// </summary>
-        private void Form1_Load(object sender, EventArgs e)
+        private void frmColorWindow_Load(object sender, EventArgs e)
         {
-            // The designer sets elementHost1.Child to an FxColorWindowControl. Every method here
-            // depends on this cast, which throws InvalidCastException if Child holds any other
-            // type.
-            FxColorWindowControl cc = (FxColorWindowControl)elementHost1.Child;
-            cc.SetColor(PatternColor.White_0, PatternType.Fields);
+            userControl11.SetColor(PatternColor.White_0, PatternType.Fields);
         }
 
         #region ICGenBase
         public bool Red(PatternType patternType)
         {
             // return true if we did it,false if not;
-            FxColorWindowControl cc= (FxColorWindowControl)elementHost1.Child;
-            cc.SetColor(PatternColor.Red, patternType);
+            userControl11.SetColor(PatternColor.Red, patternType);
             return (true);
         }
 
         public bool Green(PatternType patternType)
         {
             // return true if we did it,false if not;
-            FxColorWindowControl cc = (FxColorWindowControl)elementHost1.Child;
-            cc.SetColor(PatternColor.Green, patternType);
+            userControl11.SetColor(PatternColor.Green, patternType);
             return (true);
 
         }
@@ -49,112 +43,106 @@ namespace WelnoNix.Hardware.ColorGenerators.BuiltIn
         public bool Blue(PatternType patternType)
         {
             // return true if we did it,false if not;
-            FxColorWindowControl cc = (FxColorWindowControl)elementHost1.Child;
-            cc.SetColor(PatternColor.Blue, patternType);
+            userControl11.SetColor(PatternColor.Blue, patternType);
             return (true);
         }
 
         public bool Yellow(PatternType patternType)
         {
             // return true if we did it,false if not;
-            FxColorWindowControl cc = (FxColorWindowControl)elementHost1.Child;
-            cc.SetColor(PatternColor.Yellow, patternType);
+            userControl11.SetColor(PatternColor.Yellow, patternType);
             return (true);
         }
 
         public bool Cyan(PatternType patternType)
         {
             // return true if we did it,false if not;
-            FxColorWindowControl cc = (FxColorWindowControl)elementHost1.Child;
-            cc.SetColor(PatternColor.Cyan, patternType);
+            userControl11.SetColor(PatternColor.Cyan, patternType);
             return (true);
         }
 
         public bool Magenta(PatternType patternType)
         {
             // return true if we did it,false if not;
-            FxColorWindowControl cc = (FxColorWindowControl)elementHost1.Child;
-            cc.SetColor(PatternColor.Magenta, patternType);
+            userControl11.SetColor(PatternColor.Magenta, patternType);
             return (true);
         }
 
         public bool White(PatternType patternType)
         {
             // return true if we did it,false if not;
-            FxColorWindowControl cc = (FxColorWindowControl)elementHost1.Child;
-            cc.SetColor(PatternColor.White_100, patternType);
+            userControl11.SetColor(PatternColor.White_100, patternType);
             return (true);
         }
 
         public bool GrayScale(PatternType patternType, int percentGray)
         {
-            FxColorWindowControl cc = (FxColorWindowControl)elementHost1.Child;
             // Every multiple of 5 is mapped. Any other value, such as 42, matches no case, so the
             // current colour stays on screen and false is returned.
             switch (percentGray)
             {
                 case 0:
-                    cc.SetColor(PatternColor.White_0, patternType);
+                    userControl11.SetColor(PatternColor.White_0, patternType);
                     break;
                 case 5:
-                    cc.SetColor(PatternColor.White_5, patternType);
+                    userControl11.SetColor(PatternColor.White_5, patternType);
                     break;
                 case 10:
-                    cc.SetColor(PatternColor.White_10, patternType);
+                    userControl11.SetColor(PatternColor.White_10, patternType);
                     break;
                 case 15:
-                    cc.SetColor(PatternColor.White_15, patternType);
+                    userControl11.SetColor(PatternColor.White_15, patternType);
                     break;
                 case 20:
-                    cc.SetColor(PatternColor.White_20, patternType);
+                    userControl11.SetColor(PatternColor.White_20, patternType);
                     break;
                 case 25:
-                    cc.SetColor(PatternColor.White_25, patternType);
+                    userControl11.SetColor(PatternColor.White_25, patternType);
                     break;
                 case 30:
-                    cc.SetColor(PatternColor.White_30, patternType);
+                    userControl11.SetColor(PatternColor.White_30, patternType);
                     break;
                 case 35:
-                    cc.SetColor(PatternColor.White_35, patternType);
+                    userControl11.SetColor(PatternColor.White_35, patternType);
                     break;
                 case 40:
-                    cc.SetColor(PatternColor.White_40, patternType);
+                    userControl11.SetColor(PatternColor.White_40, patternType);
                     break;
                 case 45:
-                    cc.SetColor(PatternColor.White_45, patternType);
+                    userControl11.SetColor(PatternColor.White_45, patternType);
                     break;
                 case 50:
-                    cc.SetColor(PatternColor.White_50, patternType);
+                    userControl11.SetColor(PatternColor.White_50, patternType);
                     break;
                 case 55:
-                    cc.SetColor(PatternColor.White_55, patternType);
+                    userControl11.SetColor(PatternColor.White_55, patternType);
                     break;
                 case 60:
-                    cc.SetColor(PatternColor.White_60, patternType);
+                    userControl11.SetColor(PatternColor.White_60, patternType);
                     break;
                 case 65:
-                    cc.SetColor(PatternColor.White_65, patternType);
+                    userControl11.SetColor(PatternColor.White_65, patternType);
                     break;
                 case 70:
-                    cc.SetColor(PatternColor.White_70, patternType);
+                    userControl11.SetColor(PatternColor.White_70, patternType);
                     break;
                 case 75:
-                    cc.SetColor(PatternColor.White_75, patternType);
+                    userControl11.SetColor(PatternColor.White_75, patternType);
                     break;
                 case 80:
-                    cc.SetColor(PatternColor.White_80, patternType);
+                    userControl11.SetColor(PatternColor.White_80, patternType);
                     break;
                 case 85:
-                    cc.SetColor(PatternColor.White_85, patternType);
+                    userControl11.SetColor(PatternColor.White_85, patternType);
                     break;
                 case 90:
-                    cc.SetColor(PatternColor.White_90, patternType);
+                    userControl11.SetColor(PatternColor.White_90, patternType);
                     break;
                 case 95:
-                    cc.SetColor(PatternColor.White_95, patternType);
+                    userControl11.SetColor(PatternColor.White_95, patternType);
                     break;
                 case 100:
-                    cc.SetColor(PatternColor.White_100, patternType);
+                    userControl11.SetColor(PatternColor.White_100, patternType);
                     break;
                 default:
                     return false;
@@ -163,13 +151,12 @@ namespace WelnoNix.Hardware.ColorGenerators.BuiltIn
             return (true);
         }
 
-        public bool ColorByRgd(PatternType patternType, int r, int g, int b)
+        public bool ColorByRgb(PatternType patternType, int r, int g, int b)
         {
             // return true if we did it,false if not;
-            FxColorWindowControl cc = (FxColorWindowControl)elementHost1.Child;
             // The values are passed through as given, and FxColorWindowControl narrows each one to
             // a byte.
-            cc.SetColor(r, g, b, patternType);
+            userControl11.SetColor(r, g, b, patternType);
             return (true);
         }
 

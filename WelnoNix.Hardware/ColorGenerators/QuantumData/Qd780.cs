@@ -18,14 +18,14 @@ namespace WelnoNix.Hardware.ColorGenerators.QuantumData
         /// These fields remember the last image family loaded, so Sync re-sends the image and
         /// format commands only when the family changes or on the very first call.
         /// </summary>
-        private PatternType currentPattrern = PatternType.Windows;
+        private PatternType currentPattern = PatternType.Windows;
         private bool firstPass = true;
         private void Sync(PatternType pattern)
         {
             // firstPass forces a load even when the requested family equals the initial value
             // Windows. For any type other than Windows or Fields, only FMTU is sent, yet the type
             // is still stored.
-            if (firstPass || pattern != currentPattrern)
+            if (firstPass || pattern != currentPattern)
             {
                 firstPass = false;
                 switch (pattern)
@@ -44,7 +44,7 @@ namespace WelnoNix.Hardware.ColorGenerators.QuantumData
                 // FMTU is sent after every image change as well as after FMTL in SetResolution, so
                 // the loaded image takes effect under the current format.
                 SetColor("FMTU");
-                currentPattrern = pattern;
+                currentPattern = pattern;
             }
         }
 
@@ -223,7 +223,7 @@ namespace WelnoNix.Hardware.ColorGenerators.QuantumData
             return false;
         }
 
-        public bool ColorByRgd(PatternType patternType, int r, int g, int b)
+        public bool ColorByRgb(PatternType patternType, int r, int g, int b)
         {
             return false;
         }

@@ -19,7 +19,7 @@ namespace WelnoNix.Hardware.ColorGenerators.Sencore
         /// </summary>
         SerialPort comm;
 
-        PatternType currentPattrern = PatternType.Windows;
+        PatternType currentPattern = PatternType.Windows;
         /// <summary>
         /// Forces the first Sync to send the layout even when the requested mode equals the default
         /// Windows.
@@ -31,7 +31,7 @@ namespace WelnoNix.Hardware.ColorGenerators.Sencore
             comm = sPort;
         }
            
-        #region PatternGenerator.IPatternGenerator Members
+        #region ICGenBase Members
 
 
         /// <summary>
@@ -198,7 +198,7 @@ namespace WelnoNix.Hardware.ColorGenerators.Sencore
             return false;
         }
 
-        public bool ColorByRgd(PatternType patternType, int r, int g, int b)
+        public bool ColorByRgb(PatternType patternType, int r, int g, int b)
         {
             return false;
         }
@@ -471,7 +471,7 @@ namespace WelnoNix.Hardware.ColorGenerators.Sencore
         /// </summary>
         private void Sync(PatternType pattern)
         {
-            if (firstPass || pattern != currentPattrern)
+            if (firstPass || pattern != currentPattern)
             {
                 firstPass = false;
 
@@ -489,7 +489,7 @@ namespace WelnoNix.Hardware.ColorGenerators.Sencore
 
                 SetColor("FMTU");
 
-                currentPattrern = pattern;
+                currentPattern = pattern;
             }
         }
     }

@@ -138,7 +138,7 @@ namespace WelnoNix.Hardware.Meters.Klein
 
 				try
 				{
-					Xvalue = decodeBytes((byte)(data[2]), (byte)(data[3]), (byte)(data[4]));
+					Xvalue = decodeBytes(data[2], data[3], data[4]);
 					Yvalue = decodeBytes(data[5], data[6], data[7]);
 
 					Zvalue = decodeBytes(data[8], data[9], data[10]);

@@ -166,9 +166,9 @@ namespace WelnoNix.Hardware.Meters.xRite
                     // Corrections are added as offsets. For example, a raw x of 0.3127 with an
                     // XCorrection of 0.0020 becomes 0.3147. A color missing from the table is
                     // looked up directly, without a Contains check.
-                    value.XValueRaw += (double)(meterLicense.Corrections[correctionMode].Corrections[value.Color].XCorrection);
-                    value.yValueRaw += (double)(meterLicense.Corrections[correctionMode].Corrections[value.Color].YCorrection);
-                    value.YyValueRaw += (double)(meterLicense.Corrections[correctionMode].Corrections[value.Color].YyCorrection);
+                    value.XValueRaw += meterLicense.Corrections[correctionMode].Corrections[value.Color].XCorrection;
+                    value.yValueRaw += meterLicense.Corrections[correctionMode].Corrections[value.Color].YCorrection;
+                    value.YyValueRaw += meterLicense.Corrections[correctionMode].Corrections[value.Color].YyCorrection;
                 }
             }
 			

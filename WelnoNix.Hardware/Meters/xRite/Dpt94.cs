@@ -8,7 +8,7 @@ namespace WelnoNix.Hardware.Meters.xRite
 {
     /// <summary>
     /// Wraps a Dpt94Integration object, which exists only after Initialize. Every member that uses
-    /// eye throws a NullReferenceException if called before Initialize, except SetMonitorType,
+    /// integration throws a NullReferenceException if called before Initialize, except SetMonitorType,
     /// which catches it.
     /// </summary>
     [Serializable()]
@@ -16,7 +16,7 @@ namespace WelnoNix.Hardware.Meters.xRite
     {
 
 
-          Dpt94Code.Dpt94Integration eye;
+          Dpt94Code.Dpt94Integration integration;
           uint serialNum;
         
           
@@ -82,9 +82,9 @@ namespace WelnoNix.Hardware.Meters.xRite
           public override void Initialize()
           {
               this.serialNum = 53396;
-              this.eye = new Dpt94Code.Dpt94Integration(this.serialNum);
-              this.eye.Connect();
-              this.eye.SetMonitorType(Dpt94Code.Dpt94CompensationType.eCompensationLCD);
+              this.integration = new Dpt94Code.Dpt94Integration(this.serialNum);
+              this.integration.Connect();
+              this.integration.SetMonitorType(Dpt94Code.Dpt94CompensationType.eCompensationLCD);
           }
 
           /// <summary>
@@ -94,7 +94,7 @@ namespace WelnoNix.Hardware.Meters.xRite
           {
               try
               {
-                  return this.eye.SetMonitorType(type);
+                  return this.integration.SetMonitorType(type);
               }
               catch
               {
@@ -110,7 +110,7 @@ namespace WelnoNix.Hardware.Meters.xRite
           public override String Calibrate()
           {
               this.lastCalibrated = DateTime.Now;
-              return this.eye.Calibrate().ToString();
+              return this.integration.Calibrate().ToString();
           }
 
 
@@ -122,7 +122,7 @@ namespace WelnoNix.Hardware.Meters.xRite
           public override xyY TriggerMeasurement(MeasurementType mType, WelnoNix.ColorScience.ColorLib color)
           {
               xyY yxy = new xyY(0, 0, 0);
-              this.eye.MeasureYxy(ref yxy);
+              this.integration.MeasureYxy(ref yxy);
               yxy.Color = color;
 
               if (meterLicense.Level == WelnoNix.Licensing.SoftwareLevel.Professional && meterLicense.Corrections.Contains(this.correctionMode))
@@ -137,17 +137,17 @@ namespace WelnoNix.Hardware.Meters.xRite
 
           public override string GetSerialNumber()
           {
-              return this.eye.GetSerialNumber();
+              return this.integration.GetSerialNumber();
           }
 
           public override string GetVersion()
           {
-              return this.eye.GetVersion();
+              return this.integration.GetVersion();
           }
 
           public override bool IsConnected()
           {
-              return this.eye.IsConnected();
+              return this.integration.IsConnected();
           }
 
           public override bool Reset()
@@ -157,7 +157,7 @@ namespace WelnoNix.Hardware.Meters.xRite
 
           public override void Disconnect()
           {
-              this.eye.Disconnect();
+              this.integration.Disconnect();
           }
     }
 

@@ -209,9 +209,9 @@ namespace WelnoNix.Hardware.Meters.xRite
         /// </summary>
         public override xyY TriggerMeasurement(MeasurementType mType, WelnoNix.ColorScience.ColorLib color)
         {
-            // tests receives x, y and Y in that order, matching the CIExyY option set in
+            // readings receives x, y and Y in that order, matching the CIExyY option set in
             // Initialize.
-            float[] tests = new float[3];
+            float[] readings = new float[3];
             long n = 0;
             xyY measurement = new xyY(0, 0, 0);
             try
@@ -219,15 +219,15 @@ namespace WelnoNix.Hardware.Meters.xRite
                 if (IntPtr.Size == 8)
                 {
                     _toMessage(eyeOne64_TriggerMeasurement());
-                    _toMessage(eyeOne64_GetTriStimulus(tests, n));
+                    _toMessage(eyeOne64_GetTriStimulus(readings, n));
                 }
                 else
                 {
                     _toMessage(eyeOne32_TriggerMeasurement());
-                    _toMessage(eyeOne32_GetTriStimulus(tests, n));
+                    _toMessage(eyeOne32_GetTriStimulus(readings, n));
                 }
 
-                measurement = new xyY((double)tests[0], (double)tests[1], (double)tests[2]);
+                measurement = new xyY(readings[0], readings[1], readings[2]);
                 measurement.Color = color;
 
                 // Offsets are added only for Professional licences that hold a correction set for

@@ -126,16 +126,16 @@ namespace WelnoNix.Hardware.Meters.xRite {
 		/// </summary>
 		public override string Calibrate() {
 			lastCalibrated = System.DateTime.Now;
-			string sok;
+			string status;
 			// IntPtr.Size is 8 only in a 64-bit process, so this picks the DLL that matches the
 			// process bitness.
 			if (IntPtr.Size == 8) {
-				sok = _toMessage(eyeOne64_Calibrate());
+				status = _toMessage(eyeOne64_Calibrate());
 			}
 			else {
-				sok = _toMessage(eyeOne32_Calibrate());
+				status = _toMessage(eyeOne32_Calibrate());
 			}
-			return sok;
+			return status;
 		}
 		public override xyY TriggerMeasurement(MeasurementType mType, WelnoNix.ColorScience.ColorLib color) {
 			// The native call fills these three slots. They stay 0 if it writes nothing.

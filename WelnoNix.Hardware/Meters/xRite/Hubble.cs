@@ -10,9 +10,9 @@ using System.Windows.Media;
 namespace WelnoNix.Hardware.Meters.xRite {
 	[Serializable]
 	public class Hubble : MeterBase {
-		HubbleCode.HubbleIntegration hI;
+		HubbleCode.HubbleIntegration integration;
 		public Hubble(LicensedMeter lic) : base(lic) {
-			hI = new HubbleIntegration();
+			integration = new HubbleIntegration();
 			// A dark reading is requested every 600000 ms, which is 10 minutes.
 			darkReadingInterval = 600000; // 10 minute dark reading interval
 			darkReadingSupported = true;
@@ -65,9 +65,9 @@ namespace WelnoNix.Hardware.Meters.xRite {
 		/// device.
 		/// </summary>
 		public override void Initialize(){
-			hI.SpotInitialize();
-			hI.SpotGetDeviceHandle();
-			hI.SpotDeviceOpen();
+			integration.SpotInitialize();
+			integration.SpotGetDeviceHandle();
+			integration.SpotDeviceOpen();
 		}
 		public override MeterType GetMeterType() {
 			return MeterType.Hubble;
@@ -78,11 +78,11 @@ namespace WelnoNix.Hardware.Meters.xRite {
 		/// </summary>
 		public override string Calibrate() {
 			lastCalibrated = System.DateTime.Now;
-			return hI.SpotMeasureDarkCurrent().ToString();
+			return integration.SpotMeasureDarkCurrent().ToString();
 		}
 		public override xyY TriggerMeasurement(MeasurementType mType, WelnoNix.ColorScience.ColorLib color) {
 			xyY col = new xyY(0, 0, 0);
-			hI.SpotMeasureYxy(ref col);
+			integration.SpotMeasureYxy(ref col);
 			col.Color = color;
 			// Corrections apply only at Expert level when the licence holds a table for the
 			// current mode.
@@ -94,16 +94,16 @@ namespace WelnoNix.Hardware.Meters.xRite {
 			return col;
 		}
 		public override string GetSerialNumber() {
-			return hI.SpotGetSerialNumber().ToString();
+			return integration.SpotGetSerialNumber().ToString();
 		}
 		public override string GetVersion() {
-			return hI.SpotGetToolkitVersion().ToString();
+			return integration.SpotGetToolkitVersion();
 		}
 		/// <summary>
 		/// Connected means at least one device is visible, not that this instance opened it.
 		/// </summary>
 		public override bool IsConnected() {
-			if (hI.SpotGetNumberOfDevices() > 0)
+			if (integration.SpotGetNumberOfDevices() > 0)
 				return true;
 			else
 				return false;

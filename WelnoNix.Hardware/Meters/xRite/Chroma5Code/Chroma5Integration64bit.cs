@@ -140,8 +140,7 @@ namespace WelnoNix.Hardware.Meters.xRite.Chroma5Code
 			ChromaEnum ret = this._toMessage(chroma_sipG5Measure(Convert.ToUInt16(luminance), Convert.ToUInt16(type), ref chromaXyz));
 			if (ret == ChromaEnum.CR_SUCCESS)
 			{
-				WelnoNix.ColorScience.ColorSpace.xyY xyz = new WelnoNix.ColorScience.ColorSpace.xyY(chromaXyz.x, chromaXyz.y, chromaXyz.Y);
-				return xyz;
+				return new WelnoNix.ColorScience.ColorSpace.xyY(chromaXyz.x, chromaXyz.y, chromaXyz.Y);
 			}
 			return new WelnoNix.ColorScience.ColorSpace.xyY(0, 0, 0);
 		}

@@ -137,23 +137,23 @@ namespace WelnoNix.Hardware.Meters.xRite.Dpt94Code {
 		public Boolean SetMonitorType(Dpt94CompensationType inCompensationType) {
 			Boolean returnValue = false;
 			StringBuilder responseBuffer = new StringBuilder(kSmallReadBufferSize);
-			uint getBytestReceived = 0;
+			uint bytesReceived = 0;
 			switch (inCompensationType) {
 				case Dpt94CompensationType.eCompensationNone:
-					returnValue = SendAndReceive(kCompensationNoneCmd, responseBuffer, kSmallReadBufferSize - 1, ref getBytestReceived);
+					returnValue = SendAndReceive(kCompensationNoneCmd, responseBuffer, kSmallReadBufferSize - 1, ref bytesReceived);
 					break;
 				case Dpt94CompensationType.eCompensationCRT:
-					returnValue = SendAndReceive(kCompensationCRTCmd, responseBuffer, kSmallReadBufferSize - 1, ref getBytestReceived);
+					returnValue = SendAndReceive(kCompensationCRTCmd, responseBuffer, kSmallReadBufferSize - 1, ref bytesReceived);
 					break;
 				case Dpt94CompensationType.eCompensationLCD:
-					returnValue = SendAndReceive(kCompensationLCDCmd, responseBuffer, kSmallReadBufferSize - 1, ref getBytestReceived);
+					returnValue = SendAndReceive(kCompensationLCDCmd, responseBuffer, kSmallReadBufferSize - 1, ref bytesReceived);
 					break;
 				case Dpt94CompensationType.eCompensationAmbient:
-					returnValue = SendAndReceive(kCompensationAmbientCmd, responseBuffer, kSmallReadBufferSize - 1, ref getBytestReceived);
+					returnValue = SendAndReceive(kCompensationAmbientCmd, responseBuffer, kSmallReadBufferSize - 1, ref bytesReceived);
 					break;
 			}
 			if (returnValue) {
-				SendAndReceive(kClearErrorsCmd, responseBuffer, kSmallReadBufferSize - 1, ref getBytestReceived);
+				SendAndReceive(kClearErrorsCmd, responseBuffer, kSmallReadBufferSize - 1, ref bytesReceived);
 			}
 			return returnValue;
 		}
@@ -163,9 +163,9 @@ namespace WelnoNix.Hardware.Meters.xRite.Dpt94Code {
 		public Boolean Calibrate() {
 			Boolean returnValue = false;
 			StringBuilder responseBuffer = new StringBuilder(kReadBufferSize);
-			uint getBytestReceived = 0;
-			if (SendAndReceive(kCalibrateCmd, responseBuffer, kReadBufferSize - 1, ref getBytestReceived)
-				&& SendAndReceive(kDefinePrecisionCmd, responseBuffer, kReadBufferSize - 1, ref getBytestReceived)) {
+			uint bytesReceived = 0;
+			if (SendAndReceive(kCalibrateCmd, responseBuffer, kReadBufferSize - 1, ref bytesReceived)
+				&& SendAndReceive(kDefinePrecisionCmd, responseBuffer, kReadBufferSize - 1, ref bytesReceived)) {
 				returnValue = true;
 			}
 			return returnValue;

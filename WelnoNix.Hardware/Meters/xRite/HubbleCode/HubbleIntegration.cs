@@ -120,8 +120,7 @@ namespace WelnoNix.Hardware.Meters.xRite.HubbleCode
 
 		public uint SpotGetNumberOfDevices()
 		{
-			uint ret = hubble_gmbSpotGetNumberOfDevices();
-			return ret;
+			return hubble_gmbSpotGetNumberOfDevices();
 		}
 
 		public string SpotGetToolkitVersion()
@@ -129,8 +128,7 @@ namespace WelnoNix.Hardware.Meters.xRite.HubbleCode
 			// The 100-character buffer is sent as input; the version comes back as the native
 			// return value, which the library keeps, so it is copied and not freed here.
 			string version = new string('a', 100);
-			string ret = Marshal.PtrToStringAnsi(hubble_gmbSpotGetToolkitVersion(version));
-			return ret;
+			return Marshal.PtrToStringAnsi(hubble_gmbSpotGetToolkitVersion(version));
 
 		}
 
