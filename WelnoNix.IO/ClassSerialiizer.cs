@@ -27,10 +27,7 @@ namespace WelnoNix.IO
 
 		public static string GetInstallPath()
 		{
-			string filePath=Application.ExecutablePath;
-			FileInfo fileInfo=new FileInfo(filePath);
-			string folderPath = fileInfo.DirectoryName ;
-			return folderPath;
+			return new FileInfo(Application.ExecutablePath).DirectoryName;
 		}
 
 		public static string GetDataPath()
