@@ -60,7 +60,7 @@ namespace WelnoNix.ColorScience.ColorSpace
 		}
 
 		/// <summary>
-		/// Solves primaries primaries times RGB equals the measured XYZ, then divides by the measured
+		/// Solves primaries matrix times RGB equals the measured XYZ, then divides by the measured
 		/// Y so the result is relative to the measurement's luminance.
 		/// </summary>
 		public RGB(XYZ xyzMeasurement, ColorSystem colorSystem)

@@ -8,8 +8,8 @@ namespace WelnoNix.Hardware.Meters.xRite
 {
     /// <summary>
     /// Wraps a Dpt94Integration object, which exists only after Initialize. Every member that uses
-    /// integration throws a NullReferenceException if called before Initialize, except SetMonitorType,
-    /// which catches it.
+    /// integration throws a NullReferenceException if called before Initialize, except
+    /// SetMonitorType, which catches it.
     /// </summary>
     [Serializable()]
     public class Dpt94 : MeterBase
